@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+[System.Serializable]
+public class BinaryGameScript
+{
+	public List<ScriptEditor.Script> Script = new List<ScriptEditor.Script>();
+	public List<ScriptEditor.DialogueEntry> Dialogues = new List<ScriptEditor.DialogueEntry>();
+}

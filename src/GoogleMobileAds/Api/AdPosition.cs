@@ -1,0 +1,15 @@
+namespace GoogleMobileAds.Api
+{
+    /// <summary>
+    /// Values are explicit, so reordering the members does not change them.
+    /// </summary>
+    public enum AdPosition
+    {
+        Top = 0,
+        Bottom = 1,
+        TopLeft = 2,
+        TopRight = 3,
+        BottomLeft = 4,
+        BottomRight = 5,
+    }
+}

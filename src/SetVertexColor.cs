@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Component with no members of its own yet.
+/// </summary>
+public class SetVertexColor : MonoBehaviour
+{
+}
