@@ -55,8 +55,14 @@ public class AIDirector : MonoBehaviour
 	    // start on the mesh.
 	    NavMesh.SamplePosition(startpoint.transform.position, out starthit, 10, NavMesh.AllAreas);
 
+        // DistanceFromStart is the path distance as a share of the farthest point's, the curve's 0..1.
+        float farthest = 0;
+        for (int i = 0; i < Points.Count; i++)
+            farthest = Mathf.Max(farthest, Points[i].MagnitudeFromStart = Mathf.Sqrt(Utils.NavMeshDistance(starthit.position, Points[i].transform.position)));
+
         for(int i =0;i <Points.Count; i++)
         {
+            Points[i].DistanceFromStart = farthest > 0 ? Points[i].MagnitudeFromStart / farthest : 0;
             // Hardness is read from the curve by DistanceFromStart and clamped to 0..1, since
             // random keys can fall outside that range.
             Points[i].Hardness = Mathf.Clamp(HardnessOverDistance.Evaluate(Points[i].DistanceFromStart), 0, 1);

@@ -246,7 +246,7 @@ public class Dispather: Singleton<Dispather>
                 case ShopEngines.Unity:
                     // The device language is compared with each entry of AllowedCountries, and the
                     // flag decides between UnityGSShop and UnityShop.
-                    bool allowed = true;
+                    bool allowed = false;
                     foreach (SystemLanguage a in AllowedCountries)
                     {
                         if (Application.systemLanguage == a)

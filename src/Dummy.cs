@@ -13,7 +13,7 @@ public class Dummy : MonoBehaviour {
 	void OnBecameVisible()
 	{
 		// Swaps to the real zombie only once the placeholder is actually on screen.
-		if (this.gameObject.renderer.isVisible) {
+		if (this.gameObject.GetComponent<Renderer>().isVisible) {
 						Zombie.SetActive(true);
 						this.gameObject.SetActive(false);						
 				}		

@@ -6,6 +6,7 @@ public class GPGToGamesparksHelper : Singleton<GPGToGamesparksHelper>{
     {
         Singleton<PlayServices>.GetInstance().ShowLoader("Transfer Purchases");
         Singleton<Dispather>.GetInstance().Logger.WriteLog("Loading Shop");
+        if (SingletonShop<UnityShop>.GetInstance().Loaded) { OnShopLoad(); return; }
         // Subscribes before Init so a callback raised during Init is not missed.
         SingletonShop<UnityShop>.GetInstance().OnInitSuccess += OnShopLoad;
         Singleton<Dispather>.GetInstance().Shop.Init();

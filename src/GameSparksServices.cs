@@ -462,6 +462,8 @@ public class GameSparksServices : Singleton<GameSparksServices> ,IPlayerServices
             Logout();
             return;
         }
+        if (PlayerBinaryDataManager.PlayerData.UserName.Length > 0 && PlayerBinaryDataManager.PlayerData.PlayerPass.Length > 0)
+            new AuthenticationRequest().SetUserName(PlayerBinaryDataManager.PlayerData.UserName).SetPassword(PlayerBinaryDataManager.PlayerData.PlayerPass).Send(AutentificationCallback);
         Authentificate();
     }
 
@@ -481,6 +483,14 @@ public class GameSparksServices : Singleton<GameSparksServices> ,IPlayerServices
             Logout();
         else
             Login();
+    }
+
+    /// <summary>
+    /// GameSparks has no achievements screen of its own: this refreshes the earned list.
+    /// </summary>
+    public void ShowAchievements()
+    {
+        Singleton<Dispather>.GetInstance().Achievements.LoadAchievements();
     }
 
     public string GetPlayerName()

@@ -145,3 +145,4 @@ private IEnumerator FadeInAudio(float volume)
 	Mixer.SetFloat("Sounds", volume);
 }
 }
+namespace Utilities { }

@@ -40,7 +40,7 @@ public class NetworkLogger : Singleton<NetworkLogger>, ILogger
         Application.logMessageReceived += HandleLog;
         // The connect call runs asynchronously, so early logs are queued in stack until
         // isConnected becomes true.
-        client.Connect("192.168.1.50", 7777);
+        client.Connect(System.Environment.GetEnvironmentVariable("NETWORK_LOGGER_HOST") ?? "192.168.1.50", int.Parse(System.Environment.GetEnvironmentVariable("NETWORK_LOGGER_PORT") ?? "7777"));
     }
 
     private void HandleLog(string logString, string stackTrace, LogType type)

@@ -33,7 +33,7 @@ public class Pools : MonoBehaviour
             player.Init();
             CharacterShadows shadow = enemy.GetComponent<CharacterShadows>();
             shadow.Init();
-            Material mark = enemy.GetComponentsInChildren<RadarMark>(true)[0].GetMaterial();
+            enemy.GetComponentsInChildren<RadarMark>(true)[0].GetMaterial();
 
             Zombie_Damager[] damagers = enemy.GetComponentsInChildren<Zombie_Damager>(true);
             for (int i = 0; i < damagers.Length; i++)

@@ -8,7 +8,7 @@ public abstract class RuntimeMonoUI : MonoBehaviour
     /// Construct runs inside Create, right after AddComponent, so a window builds its UI before the
     /// caller receives the GameObject.
     /// </summary>
-    public static GameObject Create<T>(string objectName, Transform parent) where T : RuntimeMonoUI
+    public static GameObject Create<T>(string objectName, Transform parent = null) where T : RuntimeMonoUI
     {
         var window = new GameObject(objectName);
         if (parent != null)

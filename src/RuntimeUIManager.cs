@@ -7,7 +7,7 @@ using SVGImporter;
 using GameSparks.Api.Requests;
 using GameSparks.Api.Responses;
 using GameSparks.Core;
-using Weapon;
+using static Weapon;
 using RalvoVel;
 
 public class RuntimeUIManager : Singleton<RuntimeUIManager>
@@ -165,7 +165,7 @@ public class RuntimeUIManager : Singleton<RuntimeUIManager>
                 TextAnchor.UpperLeft //alignment
             ).AddLayoutElement(-1, 35, -1, -1, -1, -1); 
 
-        Weapon.Weapon ShopWeaponScarH = AllStoreItemScarH.ItemObject;
+        Weapon ShopWeaponScarH = AllStoreItemScarH.ItemObject;
 
         BuildItemProperty(ItemPropertiesList, "<Caliber>", ShopWeaponScarH.Caliber.ToString("N"), 20, 11);
 
@@ -648,7 +648,7 @@ public class RuntimeUIManager : Singleton<RuntimeUIManager>
 
         Transform ItemPropertiesList = SlotInfo.BuildRect("ItemPropertiesList", new Vector4(0f, 0.45f, 0.2f, 0.5f), new Vector4(0,0,-140,0)).AddVLayout(3, new RectOffset(10, 10, 10, 5), true, false);
 
-        Weapon.Weapon weaponObject = item.ItemObject;
+        Weapon weaponObject = item.ItemObject;
         BuildItemProperty(ItemPropertiesList, "<Caliber>", weaponObject.Caliber.ToString("N"), 8, 11);
 
         // Same accuracy mapping as the shop screen: spread 0 shows 100%, spread 5 shows 55%, and
@@ -1380,3 +1380,4 @@ public class RuntimeUIManager : Singleton<RuntimeUIManager>
 
     #endregion
 }
+namespace Manager { }

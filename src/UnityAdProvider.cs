@@ -68,7 +68,7 @@ public class UnityAdProvider : Singleton<UnityAdProvider>, IAdProvider
 		{
 			// The callbacks are stored per show, so a second rewarded show replaces the pending
 			// callbacks of the first one.
-			var _options = new ShowOptions { resultCallback = HandleShowResult };
+			var _options = new UnityEngine.Advertisements.ShowOptions { resultCallback = HandleShowResult };
 			rewardCallback = callback;
 			closeCallback = onclose;
 			Singleton<Dispather>.GetInstance().Analytics.SendView("ShowAdRewarded_Unity");

@@ -14,6 +14,18 @@ namespace RalvoVel
 	public static class UIExtensions
 	{
 		/// <summary>
+		/// The size of a RectTransform built by these methods, through its Transform.
+		/// </summary>
+		extension(Transform t)
+		{
+			public Vector2 sizeDelta
+			{
+				get { return (t as RectTransform).sizeDelta; }
+				set { (t as RectTransform).sizeDelta = value; }
+			}
+		}
+
+		/// <summary>
 		/// create a canvas with a eventsystem if none already exist
 		/// </summary>
 		/// <param name="canvasname">name of the new canvas</param>
@@ -59,7 +71,7 @@ namespace RalvoVel
 		/// corner, y and w the max corner. FillRect with ZeroOffset stretches over the whole
 		/// parent; Offsets (10, -10, 0, 0) inset it 10 units left and right.
 		/// </summary>
-		public static Transform BuildRect(this Transform parent, String name, Vector4 Anchors, Vector4 Offsets)
+		public static Transform BuildRect(this Transform parent, String name, Vector4 Anchors, Vector4 Offsets = default(Vector4))
 		{
 			GameObject go = new GameObject(name);
 			go.transform.SetParent(parent);
@@ -92,7 +104,7 @@ namespace RalvoVel
 			return go.transform;
 		}
 
-		public static Transform AddImage(this Transform t, Color color, Sprite sprite, Image.Type type = Image.Type.Simple)
+		public static Transform AddImage(this Transform t, Color color, Sprite sprite = null, Image.Type type = Image.Type.Simple)
 		{
 			// Aspect is always preserved here; only the SVG overload lets the caller turn it off.
 			Image i = t.gameObject.AddComponent<Image>();
@@ -103,12 +115,12 @@ namespace RalvoVel
 			return t;
 		}
 
-		public static Transform AddImage(this Transform t, Color color, SVGAsset sprite, bool preserveaspect = true, SVGImage.Type type = SVGImage.Type.Simple)
+		public static Transform AddImage(this Transform t, Color color, SVGAsset sprite, bool preserveRatio = true, SVGImage.Type type = SVGImage.Type.Simple)
 		{
 			SVGImage i = t.gameObject.AddComponent<SVGImage>();
 			i.color = color;
 			i.vectorGraphics = sprite;
-			i.preserveAspect = preserveaspect;
+			i.preserveAspect = preserveRatio;
 			i.type = type;
 			return t;
 		}
@@ -164,7 +176,7 @@ namespace RalvoVel
 			return t;
 		}
 
-		public static Transform AddText(this Transform t, String text, Color color, TMP_FontAsset font, int fontSize, TextAnchor alignment)
+		public static Transform AddText(this Transform t, String text, Color color, TMP_FontAsset font, int fontSize = 20, TextAnchor anchor = TextAnchor.MiddleCenter)
 		{
 			TextMeshProUGUI tmp = t.gameObject.AddComponent<TextMeshProUGUI>();
 			tmp.color = color;
@@ -173,7 +185,7 @@ namespace RalvoVel
 			tmp.fontSizeMin = 1f;
 			tmp.fontSizeMax = fontSize;
 			tmp.fontSize = fontSize;
-			tmp.alignment = GetAligmentFromTextObject(alignment);
+			tmp.alignment = GetAligmentFromTextObject(anchor);
 			t.gameObject.SetActive(false);
 			t.gameObject.SetActive(true);
 			tmp.text = text;
@@ -404,16 +416,16 @@ namespace RalvoVel
 		/// -1 means leave the field unset. A value is applied only when it is greater than -1, so 0
 		/// is applied and -1 keeps the LayoutElement's own default.
 		/// </summary>
-		public static Transform AddLayoutElement(this Transform t, float minw = -1, float minh = -1, float prew = -1, float preh = -1, float flexw = -1, float flexh = -1)
+		public static Transform AddLayoutElement(this Transform t, float minw = -1, float minHeight = -1, float prew = -1, float preh = -1, float flexw = -1, float flexh = -1)
 		{
 			LayoutElement l = t.gameObject.AddComponent<LayoutElement>();
 			if (minw + 1 > Mathf.Epsilon)
 			{
 				l.minWidth = minw;
 			}
-			if (minh + 1 > Mathf.Epsilon)
+			if (minHeight + 1 > Mathf.Epsilon)
 			{
-				l.minHeight = minh;
+				l.minHeight = minHeight;
 			}
 			if (prew + 1 > Mathf.Epsilon)
 			{

@@ -1,0 +1,85 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// Holds the one thing the player can use right now (a door, a lever), set by the target's trigger
+/// and cleared when the player leaves it. The player's interact action calls Interact, which uses
+/// the target after its fill time.
+/// </summary>
+public class InteractionManager : Singleton<InteractionManager>, IDestroyable
+{
+    public InteractionTarget Target;
+    public string Prompt = "";
+    public float TimeToFill;
+    public bool ShowButton;
+
+    /// <summary>
+    /// Progress of the current use, 0 to 1; it reaches 1 TimeToFill seconds after Interact.
+    /// </summary>
+    public float Fill;
+
+    private Coroutine Filling;
+
+    public void SetTarget(InteractionTarget target, float timeToFill, string prompt, bool showButton)
+    {
+        StopFilling();
+        Target = target;
+        TimeToFill = timeToFill;
+        Prompt = prompt;
+        ShowButton = showButton;
+    }
+
+    /// <summary>
+    /// Only the current target can clear itself, so leaving one trigger does not drop another.
+    /// </summary>
+    public void ClearTarget(InteractionTarget target)
+    {
+        if (Target != target)
+            return;
+
+        StopFilling();
+        Target = null;
+        TimeToFill = 0;
+        Prompt = "";
+        ShowButton = false;
+    }
+
+    public void Interact()
+    {
+        if (Target == null || Filling != null)
+            return;
+
+        if (TimeToFill <= 0)
+        {
+            Fill = 1;
+            Target.Interact();
+            return;
+        }
+
+        Filling = StartCoroutine(FillIE(Target));
+    }
+
+    /// <summary>
+    /// The target is used only if it is still the current one when the fill completes.
+    /// </summary>
+    private IEnumerator FillIE(InteractionTarget target)
+    {
+        Fill = 0;
+        while (Fill < 1)
+        {
+            yield return null;
+            Fill = Mathf.Clamp01(Fill + Time.deltaTime / TimeToFill);
+        }
+        Filling = null;
+        if (Target == target)
+            target.Interact();
+    }
+
+    private void StopFilling()
+    {
+        if (Filling != null)
+            StopCoroutine(Filling);
+        Filling = null;
+        Fill = 0;
+    }
+}

@@ -1,0 +1,262 @@
+// Stand-in for UnityEngine.UI ScrollRect, Dropdown and InputField (Unity UI): values and events real, nothing is drawn or scrolled by touch.
+using System;
+using System.Collections.Generic;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public class ScrollRect : UIBehaviour
+    {
+        public enum MovementType
+        {
+            Unrestricted = 0,
+            Elastic = 1,
+            Clamped = 2
+        }
+
+        public enum ScrollbarVisibility
+        {
+            Permanent = 0,
+            AutoHide = 1,
+            AutoHideAndExpandViewport = 2
+        }
+
+        [Serializable]
+        public class ScrollRectEvent : UnityEvent<Vector2>
+        {
+        }
+
+        public RectTransform content;
+        public RectTransform viewport;
+        public bool horizontal = true;
+        public bool vertical = true;
+        public MovementType movementType = MovementType.Elastic;
+        public bool inertia = true;
+        public float decelerationRate = 0.135f;
+        public float scrollSensitivity = 1f;
+        public Scrollbar horizontalScrollbar;
+        public Scrollbar verticalScrollbar;
+        public ScrollbarVisibility horizontalScrollbarVisibility;
+        public ScrollbarVisibility verticalScrollbarVisibility;
+        public float horizontalScrollbarSpacing;
+        public float verticalScrollbarSpacing;
+        public ScrollRectEvent onValueChanged = new ScrollRectEvent();
+        private Vector2 m_Position = new Vector2(0f, 1f);
+
+        public Vector2 normalizedPosition
+        {
+            get { return m_Position; }
+            set
+            {
+                if (value == m_Position)
+                {
+                    return;
+                }
+                m_Position = value;
+                if (horizontalScrollbar != null)
+                {
+                    horizontalScrollbar.value = value.x;
+                }
+                if (verticalScrollbar != null)
+                {
+                    verticalScrollbar.value = value.y;
+                }
+                onValueChanged.Invoke(value);
+            }
+        }
+
+        public float horizontalNormalizedPosition
+        {
+            get { return m_Position.x; }
+            set { normalizedPosition = new Vector2(value, m_Position.y); }
+        }
+
+        public float verticalNormalizedPosition
+        {
+            get { return m_Position.y; }
+            set { normalizedPosition = new Vector2(m_Position.x, value); }
+        }
+    }
+
+    public class Dropdown : Selectable
+    {
+        [Serializable]
+        public class OptionData
+        {
+            public string text;
+            public Sprite image;
+
+            public OptionData()
+            {
+            }
+
+            public OptionData(string text)
+            {
+                this.text = text;
+            }
+
+            public OptionData(Sprite image)
+            {
+                this.image = image;
+            }
+
+            public OptionData(string text, Sprite image)
+            {
+                this.text = text;
+                this.image = image;
+            }
+        }
+
+        [Serializable]
+        public class DropdownEvent : UnityEvent<int>
+        {
+        }
+
+        public RectTransform template;
+        public Text captionText;
+        public Image captionImage;
+        public Text itemText;
+        public Image itemImage;
+        public DropdownEvent onValueChanged = new DropdownEvent();
+        private List<OptionData> m_Options = new List<OptionData>();
+        private int m_Value;
+
+        public List<OptionData> options
+        {
+            get { return m_Options; }
+            set { m_Options = value ?? new List<OptionData>(); RefreshShownValue(); }
+        }
+
+        // Clamped to the options; raises onValueChanged when it changes.
+        public int value
+        {
+            get { return m_Value; }
+            set
+            {
+                int v = Math.Max(0, Math.Min(value, m_Options.Count - 1));
+                if (v == m_Value)
+                {
+                    return;
+                }
+                m_Value = v;
+                RefreshShownValue();
+                onValueChanged.Invoke(m_Value);
+            }
+        }
+
+        public void AddOptions(List<OptionData> options)
+        {
+            m_Options.AddRange(options);
+            RefreshShownValue();
+        }
+
+        public void AddOptions(List<string> options)
+        {
+            foreach (string s in options)
+            {
+                m_Options.Add(new OptionData(s));
+            }
+            RefreshShownValue();
+        }
+
+        public void ClearOptions()
+        {
+            m_Options.Clear();
+            m_Value = 0;
+            RefreshShownValue();
+        }
+
+        public void RefreshShownValue()
+        {
+            OptionData data = m_Value >= 0 && m_Value < m_Options.Count ? m_Options[m_Value] : null;
+            if (captionText != null)
+            {
+                captionText.text = data != null ? data.text ?? string.Empty : string.Empty;
+            }
+            if (captionImage != null)
+            {
+                captionImage.sprite = data != null ? data.image : null;
+            }
+        }
+    }
+
+    public class InputField : Selectable
+    {
+        public enum ContentType
+        {
+            Standard = 0,
+            Autocorrected = 1,
+            IntegerNumber = 2,
+            DecimalNumber = 3,
+            Alphanumeric = 4,
+            Name = 5,
+            EmailAddress = 6,
+            Password = 7,
+            Pin = 8,
+            Custom = 9
+        }
+
+        public enum InputType
+        {
+            Standard = 0,
+            AutoCorrect = 1,
+            Password = 2
+        }
+
+        public enum LineType
+        {
+            SingleLine = 0,
+            MultiLineSubmit = 1,
+            MultiLineNewline = 2
+        }
+
+        public delegate char OnValidateInput(string text, int charIndex, char addedChar);
+
+        [Serializable]
+        public class OnChangeEvent : UnityEvent<string>
+        {
+        }
+
+        [Serializable]
+        public class SubmitEvent : UnityEvent<string>
+        {
+        }
+
+        public OnChangeEvent onValueChanged = new OnChangeEvent();
+        public SubmitEvent onEndEdit = new SubmitEvent();
+        public OnValidateInput onValidateInput;
+        public int characterLimit;
+        public ContentType contentType;
+        public InputType inputType;
+        public LineType lineType;
+        public Text textComponent;
+        public Graphic placeholder;
+        private string m_Text = string.Empty;
+
+        // Cut to characterLimit; raises onValueChanged when it changes and shows the text in textComponent.
+        public string text
+        {
+            get { return m_Text; }
+            set
+            {
+                string v = value ?? string.Empty;
+                if (characterLimit > 0 && v.Length > characterLimit)
+                {
+                    v = v.Substring(0, characterLimit);
+                }
+                if (v == m_Text)
+                {
+                    return;
+                }
+                m_Text = v;
+                if (textComponent != null)
+                {
+                    bool hidden = contentType == ContentType.Password || contentType == ContentType.Pin || inputType == InputType.Password;
+                    textComponent.text = hidden ? new string('*', m_Text.Length) : m_Text;
+                }
+                onValueChanged.Invoke(m_Text);
+            }
+        }
+    }
+}

@@ -1,0 +1,34 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Each test starts from an emptied world with the example's scenes and assets registered.</summary>
+public abstract class World
+{
+    static World()
+    {
+        string folder = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
+        Directory.CreateDirectory(folder);
+        Environment.SetEnvironmentVariable("GAME_PERSISTENT_DATA_PATH", folder);
+        Scenes.Register();
+    }
+
+    protected World()
+    {
+        Engine.Reset();
+    }
+
+    /// <summary>Runs a command of the start, as `dotnet run --project example` reads it.</summary>
+    protected static string Do(params string[] commands)
+    {
+        StringWriter output = new StringWriter();
+        foreach (string command in commands)
+        {
+            Host.Command(command, output);
+        }
+        return output.ToString();
+    }
+}
