@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
@@ -38,7 +39,9 @@ public static partial class Scenes
         door.GetComponent<BoxCollider>().center = new Vector3(0f, 1.5f, 0f);
         NavMeshObstacle obstacle = door.AddComponent<NavMeshObstacle>();
         obstacle.size = new Vector3(4f, 3f, 0.5f);
+        door.AddComponent<OcclusionPortal>();
         InteractionTarget_Door target = door.AddComponent<InteractionTarget_Door>();
+        target.onInteract = new UnityEvent();
         Set(target, "_isLocked", !arena);
         target.CallDelay = 1f;
         target.speed = 1f;
