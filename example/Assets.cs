@@ -35,12 +35,13 @@ public static partial class Scenes
             Engine.RegisterAsset("New2_Fat_Light/Zombie_" + kind, Zombie("Zombie_" + kind));
         }
 
-        // One prefab a row of the weapon table, found by its SKU; the medkit has no row.
+        // One prefab a row of the weapon table, found by its SKU; the medkit has no row. The free
+        // iron and optical sights are parts of the guns' models (Sight_*), not prefabs of their own.
         string[] lines = Resources.Load<TextAsset>("Weapons").text.Split('\n');
         for (int i = 1; i < lines.Length; i++)
         {
             string[] cells = lines[i].Split(',');
-            if (cells.Length > 11)
+            if (cells.Length > 11 && cells[11].Trim() != "scope_iron" && cells[11].Trim() != "scope_optical")
             {
                 RegisterWeapon(cells[0].Trim(), cells[5].Trim(), (IAPid)Enum.Parse(typeof(IAPid), cells[11].Trim()));
             }
@@ -241,6 +242,7 @@ public static partial class Scenes
 
         NavMeshAgent agent = root.AddComponent<NavMeshAgent>();
         agent.speed = 5f;
+        agent.stoppingDistance = 1f;
         Animator animator = root.AddComponent<Animator>();
         animator.runtimeAnimatorController = new RuntimeAnimatorController();
         string[] clips = { "Idle0", "Idle1", "Idle2", "IdleThinking", "Walk0", "Walk1", "Walk2", "Walk3", "Walk4", "HitL", "HitR", "Death0", "Death1", "Death2", "Attack0", "Attack1", "Attack2", "FallDown", "EatIntro", "DieCrawl" };
@@ -265,6 +267,7 @@ public static partial class Scenes
     static GameObject Zone<T>(GameObject part, PhysicMaterial material) where T : Collider
     {
         part.AddComponent<T>().sharedMaterial = material;
+        part.tag = "Enemy";
         return part;
     }
 }

@@ -59,8 +59,6 @@ public static partial class Scenes
         SpawnArea hall = Area("AreaHall", new Vector3(0f, 1.5f, 55f), new Vector3(20f, 3f, 50f), new Vector3(-5f, 0.5f, 40f), new Vector3(5f, 0.5f, 50f), new Vector3(0f, 0.5f, 65f), new Vector3(-4f, 0.5f, 75f));
         near.Neighbors.Add(hall);
         hall.Neighbors.Add(near);
-        near.ActivationList.AddRange(new[] { near, hall });
-        hall.ActivationList.AddRange(new[] { hall, near });
         // Added after the points, as its Awake rates them by their distance from the start.
         new GameObject("AIDirector").AddComponent<AIDirector>();
 
@@ -70,6 +68,17 @@ public static partial class Scenes
         Crate("AmmoCrate", new Vector3(-3f, 0.5f, 8f), Weapon.AmmoType.RifleAmmo);
         Crate("MedkitCrate", new Vector3(-3f, 0.5f, 12f), Weapon.AmmoType.Medkits);
         Crate("BatteryCrate", new Vector3(3f, 0.5f, 12f), Weapon.AmmoType.Batteries);
+
+        // Beyond the door, a load hanging over the boss: usable once the story's script enables it.
+        GameObject boss = new GameObject("Boss");
+        boss.transform.position = new Vector3(0f, 0f, 46f);
+        boss.AddComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController();
+        GameObject load = Trigger("Load", new Vector3(0f, 1.5f, 42f), new Vector3(3f, 3f, 3f), Layers.IgnoreRaycast);
+        load.AddComponent<Rigidbody>().isKinematic = true;
+        InteractionTarget_PhysicsControl drop = load.AddComponent<InteractionTarget_PhysicsControl>();
+        drop.InteractableByDefault = false;
+        drop.text = "Drop";
+        drop.BossAnimator = boss.GetComponent<Animator>();
 
         if (arena)
         {

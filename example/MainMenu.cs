@@ -44,6 +44,7 @@ public static partial class Scenes
         AddButton(gpgButtons, "GPG_Info", "<Info>", Signal.GPG_ShowInfo);
         GameObject account = AddButton(gpgButtons, "Account", "<Account>");
         AddButton(gpgButtons, "Reconnect", "<Reconnect>", Signal.Reconnect);
+        OnClick(AddButton(gpgButtons, "LinkGooglePlay", "<Link GPG>"), () => Singleton<RuntimeUIManager>.GetInstance().LinkGPG());
         GameObject gpgInfo = Panel(mainUI, "GPG_InfoPanel");
         Label(gpgInfo, "Text", "<GPG info>");
         OnClick(AddButton(gpgInfo, "CloseInfo", "<Back>"), () => gpgInfo.SetActive(false));

@@ -69,7 +69,15 @@ public static class Host
                 break;
             case "axis":
                 string[] axis = rest.Split(' ');
-                Input.SetAxis(axis[0], float.Parse(axis[1], System.Globalization.CultureInfo.InvariantCulture));
+                float x = float.Parse(axis[1], System.Globalization.CultureInfo.InvariantCulture);
+                float y = axis.Length > 2 ? float.Parse(axis[2], System.Globalization.CultureInfo.InvariantCulture) : 0f;
+                // On a joystick a touch is held at its centre + (X, Y) × its radius; 0 0 lifts it.
+                GameObject stick = FindActive(axis[0]);
+                Joystick joystick = stick != null ? stick.GetComponent<Joystick>() : null;
+                if (stick == null || !UIHost.Drag(stick, new Vector2(x, y) * (joystick != null ? joystick.radius : 1f)))
+                {
+                    Input.SetAxis(axis[0], x);
+                }
                 break;
             case "key":
                 string[] key = rest.Split(' ');

@@ -34,8 +34,8 @@ public class AI_Agent : MonoBehaviour
         new FieldOfView { Distance = 6f, isHear = true, Angle = 360f }
     };
 
-    public float AttackRange = 1.5f;
-    public float AttackRangeTolerance = 1.2f;
+    public float AttackRange = 2f;
+    public float AttackRangeTolerance = 1.5f;
 
     public List<Transform> Waypoints = new List<Transform>();
     public bool Patrol;

@@ -44,9 +44,12 @@ public class InteractionManager : Singleton<InteractionManager>, IDestroyable
         ShowButton = false;
     }
 
+    /// <summary>
+    /// A target that is not interactable right now (a door during its call) is kept but not used.
+    /// </summary>
     public void Interact()
     {
-        if (Target == null || Filling != null)
+        if (Target == null || Filling != null || !Target.Interactable)
             return;
 
         if (TimeToFill <= 0)

@@ -64,6 +64,11 @@ private IEnumerator StartIE()
         EffectManager.GetInstance();
         EffectManager.GetInstance().PrewarmEffects();
         Dispather.GetInstance().Respawner.Init();
+        if (Levels_Manager.GetInstance().currentLevel.isArena)
+        {
+            Dispather.GetInstance().Respawner.ArenaOn();
+            Dispather.GetInstance().Respawner.StartSpawn();
+        }
         GC.Collect();
         yield return new WaitForSeconds(1);
         isLoaded = true;

@@ -30,7 +30,7 @@ public class NewAI : Singleton<NewAI>
 
         // The search is from the end, so the highest free slot is reused. A result of 0 or -1
         // falls through to appending.
-        var i = AIUnits.FindLastIndex(query => query.go == null);
+        var i = AIUnits.FindLastIndex(query => query != null && query.go == null);
         if (i > 0)
         {
             AIUnits[i] = new AIUnit(unit, unit.GetComponent<Animator>(), unit.GetComponent<NavMeshAgent>(),

@@ -26,7 +26,7 @@ public class RuntimeMonoUIShop : RuntimeUIMonoShopCommon
     /// Holds the category the item list was last built for. FillData uses it to skip rebuilding the
     /// scroll list when only the selection changed.
     /// </summary>
-    private Weapon.WeaponClassType LastCategory;
+    private Weapon.WeaponClassType LastCategory = (Weapon.WeaponClassType)(-1);
 
     private Transform ItemList;
 

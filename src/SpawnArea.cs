@@ -130,6 +130,7 @@ public class SpawnArea : MonoBehaviour
         if (!(other is CapsuleCollider)) return;
 
         if (!inited) Init();
+        FillList(this, 0, ref ActivationList, ref DeactivationList);
 
         bool FastSpawn = Dispather.GetInstance().Respawner.IsSpawn;
 

@@ -36,6 +36,8 @@ public class UnityShop : SingletonShop<UnityShop>, IStoreListener
     static IExtensionProvider m_StoreExtensionProvider; // The store-specific Purchasing subsystems.
 
     public System.Action OnInitSuccess;
+    // The failure callback of the purchase in flight, handed on when the store answers it failed.
+    private Action PurchaseFailed;
 
     private Regex validator = new Regex("\\w{3}.(\\d{4}-){3}\\d{5}");
 
@@ -80,6 +82,8 @@ public class UnityShop : SingletonShop<UnityShop>, IStoreListener
         if (i.hasReceipt)
             m_StoreController.ConfirmPendingPurchase(i);
         Singleton<Dispather>.GetInstance().Logger.WriteLog(string.Format("OnPurchaseFailed: FAIL. Product: '{0}', PurchaseFailureReason: {1}", i.definition.storeSpecificId, p));
+        if (PurchaseFailed != null)
+            PurchaseFailed();
     }
 
     public void OnInitialized(IStoreController controller, IExtensionProvider extensions)
@@ -105,6 +109,7 @@ public class UnityShop : SingletonShop<UnityShop>, IStoreListener
         {
             Purchased += onSuccess;
         }
+        PurchaseFailed = onFailed;
 
         if (IsInitialized())
         {

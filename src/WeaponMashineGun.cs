@@ -57,7 +57,7 @@ public class WeaponMashineGun : Weapon
 		{
 			// A partly full clip only takes the missing rounds, and ammo drops by no more than
 			// that.
-			count = this.ClipSize - this.Clip;
+			count = Mathf.Min(this.ClipSize - this.Clip, count);
 			// Example: clip 30 of 100 with 100 in reserve loads 70 and removes 70 from Ammo.
 			AmmoDecrement = Mathf.Min(count, AmmoDecrement);
 		}

@@ -54,7 +54,7 @@ public class WeaponPistol : Weapon
 		// decrement.
 		if (this.Clip > 0)
 		{
-			count = this.ClipSize - this.Clip;
+			count = Mathf.Min(this.ClipSize - this.Clip, count);
 			AmmoDecrement = Mathf.Min(count, AmmoDecrement);
 		}
 		this.Clip += count;

@@ -53,7 +53,7 @@ public class WeaponRifle : Weapon
 	{
 		if (this.Clip > 0)
 		{
-			count = this.ClipSize - this.Clip;
+			count = Mathf.Min(this.ClipSize - this.Clip, count);
 			AmmoDecrement = Mathf.Min(count, AmmoDecrement);
 		}
 		this.Clip += count;

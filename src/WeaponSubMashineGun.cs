@@ -61,7 +61,7 @@ public class WeaponSubMashineGun : Weapon
 	{
 		if (this.Clip > 0)
 		{
-			count = this.ClipSize - this.Clip;
+			count = Mathf.Min(this.ClipSize - this.Clip, count);
 			AmmoDecrement = Mathf.Min(count, AmmoDecrement);
 		}
 		this.Clip += count;

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Advertisements (Unity Ads): an ad is always loaded; a shown ad finishes after one second of unscaled time.
+// Stand-in for UnityEngine.Advertisements (Unity Ads): an ad is always loaded; a shown ad ends after one second of unscaled time, finished unless a test set another result.
 using System;
 using Standins;
 
@@ -19,6 +19,9 @@ namespace UnityEngine.Advertisements
     public static class Advertisement
     {
         private const float AdSeconds = 1f;
+
+        // Test-facing: how the next shown ads end (a viewer who skips or a failed show).
+        public static ShowResult TestResult = ShowResult.Finished;
 
         public static bool IsReady()
         {
@@ -42,7 +45,7 @@ namespace UnityEngine.Advertisements
             ServiceRunner.Post(AdSeconds, () =>
             {
                 if (callback != null)
-                    callback(ShowResult.Finished);
+                    callback(TestResult);
             });
         }
     }

@@ -46,6 +46,55 @@ namespace UnityEngine.UI
             return handled;
         }
 
+        private static readonly Dictionary<GameObject, PointerEventData> touches = new Dictionary<GameObject, PointerEventData>();
+
+        // A held touch: the first call presses at go's centre, each call drags to centre + offset;
+        // a zero offset lifts it (pointer up, end drag). False when go handles no drag.
+        public static bool Drag(GameObject go, Vector2 offset)
+        {
+            if (go == null || !go.activeInHierarchy || Handlers<IDragHandler>(go).Count == 0)
+            {
+                return false;
+            }
+            PointerEventData data;
+            if (!touches.TryGetValue(go, out data))
+            {
+                if (offset == Vector2.zero)
+                {
+                    return true;
+                }
+                data = new PointerEventData(EventSystem.current);
+                data.position = go.transform.position;
+                data.pressPosition = data.position;
+                touches[go] = data;
+                foreach (IPointerDownHandler h in Handlers<IPointerDownHandler>(go))
+                {
+                    h.OnPointerDown(data);
+                }
+            }
+            Vector2 to = data.pressPosition + offset;
+            data.delta = to - data.position;
+            data.position = to;
+            if (offset == Vector2.zero)
+            {
+                touches.Remove(go);
+                foreach (IPointerUpHandler h in Handlers<IPointerUpHandler>(go))
+                {
+                    h.OnPointerUp(data);
+                }
+                foreach (IEndDragHandler h in Handlers<IEndDragHandler>(go))
+                {
+                    h.OnEndDrag(data);
+                }
+                return true;
+            }
+            foreach (IDragHandler h in Handlers<IDragHandler>(go))
+            {
+                h.OnDrag(data);
+            }
+            return true;
+        }
+
         // A user's entry on a Slider, Scrollbar, InputField (typed character by character, then
         // ended), Dropdown (index or option text) or Toggle; false when go has none of them, it is
         // inactive or not interactable, or the value does not parse.

@@ -1,0 +1,158 @@
+using System.Collections.Generic;
+using System.Linq;
+using Smooth.Pools;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class ZombieTests : World
+{
+    public ZombieTests()
+    {
+        DropDestroyedZombies();
+        // Auto fire would shoot zombies in view by itself: off, as the settings screen sets it.
+        PlayerBinaryDataManager.SettingsData.AutoFire = false;
+    }
+
+    // Pools statics survive Engine.Reset() as in Unity, still holding the zombies the reset
+    // destroyed (they were DontDestroyOnLoad): drop those so the pools create live ones.
+    static void DropDestroyedZombies()
+    {
+        foreach (Pool<GameObject> pool in Pools.Enemies.EnemyPools)
+        {
+            GameObject zombie;
+            do
+            {
+                zombie = pool.Borrow();
+            } while (zombie == null);
+            pool.Release(zombie);
+        }
+    }
+
+    // Menu -> New game -> Play, behind the licence check (it runs mid-splash and requests the
+    // quit, which the test host does not act on); the opening dialogue is closed with Next and OK,
+    // and the level script's StartSpawn step starts the respawner.
+    static void PlayFirstLevel()
+    {
+        SceneManager.LoadScene("_MainMenu");
+        Do("wait 5", "click NewGame", "wait 1", "click StartButton", "wait 5", "click Next", "wait 1", "click OK", "wait 1");
+    }
+
+    static void PlayArena()
+    {
+        SceneManager.LoadScene("_MainMenu");
+        Do("wait 5", "click ArenaSelect", "wait 1", "click Level(Clone)", "wait 3");
+    }
+
+    static AI_Agent_Enemy[] Zombies()
+    {
+        return Object.FindObjectsOfType<AI_Agent_Enemy>();
+    }
+
+    static void Kill(AI_Agent_Enemy zombie)
+    {
+        // As a weapon's shot does: "Hit" on the collider it hit, here the head.
+        zombie.transform.Find("Pelvis/Head").SendMessage("Hit", 10);
+    }
+
+    [Fact]
+    public void StoryLevelSpawnsHiddenZombiesWithinEachPointsLimit()
+    {
+        PlayFirstLevel();
+        Assert.True(Dispather.GetInstance().Respawner.IsSpawn);
+        Do("wait 10");
+
+        SpawnPoint[] points = Object.FindObjectsOfType<SpawnPoint>();
+        Assert.NotEmpty(Zombies());
+        Assert.True(Zombies().Length <= 15);
+        Assert.All(points, point => Assert.InRange(point.spawned, 0, point.spawnlimit));
+        Assert.All(Zombies(), zombie => Assert.Contains(zombie.point, points));
+
+        // Killed zombies leave room under the cap, but a point never spawns past its limit: the
+        // level holds as many zombies as its points' limits add up to.
+        for (int round = 0; round < 8; round++)
+        {
+            foreach (AI_Agent_Enemy zombie in Zombies().Where(z => z.Health > 0))
+            {
+                Kill(zombie);
+            }
+            Do("wait 7");
+        }
+        Assert.Equal(points.Sum(point => point.spawnlimit), StatisticsManager.Instance.Kills);
+        Assert.Empty(Zombies());
+    }
+
+    // Walks the player past the barricade into the hall, where zombies see or hear him.
+    static void WalkIntoTheHall(int seconds)
+    {
+        Do("axis MoveJoystick 0 1", "wait 6", "axis MoveJoystick 0 0", "wait " + seconds);
+    }
+
+    [Fact]
+    public void ZombieChasesOnlyThePlayerItSeesAndBitesHim()
+    {
+        PlayFirstLevel();
+        Do("wait 10");
+        // Behind the barricade and the wall, out of sight and hearing: nobody chases.
+        Assert.All(Zombies(), zombie => Assert.Null(zombie.CurrentTarget));
+
+        WalkIntoTheHall(4);
+        GameObject player = Camera.main.gameObject;
+        Assert.Contains(Zombies(), zombie => zombie.CurrentTarget == player);
+        Assert.True(StatisticsManager.Instance.Bites > 0);
+        Assert.True(player.GetComponent<Agent_Human>().Health < 100);
+    }
+
+    [Fact]
+    public void HitZombieDiesIsCountedOnceAndGoesBackToItsPool()
+    {
+        PlayFirstLevel();
+        Do("wait 10");
+        WalkIntoTheHall(1);
+        AI_Agent_Enemy biter = Zombies().First(zombie => zombie.CurrentTarget != null);
+        biter.transform.Find("Pelvis/Spine").SendMessage("Hit", 40);
+        Assert.Equal(60, biter.Health);
+
+        Kill(biter);
+        Do("wait 0.1");
+        Assert.Equal(NewAI.AIUnitState.Dead, biter.GetUnit().State);
+        Kill(biter);
+        Assert.Equal(1, StatisticsManager.Instance.Kills);
+        Assert.Equal(1, StatisticsManager.Instance.HeadShots);
+
+        // The others that come at the player fall too, while the body waits out its corpse time
+        // and goes back to its pool once: it leaves its point's list, and a zombie taken out
+        // again (once, at one point) starts alive.
+        int killed = 1;
+        for (int i = 0; i < 12; i++)
+        {
+            foreach (AI_Agent_Enemy zombie in Zombies().Where(z => z.Health > 0 && z.CurrentTarget != null))
+            {
+                Kill(zombie);
+                killed++;
+            }
+            Do("wait 0.5");
+        }
+        Assert.Equal(killed, StatisticsManager.Instance.Kills);
+        Assert.True(Camera.main.GetComponent<Agent_Human>().Health > 0);
+        Assert.InRange(Object.FindObjectsOfType<SpawnPoint>().SelectMany(point => point.Spawned).Count(zombie => zombie == biter), 0, 1);
+        Assert.True(!biter.gameObject.activeSelf || biter.Health == 100);
+        Assert.True(Zombies().Length <= 15);
+    }
+
+    [Fact]
+    public void ArenaSendsEveryZombieAfterThePlayerAndKeepsScoreAndTime()
+    {
+        PlayArena();
+        Do("wait 2");
+        GameObject player = Camera.main.gameObject;
+        Assert.True(Dispather.GetInstance().Respawner.ArenaMode);
+        Assert.NotEmpty(Zombies());
+        Assert.All(Zombies(), zombie => Assert.Same(player, zombie.CurrentTarget));
+
+        Do("wait 30");
+        string screen = Do("screen");
+        Assert.Contains("GameOverPanel", screen);
+        Assert.Matches("Kills 0\\s+Shots 0\\s+Hits 0\\s+Headshots 0\\s+Bites \\d+\\s+Time [1-9]", screen);
+    }
+}
