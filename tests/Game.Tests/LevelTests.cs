@@ -10,10 +10,7 @@ public class LevelTests : World
 {
     public LevelTests()
     {
-        // PlayerBinaryDataManager keeps the loaded save data in a static field, which survives
-        // the reset as in Unity: drop it so each test starts from a fresh install's save data.
-        PlayerBinaryDataManager.Prefs = null;
-        // So do the effect pools (Pools.Effects): drop the effects an earlier test's world took
+        // The effect pools (Pools.Effects) survive the reset as in Unity: drop the effects an earlier test's world took
         // with it, leaving live ones as a fresh start has.
         foreach (Smooth.Pools.Pool<GameObject> pool in Pools.Effects.EffectPools)
         {

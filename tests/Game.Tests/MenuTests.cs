@@ -8,21 +8,8 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-public class MenuTests : World, System.IDisposable
+public class MenuTests : World
 {
-    // The next test class finds the game's static store as on a first start, not this test's data.
-    public void Dispose()
-    {
-        PlayerBinaryDataManager.Prefs = null;
-    }
-
-    // PlayerBinaryDataManager.Prefs is a static of the game and survives Engine.Reset(); the reset
-    // emptied the save folder, so dropping it makes this a first start (ConvertPrefs runs).
-    static void FirstStart()
-    {
-        PlayerBinaryDataManager.Prefs = null;
-    }
-
     // Loads the menu as the start does and steps past the splash (the licence check asks to quit
     // there; the test host goes on). Intro.showen is static: a later load in this process skips
     // the fade, as a second menu load in Unity does.
@@ -95,7 +82,6 @@ public class MenuTests : World, System.IDisposable
     [Fact]
     public void MenuListsLevelsAndArenasOpensLinksInfoAndExit()
     {
-        FirstStart();
         Menu();
         Do("click LevelSelect");
         string levels = Do("screen");
@@ -125,7 +111,6 @@ public class MenuTests : World, System.IDisposable
     [Fact]
     public void EquipSavesWeaponsSightAndAttachmentAndPlayStartsTheFirstLevel()
     {
-        FirstStart();
         Catalogue(10000, "weapon_p_m1911", "weapon_ar_ak47", "scope_cp70301", "attachment_silencer");
         Menu();
         foreach (string sku in new[] { "weapon_p_m1911", "weapon_ar_ak47", "scope_cp70301", "attachment_silencer" })
@@ -155,7 +140,6 @@ public class MenuTests : World, System.IDisposable
     [Fact]
     public void ShopShowsStatsBuysEquipsAndReturnsToMenuOrEquip()
     {
-        FirstStart();
         Catalogue(5000, "weapon_ar_ak47", "attachment_silencer");
         Menu();
         Do("click Shop", "wait 1");
@@ -195,7 +179,6 @@ public class MenuTests : World, System.IDisposable
     [Fact]
     public void SettingsChangeTheGameAndAreKept()
     {
-        FirstStart();
         Menu();
         Do("click Settings", "wait 1");
         Do("set Slider#1 2", "set Toggle#1 on", "set Slider#2 -10", "set Slider#3 -5", "set Slider#4 2");
@@ -220,7 +203,6 @@ public class MenuTests : World, System.IDisposable
     [Fact]
     public void SaveDataIsWrittenEncryptedAndReadBackOnTheNextStart()
     {
-        FirstStart();
         Menu();
         Do("click Settings", "wait 1", "set Slider#2 -12", "click CloseSettings");
         Do("click NewGame", "wait 1", "click StartButton", "wait 1");
@@ -240,7 +222,6 @@ public class MenuTests : World, System.IDisposable
     [Fact]
     public void FirstStartMovesOldPlayerPrefsAndClearsThem()
     {
-        FirstStart();
         PlayerPrefs.SetFloat("SoundLevel", -7f);
         PlayerPrefs.SetInt("AutoFire", 0);
         PlayerPrefs.SetInt("XP", 1234);
@@ -257,7 +238,6 @@ public class MenuTests : World, System.IDisposable
     [Fact]
     public void UnownedEquippedWeaponFallsBackToTheDefault()
     {
-        FirstStart();
         PlayerBinaryDataManager.WeaponsData.HeavyWeapon = "weapon_ar_ak47";
         Menu();
         Do("click NewGame", "wait 1");
@@ -272,7 +252,6 @@ public class MenuTests : World, System.IDisposable
     [Fact]
     public void LockedLevelStaysLockedUntilThePreviousIsDoneAndContinueResumesTheLast()
     {
-        FirstStart();
         Menu();
         Do("click LevelSelect");
         Do("click " + Id(Find("Level(Clone)", "Level 2")), "wait 1");

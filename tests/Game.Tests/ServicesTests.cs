@@ -21,9 +21,8 @@ public class ServicesTests : World
 
     public ServicesTests()
     {
-        // The save data and the store controller are static fields of the game's own classes and
-        // survive Engine.Reset as in Unity; each test here starts as a fresh install.
-        PlayerBinaryDataManager.Prefs = null;
+        // The store controller is a static field of the game's own class and survives
+        // Engine.Reset as in Unity; each test here starts as a fresh install.
         typeof(UnityShop).GetField("m_StoreController", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         Application.logMessageReceived += (text, trace, type) => logs.Add(text);
     }

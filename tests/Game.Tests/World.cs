@@ -19,6 +19,8 @@ public abstract class World
     protected World()
     {
         Engine.Reset();
+        // A fresh install: the game's static save cache outlives the reset, as in Unity, so drop it.
+        PlayerBinaryDataManager.Prefs = null;
     }
 
     /// <summary>Runs a command of the start, as `dotnet run --project example` reads it.</summary>

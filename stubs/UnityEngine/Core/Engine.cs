@@ -22,6 +22,7 @@ namespace UnityEngine
             SceneManager.Reset();
             Time.Reset();
             Input.EngineReset();
+            Random.EngineReset();
             Physics.EngineReset();
             PlayerPrefs.Reset();
             Application.Reset();

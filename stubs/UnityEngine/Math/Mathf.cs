@@ -80,6 +80,12 @@ namespace UnityEngine
     {
         private static System.Random generator = new System.Random();
 
+        // A reset world draws the same numbers each time, so a run from a reset repeats.
+        internal static void EngineReset()
+        {
+            generator = new System.Random(1);
+        }
+
         public static float value { get { return (float)generator.NextDouble(); } }
 
         public static float Range(float min, float max)
