@@ -87,6 +87,12 @@ public class Agent_Human : AI_Agent
 
 	private void OnDestroy()
 	{
+		// The AI outlives the level: the player leaves its targets with the level's scene.
+		NewAI ai = FindObjectOfType<NewAI>();
+		if (ai != null)
+		{
+			ai.RemoveNeutralUnit(gameObject);
+		}
 		if (signals == null)
 		{
 			return;

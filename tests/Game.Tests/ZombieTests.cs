@@ -155,4 +155,18 @@ public class ZombieTests : World
         Assert.Contains("GameOverPanel", screen);
         Assert.Matches("Kills 0\\s+Shots 0\\s+Hits 0\\s+Headshots 0\\s+Bites \\d+\\s+Time [1-9]", screen);
     }
+
+    [Fact]
+    public void ZombiesOfTheNextLevelChaseTheNewPlayer()
+    {
+        PlayFirstLevel();
+        Dispather.GetInstance().Signal.Dispatch(Signal.G_LevelComplete);
+        Do("wait 1", "click NextLevel", "wait 5", "click Next", "wait 1", "click OK", "wait 1");
+        WalkIntoTheHall(10);
+
+        // The AI outlives the level; the first level's player left its targets with his scene.
+        GameObject player = Camera.main.gameObject;
+        Assert.Same(player, Assert.Single(NewAI.GetInstance().AITargets).go);
+        Assert.Contains(Zombies(), zombie => zombie.CurrentTarget == player);
+    }
 }
