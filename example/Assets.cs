@@ -12,7 +12,7 @@ public static partial class Scenes
         Mixer = new AudioMixer();
         Mixer.name = "Mixer";
         Engine.RegisterAsset("Audio/Mixer", Mixer);
-        foreach (string group in new[] { "Master", "Music", "Effects", "ZombiesSound", "Layer1", "Layer2" })
+        foreach (string group in new[] { "Master", "Music", "Effects", "ZombiesSound" })
         {
             Engine.RegisterAsset("Audio/" + group, new AudioMixerGroup(group, Mixer));
         }
@@ -23,7 +23,7 @@ public static partial class Scenes
             Engine.RegisterAsset("LevelIcons/" + icon, Blank<Sprite>(icon));
         }
 
-        foreach (string effect in new[] { "Default_10_1", "Concrete_10_1", "Metal_10_1", "Wood_10_1", "Flesh_20_1", "Arrow_10_1", "Grenade_3_1" })
+        foreach (string effect in new[] { "Default_10_1", "Flesh_20_1", "Arrow_10_1", "Grenade_3_1" })
         {
             GameObject vfx = Engine.NewPrefab(effect);
             vfx.AddComponent<ParticleSystem>();
@@ -132,7 +132,6 @@ public static partial class Scenes
                 WeaponProjectile thrower = root.AddComponent<WeaponProjectile>();
                 bool grenade = sku == IAPid.defaultGrenade;
                 thrower.Projectile = new PhysicMaterial(grenade ? "Grenade" : "Arrow");
-                thrower.Emitter = muzzle.transform;
                 ammo = grenade ? Weapon.AmmoType.Grenades : Weapon.AmmoType.Arrows;
                 weapon = thrower;
                 break;

@@ -161,7 +161,6 @@ public static partial class Scenes
         GameObject camera = Child(player, "Main Camera", new Vector3(0f, 1.6f, 0f));
         camera.tag = "MainCamera";
         camera.AddComponent<Camera>();
-        camera.AddComponent<AudioListener>();
         camera.AddComponent<AudioSource>();
         GameObject gunCamera = Child(camera, "GunCamera", Vector3.zero);
         gunCamera.layer = Layers.Gun;
@@ -193,7 +192,6 @@ public static partial class Scenes
         Stick(inGame, "MoveJoystick", Joystick._ControllerType.Movement);
         Stick(inGame, "LookJoystick", Joystick._ControllerType.View);
         move.Crosshair = Panel(inGame, "Crosshair");
-        move.Crosshair.AddComponent<Image>();
         human.HealthText = Panel(inGame, "Health").AddComponent<Text>();
         human.AmmoText = Panel(inGame, "Ammo").AddComponent<Text>();
         flashlight.Progressbar = Panel(Panel(inGame, "Battery"), "BatteryFill").AddComponent<Image>();

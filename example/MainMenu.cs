@@ -13,7 +13,7 @@ public static partial class Scenes
 {
     static void MainMenu()
     {
-        GameObject camera = new GameObject("MenuCamera", typeof(Camera), typeof(AudioListener));
+        GameObject camera = new GameObject("MenuCamera", typeof(Camera));
         camera.tag = "MainCamera";
         new GameObject("EventSystem", typeof(EventSystem), typeof(StandaloneInputModule));
         Set(new GameObject("TimeController").AddComponent<TimeController>(), "Master", Mixer);
@@ -52,7 +52,6 @@ public static partial class Scenes
         GameObject levelSelect = Panel(mainUI, "LevelSelectPanel");
         GameObject list = Panel(levelSelect, "List");
         GameObject row = Panel(list, "Level");
-        row.AddComponent<Image>();
         Level level = row.AddComponent<Level>();
         level.Name = Label(row, "Name", "").GetComponent<TextMeshProUGUI>();
         level.Icon = Panel(row, "Icon").AddComponent<Image>();
@@ -100,7 +99,6 @@ public static partial class Scenes
         Intro splash = intro.AddComponent<Intro>();
         splash.LogoBack = Panel(intro, "LogoBack").AddComponent<Image>();
         splash.Logo = Panel(intro, "Logo").AddComponent<Image>();
-        splash.Logo.sprite = Blank<Sprite>("Logo");
 
         // The GameSparks login/registration canvas, opened by the Account button.
         GS_Canvas_Manager gs = gsCanvas.AddComponent<GS_Canvas_Manager>();
@@ -160,9 +158,7 @@ public static partial class Scenes
     {
         GameObject go = new GameObject(name, typeof(RectTransform));
         go.SetActive(false);
-        go.AddComponent<Canvas>().renderMode = RenderMode.ScreenSpaceOverlay;
-        go.AddComponent<CanvasScaler>();
-        go.AddComponent<GraphicRaycaster>();
+        go.AddComponent<Canvas>();
         return go;
     }
 
@@ -189,7 +185,6 @@ public static partial class Scenes
     static GameObject AddButton(GameObject parent, string name, string label, params Signal[] signals)
     {
         GameObject go = Panel(parent, name);
-        go.AddComponent<Image>();
         Button button = go.AddComponent<Button>();
         Label(go, "Label", label);
         if (signals.Length > 0)
@@ -209,7 +204,6 @@ public static partial class Scenes
     static InputField Field(GameObject parent, string name)
     {
         GameObject go = Panel(parent, name);
-        go.AddComponent<Image>();
         InputField field = go.AddComponent<InputField>();
         field.textComponent = Panel(go, "Text").AddComponent<Text>();
         return field;

@@ -11,7 +11,6 @@ public class InteractionManager : Singleton<InteractionManager>, IDestroyable
     public InteractionTarget Target;
     public string Prompt = "";
     public float TimeToFill;
-    public bool ShowButton;
 
     /// <summary>
     /// Progress of the current use, 0 to 1; it reaches 1 TimeToFill seconds after Interact.
@@ -26,7 +25,6 @@ public class InteractionManager : Singleton<InteractionManager>, IDestroyable
         Target = target;
         TimeToFill = timeToFill;
         Prompt = prompt;
-        ShowButton = showButton;
     }
 
     /// <summary>
@@ -41,7 +39,6 @@ public class InteractionManager : Singleton<InteractionManager>, IDestroyable
         Target = null;
         TimeToFill = 0;
         Prompt = "";
-        ShowButton = false;
     }
 
     /// <summary>

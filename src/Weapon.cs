@@ -117,7 +117,6 @@ public abstract class Weapon : MonoBehaviour
 	public int FireRate;
 	public float ReloadTime;
 	public float Weight;
-	public string Description;
 
 	public bool Reloading;
 	public bool isFiring;
@@ -265,7 +264,6 @@ public abstract class Weapon : MonoBehaviour
 			ReloadTime = ParseFloat(cells[9]);
 			Weight = ParseFloat(cells[10]);
 			GoogleIAPKey = (IAPid)Enum.Parse(typeof(IAPid), sku);
-			Description = cells.Length > 12 ? cells[12].Trim().Trim('"') : string.Empty;
 			return;
 		}
 		Debug.LogWarning("No weapon table row for " + WeaponName + " " + GoogleIAPKey);

@@ -104,21 +104,6 @@ namespace GameSparks.Api.Responses
             public _Achievement(IDictionary<string, object> data) : base(data)
             {
             }
-
-            public string ShortCode
-            {
-                get { return GetString("shortCode"); }
-            }
-
-            public string Name
-            {
-                get { return GetString("name"); }
-            }
-
-            public bool? Earned
-            {
-                get { return GetBoolean("earned"); }
-            }
         }
 
         public List<_Achievement> Achievements

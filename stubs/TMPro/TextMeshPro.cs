@@ -10,9 +10,7 @@ namespace TMPro
         TopLeft = 257,
         Top = 258,
         TopRight = 260,
-        Left = 513,
         Center = 514,
-        Right = 516,
         BottomLeft = 1025,
         Bottom = 1026,
         BottomRight = 1028,
@@ -24,17 +22,7 @@ namespace TMPro
     public enum TextOverflowModes
     {
         Overflow = 0,
-        Ellipsis = 1,
         Truncate = 3
-    }
-
-    [Flags]
-    public enum FontStyles
-    {
-        Normal = 0,
-        Bold = 1,
-        Italic = 2,
-        Underline = 4
     }
 
     public class TMP_FontAsset : ScriptableObject
@@ -49,9 +37,7 @@ namespace TMPro
         public float fontSizeMin = 18f;
         public float fontSizeMax = 72f;
         public bool enableAutoSizing;
-        public FontStyles fontStyle;
         public TextAlignmentOptions alignment = TextAlignmentOptions.TopLeft;
-        public TextOverflowModes overflowMode;
 
         public virtual string text
         {

@@ -45,11 +45,6 @@ namespace UnityEngine.Networking
         private readonly byte[] buffer;
         private int position;
 
-        public NetworkReader(byte[] buffer)
-        {
-            this.buffer = buffer;
-        }
-
         private ushort ReadUInt16()
         {
             ushort value = (ushort)(buffer[position] | (buffer[position + 1] << 8));

@@ -14,15 +14,9 @@ namespace UnityEngine
         Exception = 4
     }
 
-    public enum RuntimePlatform
-    {
-        Android = 11
-    }
-
     public enum NetworkReachability
     {
         NotReachable = 0,
-        ReachableViaCarrierDataNetwork = 1,
         ReachableViaLocalAreaNetwork = 2
     }
 
@@ -75,12 +69,6 @@ namespace UnityEngine
             s_Language = language;
         }
 
-        // Host-facing: the network state the game sees (reachable unless the host sets another).
-        public static void SetInternetReachability(NetworkReachability reachability)
-        {
-            s_Reachability = reachability;
-        }
-
         // Host-facing: true once the game called Quit(); the host ends the run.
         public static bool QuitRequested { get; private set; }
 
@@ -127,16 +115,6 @@ namespace UnityEngine
         public static SystemLanguage systemLanguage
         {
             get { return s_Language; }
-        }
-
-        public static RuntimePlatform platform
-        {
-            get { return RuntimePlatform.Android; }
-        }
-
-        public static bool isPlaying
-        {
-            get { return true; }
         }
 
         public static string version
@@ -209,11 +187,6 @@ namespace UnityEngine
         }
 
         public static void LogError(object message)
-        {
-            Write(message, LogType.Error, "");
-        }
-
-        public static void LogError(object message, Object context)
         {
             Write(message, LogType.Error, "");
         }

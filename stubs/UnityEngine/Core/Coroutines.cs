@@ -13,8 +13,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour m_Owner;
-        internal IEnumerator m_Routine;
-        internal string m_MethodName;
         internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
         internal object m_Wait;
         internal int m_WaitFrame;
@@ -38,84 +36,6 @@ namespace UnityEngine
 
     public sealed class WaitForEndOfFrame : YieldInstruction
     {
-    }
-
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-
-        public object Current
-        {
-            get { return null; }
-        }
-
-        public bool MoveNext()
-        {
-            return keepWaiting;
-        }
-
-        public virtual void Reset()
-        {
-        }
-    }
-
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        private float m_WaitUntil = -1f;
-
-        public WaitForSecondsRealtime(float time)
-        {
-            waitTime = time;
-        }
-
-        public float waitTime { get; set; }
-
-        public override bool keepWaiting
-        {
-            get
-            {
-                if (m_WaitUntil < 0f)
-                {
-                    m_WaitUntil = Time.realtimeSinceStartup + waitTime;
-                }
-                if (Time.realtimeSinceStartup < m_WaitUntil)
-                {
-                    return true;
-                }
-                m_WaitUntil = -1f;
-                return false;
-            }
-        }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        private readonly Func<bool> m_Predicate;
-
-        public WaitUntil(Func<bool> predicate)
-        {
-            m_Predicate = predicate;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return !m_Predicate(); }
-        }
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        private readonly Func<bool> m_Predicate;
-
-        public WaitWhile(Func<bool> predicate)
-        {
-            m_Predicate = predicate;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return m_Predicate(); }
-        }
     }
 
     internal static class Scheduler
@@ -153,8 +73,6 @@ namespace UnityEngine
             }
             Coroutine co = new Coroutine();
             co.m_Owner = owner;
-            co.m_Routine = routine;
-            co.m_MethodName = methodName;
             co.m_Stack.Push(routine);
             owner.m_Coroutines.Add(co);
             s_Coroutines.Add(co);
@@ -210,7 +128,7 @@ namespace UnityEngine
                 }
                 object y = top.Current;
                 IEnumerator nested = y as IEnumerator;
-                if (nested != null && !(y is CustomYieldInstruction))
+                if (nested != null)
                 {
                     co.m_Stack.Push(nested);
                     continue;
@@ -240,11 +158,6 @@ namespace UnityEngine
             if (w is WaitForSeconds)
             {
                 return Time.s_Time >= co.m_WaitUntil - 1e-6;
-            }
-            CustomYieldInstruction custom = w as CustomYieldInstruction;
-            if (custom != null)
-            {
-                return !custom.keepWaiting;
             }
             Coroutine inner = w as Coroutine;
             if (inner != null)
@@ -296,18 +209,6 @@ namespace UnityEngine
             e.Due = Time.s_Time + time;
             e.Rate = repeatRate;
             s_Invokes.Add(e);
-        }
-
-        internal static void CancelInvoke(MonoBehaviour owner, string methodName)
-        {
-            foreach (InvokeEntry e in s_Invokes)
-            {
-                if (e.Owner == owner && (methodName == null || e.Method == methodName))
-                {
-                    e.Cancelled = true;
-                }
-            }
-            s_Invokes.RemoveAll(e => e.Cancelled);
         }
 
         internal static bool IsInvoking(MonoBehaviour owner, string methodName)

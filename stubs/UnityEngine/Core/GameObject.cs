@@ -247,11 +247,6 @@ namespace UnityEngine
             return null;
         }
 
-        public Component GetComponentInChildren(Type type)
-        {
-            return GetComponentInChildren(type, false);
-        }
-
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
             return (T)(object)GetComponentInChildren(typeof(T), includeInactive);
@@ -342,19 +337,6 @@ namespace UnityEngine
             return null;
         }
 
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> list = new List<GameObject>();
-            foreach (GameObject go in World.LiveObjects())
-            {
-                if (go.m_Tag == tag && go.activeInHierarchy)
-                {
-                    list.Add(go);
-                }
-            }
-            return list.ToArray();
-        }
-
         public void SendMessage(string methodName)
         {
             World.SendMessage(this, methodName, null, SendMessageOptions.RequireReceiver, 0);
@@ -373,46 +355,6 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             World.SendMessage(this, methodName, value, options, 0);
-        }
-
-        public void BroadcastMessage(string methodName)
-        {
-            World.SendMessage(this, methodName, null, SendMessageOptions.RequireReceiver, 1);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter)
-        {
-            World.SendMessage(this, methodName, parameter, SendMessageOptions.RequireReceiver, 1);
-        }
-
-        public void BroadcastMessage(string methodName, SendMessageOptions options)
-        {
-            World.SendMessage(this, methodName, null, options, 1);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            World.SendMessage(this, methodName, parameter, options, 1);
-        }
-
-        public void SendMessageUpwards(string methodName)
-        {
-            World.SendMessage(this, methodName, null, SendMessageOptions.RequireReceiver, -1);
-        }
-
-        public void SendMessageUpwards(string methodName, object value)
-        {
-            World.SendMessage(this, methodName, value, SendMessageOptions.RequireReceiver, -1);
-        }
-
-        public void SendMessageUpwards(string methodName, SendMessageOptions options)
-        {
-            World.SendMessage(this, methodName, null, options, -1);
-        }
-
-        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-        {
-            World.SendMessage(this, methodName, value, options, -1);
         }
     }
 }

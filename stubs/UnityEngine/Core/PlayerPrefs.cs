@@ -63,11 +63,6 @@ namespace UnityEngine
             return v != null ? float.Parse(v, CultureInfo.InvariantCulture) : defaultValue;
         }
 
-        public static float GetFloat(string key)
-        {
-            return GetFloat(key, 0f);
-        }
-
         public static string GetString(string key, string defaultValue)
         {
             return Get(key, "s") ?? defaultValue;
@@ -88,22 +83,9 @@ namespace UnityEngine
             Set(key, "f", value.ToString("R", CultureInfo.InvariantCulture));
         }
 
-        public static void SetString(string key, string value)
-        {
-            Set(key, "s", value ?? "");
-        }
-
         public static bool HasKey(string key)
         {
             return Values.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            if (Values.Remove(key))
-            {
-                Save();
-            }
         }
 
         public static void DeleteAll()

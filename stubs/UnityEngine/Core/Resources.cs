@@ -48,10 +48,6 @@ namespace UnityEngine
 
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject
-        {
-            return (T)CreateInstance(typeof(T));
-        }
 
         public static ScriptableObject CreateInstance(Type type)
         {
@@ -120,17 +116,6 @@ namespace UnityEngine
         public static Object[] LoadAll(string path)
         {
             return LoadAll(path, typeof(Object));
-        }
-
-        public static T[] LoadAll<T>(string path) where T : Object
-        {
-            Object[] all = LoadAll(path, typeof(T));
-            T[] result = new T[all.Length];
-            for (int i = 0; i < all.Length; i++)
-            {
-                result[i] = (T)all[i];
-            }
-            return result;
         }
 
         // Everything registered at the path or under it as a folder, then the text files of that folder.

@@ -57,19 +57,11 @@ namespace UnityEngine.SceneManagement
 
     internal sealed class SceneData
     {
-        private static int s_NextHandle;
-
         public string name;
-        public int buildIndex;
-        public int handle;
-        public bool isLoaded;
 
-        public SceneData(string name, int buildIndex)
+        public SceneData(string name)
         {
             this.name = name;
-            this.buildIndex = buildIndex;
-            handle = ++s_NextHandle;
-            isLoaded = true;
         }
     }
 
@@ -85,29 +77,6 @@ namespace UnityEngine.SceneManagement
         public string name
         {
             get { return m_Data != null ? m_Data.name : null; }
-        }
-
-        public int buildIndex
-        {
-            get { return m_Data != null ? m_Data.buildIndex : -1; }
-        }
-
-        public bool isLoaded
-        {
-            get { return m_Data != null && m_Data.isLoaded; }
-        }
-
-        public GameObject[] GetRootGameObjects()
-        {
-            List<GameObject> roots = new List<GameObject>();
-            foreach (GameObject go in World.LiveObjects())
-            {
-                if (go.m_Scene == m_Data && go.m_Transform.m_Parent == null)
-                {
-                    roots.Add(go);
-                }
-            }
-            return roots.ToArray();
         }
     }
 
@@ -133,9 +102,9 @@ namespace UnityEngine.SceneManagement
             s_Loaded.Clear();
             s_Pending.Clear();
             s_PendingAsync.Clear();
-            s_Active = new SceneData("Untitled", -1);
+            s_Active = new SceneData("Untitled");
             s_Loaded.Add(s_Active);
-            s_DontDestroy = new SceneData("DontDestroyOnLoad", -1);
+            s_DontDestroy = new SceneData("DontDestroyOnLoad");
         }
 
         public static int sceneCount
@@ -163,16 +132,6 @@ namespace UnityEngine.SceneManagement
             Request(sceneName, -1, mode, false);
         }
 
-        public static void LoadScene(int sceneBuildIndex)
-        {
-            LoadScene(sceneBuildIndex, LoadSceneMode.Single);
-        }
-
-        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode)
-        {
-            Request(null, sceneBuildIndex, mode, false);
-        }
-
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
             return LoadSceneAsync(sceneName, LoadSceneMode.Single);
@@ -181,16 +140,6 @@ namespace UnityEngine.SceneManagement
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
         {
             return Request(sceneName, -1, mode, true);
-        }
-
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex)
-        {
-            return LoadSceneAsync(sceneBuildIndex, LoadSceneMode.Single);
-        }
-
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode)
-        {
-            return Request(null, sceneBuildIndex, mode, true);
         }
 
         // A synchronous load outside a frame happens at once; inside a frame it waits for the frame's end.
@@ -239,7 +188,7 @@ namespace UnityEngine.SceneManagement
             {
                 World.UnloadAllScenes();
             }
-            SceneData scene = new SceneData(sceneName, s_Registered.IndexOf(sceneName));
+            SceneData scene = new SceneData(sceneName);
             s_Loaded.Add(scene);
             if (mode == LoadSceneMode.Single)
             {

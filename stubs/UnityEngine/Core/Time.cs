@@ -36,11 +36,6 @@ namespace UnityEngine
             get { return s_InFixedStep ? s_FixedDeltaTime : s_DeltaTime; }
         }
 
-        public static float unscaledTime
-        {
-            get { return (float)s_UnscaledTime; }
-        }
-
         public static float unscaledDeltaTime
         {
             get { return s_UnscaledDeltaTime; }

@@ -321,10 +321,6 @@ namespace UnityEngine
                     DestroyNow(go);
                 }
             }
-            foreach (SceneData s in SceneManager.s_Loaded)
-            {
-                s.isLoaded = false;
-            }
             SceneManager.s_Loaded.Clear();
         }
 

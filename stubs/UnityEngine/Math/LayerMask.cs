@@ -34,14 +34,6 @@ namespace UnityEngine
             return n;
         }
 
-        public int value
-        {
-            get { return m_Mask; }
-            set { m_Mask = value; }
-        }
-
-        public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
-
         public static implicit operator LayerMask(int intVal)
         {
             LayerMask mask;
@@ -52,29 +44,6 @@ namespace UnityEngine
         public static int NameToLayer(string layerName)
         {
             return layerName == null ? -1 : Array.IndexOf(names, layerName);
-        }
-
-        public static string LayerToName(int layer)
-        {
-            if (layer < 0 || layer >= names.Length)
-            {
-                return "";
-            }
-            return names[layer] ?? "";
-        }
-
-        public static int GetMask(params string[] layerNames)
-        {
-            int mask = 0;
-            foreach (string layerName in layerNames)
-            {
-                int layer = NameToLayer(layerName);
-                if (layer != -1)
-                {
-                    mask |= 1 << layer;
-                }
-            }
-            return mask;
         }
     }
 }

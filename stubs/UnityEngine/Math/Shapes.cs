@@ -29,12 +29,6 @@ namespace UnityEngine
             this.center = center;
             extents = size * 0.5f;
         }
-
-        public Vector3 size
-        {
-            get { return extents * 2f; }
-            set { extents = value * 0.5f; }
-        }
     }
 
     public struct Ray

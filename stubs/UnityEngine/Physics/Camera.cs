@@ -7,9 +7,6 @@ namespace UnityEngine
     {
         private float m_FieldOfView = 60f;
         private float m_NearClipPlane = 0.3f;
-        private float m_FarClipPlane = 1000f;
-        private int m_CullingMask = -1;
-        private float m_Depth;
         private UnityEngine.Rendering.OpaqueSortMode m_OpaqueSortMode;
 
         public static Camera main
@@ -31,30 +28,6 @@ namespace UnityEngine
         {
             get { return m_FieldOfView; }
             set { m_FieldOfView = value; }
-        }
-
-        public float nearClipPlane
-        {
-            get { return m_NearClipPlane; }
-            set { m_NearClipPlane = value; }
-        }
-
-        public float farClipPlane
-        {
-            get { return m_FarClipPlane; }
-            set { m_FarClipPlane = value; }
-        }
-
-        public int cullingMask
-        {
-            get { return m_CullingMask; }
-            set { m_CullingMask = value; }
-        }
-
-        public float depth
-        {
-            get { return m_Depth; }
-            set { m_Depth = value; }
         }
 
         public UnityEngine.Rendering.OpaqueSortMode opaqueSortMode

@@ -17,9 +17,6 @@ namespace UnityEngine
 
     public enum CollisionFlags
     {
-        None = 0,
-        Sides = 1,
-        Above = 2,
         Below = 4
     }
 
@@ -45,22 +42,6 @@ namespace UnityEngine
         {
             get { return m_Material; }
             set { m_Material = value; }
-        }
-
-        public PhysicMaterial material
-        {
-            get { return m_Material; }
-            set { m_Material = value; }
-        }
-
-        public Rigidbody attachedRigidbody
-        {
-            get { return GetComponentInParent<Rigidbody>(); }
-        }
-
-        public Bounds bounds
-        {
-            get { return GetShape().GetBounds(); }
         }
 
         internal virtual Shape GetShape()
@@ -143,31 +124,11 @@ namespace UnityEngine
         public Vector3 center = Vector3.zero;
         public float radius = 0.5f;
         public float height = 2f;
-        private Vector3 m_Velocity;
-
-        public Vector3 velocity
-        {
-            get { return m_Velocity; }
-        }
-
-        public bool isGrounded
-        {
-            get { return true; }
-        }
 
         public CollisionFlags Move(Vector3 motion)
         {
             transform.position = transform.position + motion;
-            m_Velocity = Time.deltaTime > 0f ? motion / Time.deltaTime : Vector3.zero;
             return CollisionFlags.Below;
-        }
-
-        public bool SimpleMove(Vector3 speed)
-        {
-            speed.y = 0f;
-            transform.position = transform.position + speed * Time.deltaTime;
-            m_Velocity = speed;
-            return true;
         }
 
         internal override Shape GetShape()

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Input, KeyCode, Touch, TouchPhase and Screen (Unity engine): input is what the host set; Down/Up flags last for the frame after a change.
+// Stand-in for UnityEngine.Input, KeyCode and Screen (Unity engine): input is what the host set; Down/Up flags last for the frame after a change.
 using System;
 using System.Collections.Generic;
 
@@ -65,23 +65,6 @@ namespace UnityEngine
         Mouse2 = 325
     }
 
-    public enum TouchPhase
-    {
-        Began = 0,
-        Moved = 1,
-        Stationary = 2,
-        Ended = 3,
-        Canceled = 4
-    }
-
-    public struct Touch
-    {
-        public int fingerId { get; set; }
-        public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
-        public TouchPhase phase { get; set; }
-    }
-
     public static class Input
     {
         private static readonly Dictionary<string, float> s_Axes = new Dictionary<string, float>();
@@ -91,9 +74,6 @@ namespace UnityEngine
         private static readonly HashSet<KeyCode> s_Keys = new HashSet<KeyCode>();
         private static readonly HashSet<KeyCode> s_KeysDown = new HashSet<KeyCode>();
         private static readonly HashSet<KeyCode> s_KeysUp = new HashSet<KeyCode>();
-        private static Vector3 s_MousePosition;
-        private static Touch[] s_Touches = new Touch[0];
-        private static bool s_MultiTouchEnabled = true;
 
         public static float GetAxis(string axisName)
         {
@@ -101,106 +81,14 @@ namespace UnityEngine
             return s_Axes.TryGetValue(axisName, out value) ? value : 0f;
         }
 
-        public static float GetAxisRaw(string axisName)
-        {
-            return GetAxis(axisName);
-        }
-
-        public static bool GetButton(string buttonName) { return s_Buttons.Contains(buttonName); }
-        public static bool GetButtonDown(string buttonName) { return s_ButtonsDown.Contains(buttonName); }
-        public static bool GetButtonUp(string buttonName) { return s_ButtonsUp.Contains(buttonName); }
-
-        public static bool GetKey(KeyCode key) { return s_Keys.Contains(key); }
-        public static bool GetKeyDown(KeyCode key) { return s_KeysDown.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return s_KeysUp.Contains(key); }
-        public static bool GetKey(string name) { return GetKey(KeyFromName(name)); }
-        public static bool GetKeyDown(string name) { return GetKeyDown(KeyFromName(name)); }
-        public static bool GetKeyUp(string name) { return GetKeyUp(KeyFromName(name)); }
-
-        public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
-        public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
-        public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
-
-        public static Vector3 mousePosition
-        {
-            get { return s_MousePosition; }
-        }
-
-        public static Touch[] touches
-        {
-            get { return (Touch[])s_Touches.Clone(); }
-        }
-
-        public static int touchCount
-        {
-            get { return s_Touches.Length; }
-        }
-
-        public static Touch GetTouch(int index)
-        {
-            return s_Touches[index];
-        }
-
-        public static bool multiTouchEnabled
-        {
-            get { return s_MultiTouchEnabled; }
-            set { s_MultiTouchEnabled = value; }
-        }
-
-        // Unity's key names: "a", "1", "space", "left shift", "up", "escape", ...
-        private static KeyCode KeyFromName(string name)
-        {
-            string n = name.Replace(" ", "").ToLowerInvariant();
-            if (n.Length == 1 && n[0] >= '0' && n[0] <= '9')
-            {
-                return KeyCode.Alpha0 + (n[0] - '0');
-            }
-            if (n == "up" || n == "down" || n == "left" || n == "right")
-            {
-                n += "arrow";
-            }
-            if (n == "enter")
-            {
-                n = "return";
-            }
-            foreach (KeyCode k in Enum.GetValues(typeof(KeyCode)))
-            {
-                if (k.ToString().ToLowerInvariant() == n)
-                {
-                    return k;
-                }
-            }
-            throw new ArgumentException("Input Key named: " + name + " is unknown");
-        }
-
         public static void SetAxis(string axisName, float value)
         {
             s_Axes[axisName] = value;
         }
 
-        public static void SetButton(string buttonName, bool pressed)
-        {
-            Change(s_Buttons, s_ButtonsDown, s_ButtonsUp, buttonName, pressed);
-        }
-
         public static void SetKey(KeyCode key, bool pressed)
         {
             Change(s_Keys, s_KeysDown, s_KeysUp, key, pressed);
-        }
-
-        public static void SetMouseButton(int button, bool pressed)
-        {
-            SetKey(KeyCode.Mouse0 + button, pressed);
-        }
-
-        public static void SetMousePosition(Vector3 position)
-        {
-            s_MousePosition = position;
-        }
-
-        public static void SetTouches(Touch[] touches)
-        {
-            s_Touches = touches == null ? new Touch[0] : (Touch[])touches.Clone();
         }
 
         private static void Change<T>(HashSet<T> held, HashSet<T> down, HashSet<T> up, T item, bool pressed)
@@ -230,9 +118,6 @@ namespace UnityEngine
             s_Buttons.Clear();
             s_Keys.Clear();
             EngineEndFrame();
-            s_MousePosition = Vector3.zero;
-            s_Touches = new Touch[0];
-            s_MultiTouchEnabled = true;
             Screen.SetResolution(Screen.DefaultWidth, Screen.DefaultHeight, true);
         }
     }

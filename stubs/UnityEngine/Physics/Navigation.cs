@@ -6,39 +6,22 @@ namespace UnityEngine
     public enum NavMeshPathStatus
     {
         PathComplete = 0,
-        PathPartial = 1,
         PathInvalid = 2
     }
 
     public struct NavMeshHit
     {
         private Vector3 m_Position;
-        private float m_Distance;
-        private bool m_Hit;
 
         internal NavMeshHit(Vector3 position)
         {
             m_Position = position;
-            m_Distance = 0f;
-            m_Hit = true;
         }
 
         public Vector3 position
         {
             get { return m_Position; }
             set { m_Position = value; }
-        }
-
-        public float distance
-        {
-            get { return m_Distance; }
-            set { m_Distance = value; }
-        }
-
-        public bool hit
-        {
-            get { return m_Hit; }
-            set { m_Hit = value; }
         }
     }
 
@@ -85,18 +68,15 @@ namespace UnityEngine
     {
         private float m_Speed = 3.5f;
         private float m_AngularSpeed = 120f;
-        private float m_Acceleration = 8f;
         private float m_StoppingDistance;
         private float m_Radius = 0.5f;
         private float m_Height = 2f;
         private bool m_UpdatePosition = true;
         private bool m_UpdateRotation = true;
-        private int m_AreaMask = NavMesh.AllAreas;
         private bool m_IsStopped;
         private bool m_HasPath;
         private Vector3 m_Destination;
         private float m_RemainingDistance;
-        private Vector3 m_Velocity;
         private NavMeshPath m_Path = new NavMeshPath();
 
         public float speed
@@ -109,12 +89,6 @@ namespace UnityEngine
         {
             get { return m_AngularSpeed; }
             set { m_AngularSpeed = value; }
-        }
-
-        public float acceleration
-        {
-            get { return m_Acceleration; }
-            set { m_Acceleration = value; }
         }
 
         public float stoppingDistance
@@ -135,38 +109,9 @@ namespace UnityEngine
             set { m_Height = value; }
         }
 
-        public bool updatePosition
-        {
-            get { return m_UpdatePosition; }
-            set { m_UpdatePosition = value; }
-        }
-
-        public bool updateRotation
-        {
-            get { return m_UpdateRotation; }
-            set { m_UpdateRotation = value; }
-        }
-
-        public int areaMask
-        {
-            get { return m_AreaMask; }
-            set { m_AreaMask = value; }
-        }
-
-        public bool isStopped
-        {
-            get { return m_IsStopped; }
-            set { m_IsStopped = value; }
-        }
-
         public bool hasPath
         {
             get { return m_HasPath; }
-        }
-
-        public bool pathPending
-        {
-            get { return false; }
         }
 
         public bool isOnNavMesh
@@ -179,22 +124,10 @@ namespace UnityEngine
             get { return m_RemainingDistance; }
         }
 
-        public Vector3 velocity
-        {
-            get { return m_Velocity; }
-            set { m_Velocity = value; }
-        }
-
         public Vector3 destination
         {
             get { return m_HasPath ? m_Destination : transform.position; }
             set { SetDestination(value); }
-        }
-
-        public NavMeshPath path
-        {
-            get { return m_Path; }
-            set { SetPath(value); }
         }
 
         public bool SetDestination(Vector3 target)
@@ -207,35 +140,9 @@ namespace UnityEngine
             return true;
         }
 
-        public bool SetPath(NavMeshPath path)
-        {
-            Vector3[] corners = path.corners;
-            if (path.status == NavMeshPathStatus.PathInvalid || corners.Length == 0)
-            {
-                ResetPath();
-                return false;
-            }
-            return SetDestination(corners[corners.Length - 1]);
-        }
-
         public bool CalculatePath(Vector3 targetPosition, NavMeshPath path)
         {
             path.SetStraight(transform.position, targetPosition);
-            return true;
-        }
-
-        public void ResetPath()
-        {
-            m_HasPath = false;
-            m_RemainingDistance = 0f;
-            m_Velocity = Vector3.zero;
-            m_Path = new NavMeshPath();
-        }
-
-        public bool Warp(Vector3 newPosition)
-        {
-            transform.position = newPosition;
-            ResetPath();
             return true;
         }
 
@@ -257,7 +164,6 @@ namespace UnityEngine
             float travel = Math.Min(m_Speed * deltaTime, Math.Max(distance - m_StoppingDistance, 0f));
             if (m_IsStopped || travel <= 0f || deltaTime <= 0f)
             {
-                m_Velocity = Vector3.zero;
                 m_RemainingDistance = distance;
                 return;
             }
@@ -272,7 +178,6 @@ namespace UnityEngine
             {
                 transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.LookRotation(flat), m_AngularSpeed * deltaTime);
             }
-            m_Velocity = move / deltaTime;
             m_RemainingDistance = distance - travel;
         }
 
@@ -311,13 +216,5 @@ namespace UnityEngine
             get { return m_Size; }
             set { m_Size = value; }
         }
-    }
-}
-
-namespace UnityEngine.AI
-{
-    // Transitional, no Unity API: the game's Unity version keeps navigation in UnityEngine; this only lets the `using UnityEngine.AI;` in src/Utils.cs resolve. Delete it together with that using.
-    internal static class TransitionalNamespace
-    {
     }
 }

@@ -7,8 +7,7 @@ namespace UnityEngine
     {
         Force = 0,
         Acceleration = 5,
-        Impulse = 1,
-        VelocityChange = 2
+        Impulse = 1
     }
 
     public class Rigidbody : Component
@@ -16,9 +15,7 @@ namespace UnityEngine
         private Vector3 m_Velocity;
         private Vector3 m_AngularVelocity;
         private bool m_IsKinematic;
-        private bool m_UseGravity = true;
         private float m_Mass = 1f;
-        private float m_Drag;
 
         public Vector3 velocity
         {
@@ -36,24 +33,6 @@ namespace UnityEngine
         {
             get { return m_IsKinematic; }
             set { m_IsKinematic = value; }
-        }
-
-        public bool useGravity
-        {
-            get { return m_UseGravity; }
-            set { m_UseGravity = value; }
-        }
-
-        public float mass
-        {
-            get { return m_Mass; }
-            set { m_Mass = value; }
-        }
-
-        public float drag
-        {
-            get { return m_Drag; }
-            set { m_Drag = value; }
         }
 
         private Vector3 Change(Vector3 amount, ForceMode mode)
@@ -86,49 +65,11 @@ namespace UnityEngine
                 m_AngularVelocity += Change(torque, mode);
             }
         }
-
-        public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier = 0f, ForceMode mode = ForceMode.Force)
-        {
-            Vector3 away = transform.position - explosionPosition;
-            float distance = away.magnitude;
-            if (explosionRadius > 0f && distance > explosionRadius)
-            {
-                return;
-            }
-            float falloff = explosionRadius > 0f ? 1f - distance / explosionRadius : 1f;
-            Vector3 dir = (away.normalized + Vector3.up * upwardsModifier).normalized;
-            AddForce(dir * (explosionForce * falloff), mode);
-        }
-
-        public void MovePosition(Vector3 position)
-        {
-            transform.position = position;
-        }
-
-        public void Sleep()
-        {
-            m_Velocity = Vector3.zero;
-            m_AngularVelocity = Vector3.zero;
-        }
-
-        public void WakeUp()
-        {
-        }
     }
 
     public class Collision
     {
         private Collider m_Collider;
-
-        internal Collision(Collider collider)
-        {
-            m_Collider = collider;
-        }
-
-        public Collider collider
-        {
-            get { return m_Collider; }
-        }
 
         public GameObject gameObject
         {

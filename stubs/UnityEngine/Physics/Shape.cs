@@ -78,12 +78,6 @@ namespace UnityEngine
             return a + ab * t;
         }
 
-        public bool ContainsOrTouchesSphere(Vector3 p, float r)
-        {
-            float reach = r + (isBox ? 0f : radius);
-            return (ClosestCorePoint(p) - p).sqrMagnitude <= reach * reach;
-        }
-
         // Distance between the two cores by alternating projections (both are convex), less both radii.
         public static bool Overlap(Shape s, Shape t)
         {

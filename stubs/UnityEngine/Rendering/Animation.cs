@@ -33,7 +33,6 @@ namespace UnityEngine
     {
         public RuntimeAnimatorController runtimeAnimatorController;
         public float speed = 1f;
-        public bool applyRootMotion;
         // Lists, so that Instantiate gives a clone its own parameters.
         private List<int> m_Keys = new List<int>();
         private List<float> m_Values = new List<float>();
@@ -61,65 +60,9 @@ namespace UnityEngine
             return (int)~crc;
         }
 
-        public void SetFloat(string name, float value)
-        {
-            Set(StringToHash(name), value);
-        }
-
-        public void SetFloat(int id, float value)
-        {
-            Set(id, value);
-        }
-
-        public float GetFloat(string name)
-        {
-            return GetFloat(StringToHash(name));
-        }
-
-        public float GetFloat(int id)
-        {
-            int i = m_Keys.IndexOf(id);
-            return i >= 0 ? m_Values[i] : 0f;
-        }
-
-        public void SetInteger(string name, int value)
-        {
-            Set(StringToHash(name), value);
-        }
-
-        public void SetInteger(int id, int value)
-        {
-            Set(id, value);
-        }
-
-        public int GetInteger(string name)
-        {
-            return GetInteger(StringToHash(name));
-        }
-
-        public int GetInteger(int id)
-        {
-            return (int)GetFloat(id);
-        }
-
         public void SetBool(string name, bool value)
         {
             Set(StringToHash(name), value ? 1f : 0f);
-        }
-
-        public void SetBool(int id, bool value)
-        {
-            Set(id, value ? 1f : 0f);
-        }
-
-        public bool GetBool(string name)
-        {
-            return GetBool(StringToHash(name));
-        }
-
-        public bool GetBool(int id)
-        {
-            return GetFloat(id) != 0f;
         }
 
         // A trigger is a bool that stays set until reset (no state machine consumes it).
@@ -128,47 +71,7 @@ namespace UnityEngine
             SetBool(name, true);
         }
 
-        public void SetTrigger(int id)
-        {
-            SetBool(id, true);
-        }
-
-        public void ResetTrigger(string name)
-        {
-            SetBool(name, false);
-        }
-
-        public void ResetTrigger(int id)
-        {
-            SetBool(id, false);
-        }
-
-        public void Play(string stateName, int layer = -1, float normalizedTime = 0f)
-        {
-            Enter(stateName, StringToHash(stateName));
-        }
-
-        public void Play(int stateNameHash, int layer = -1, float normalizedTime = 0f)
-        {
-            Enter(null, stateNameHash);
-        }
-
-        public void CrossFade(string stateName, float normalizedTransitionDuration, int layer = -1, float normalizedTimeOffset = 0f)
-        {
-            Enter(stateName, StringToHash(stateName));
-        }
-
         public void CrossFade(int stateHashName, float normalizedTransitionDuration, int layer = -1, float normalizedTimeOffset = 0f)
-        {
-            Enter(null, stateHashName);
-        }
-
-        public void CrossFadeInFixedTime(string stateName, float fixedTransitionDuration, int layer = -1, float fixedTimeOffset = 0f)
-        {
-            Enter(stateName, StringToHash(stateName));
-        }
-
-        public void CrossFadeInFixedTime(int stateHashName, float fixedTransitionDuration, int layer = -1, float fixedTimeOffset = 0f)
         {
             Enter(null, stateHashName);
         }
@@ -233,16 +136,6 @@ namespace UnityEngine
         public AnimationClip clip;
         private string m_Playing;
 
-        public bool isPlaying
-        {
-            get { return m_Playing != null; }
-        }
-
-        public bool IsPlaying(string name)
-        {
-            return m_Playing == name;
-        }
-
         public bool Play()
         {
             m_Playing = clip != null ? clip.name : string.Empty;
@@ -253,16 +146,6 @@ namespace UnityEngine
         {
             m_Playing = animation;
             return true;
-        }
-
-        public void CrossFade(string animation, float fadeLength = 0.3f)
-        {
-            m_Playing = animation;
-        }
-
-        public void Stop()
-        {
-            m_Playing = null;
         }
     }
 }

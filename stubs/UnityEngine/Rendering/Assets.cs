@@ -16,24 +16,9 @@ namespace UnityEngine
         LowerRight = 8
     }
 
-    public enum FontStyle
-    {
-        Normal = 0,
-        Bold = 1,
-        Italic = 2,
-        BoldAndItalic = 3
-    }
-
-    public enum HorizontalWrapMode
-    {
-        Wrap = 0,
-        Overflow = 1
-    }
-
     public enum VerticalWrapMode
     {
-        Truncate = 0,
-        Overflow = 1
+        Truncate = 0
     }
 
     public class Font : Object
@@ -46,17 +31,10 @@ namespace UnityEngine
 
     public class Texture : Object
     {
-        public int width;
-        public int height;
     }
 
     public class Texture2D : Texture
     {
-        public Texture2D(int width, int height)
-        {
-            this.width = width;
-            this.height = height;
-        }
     }
 
     public class Shader : Object
@@ -106,21 +84,9 @@ namespace UnityEngine
             m_Floats[name] = value;
         }
 
-        public float GetFloat(string name)
-        {
-            float v;
-            return m_Floats.TryGetValue(name, out v) ? v : 0f;
-        }
-
         public void SetColor(string name, Color value)
         {
             m_Colors[name] = value;
-        }
-
-        public Color GetColor(string name)
-        {
-            Color c;
-            return m_Colors.TryGetValue(name, out c) ? c : new Color(0f, 0f, 0f, 0f);
         }
     }
 

@@ -36,12 +36,6 @@ namespace UnityEngine
         }
     }
 
-    public class AudioListener : Behaviour
-    {
-        public static float volume = 1f;
-        public static bool pause;
-    }
-
     // Plays nothing: a source counts as playing from Play (or PlayScheduled) until Stop, or until
     // its clip's length has passed on the audio clock when it does not loop (a clip of no length
     // plays until Stop). A PlayOneShot clip is only recorded in lastOneShot.
@@ -51,11 +45,9 @@ namespace UnityEngine
         public float volume = 1f;
         public float pitch = 1f;
         public bool loop;
-        public bool mute;
         public float spatialBlend;
         public bool playOnAwake = true;
         public float minDistance = 1f;
-        public float maxDistance = 500f;
         public bool bypassEffects;
         public bool bypassListenerEffects;
         public bool bypassReverbZones;
@@ -65,11 +57,6 @@ namespace UnityEngine
         private bool m_Paused;
         private double m_StartedAt;
         private float m_Offset;
-
-        public bool isPlaying
-        {
-            get { return m_Playing && !m_Paused && clip != null && (loop || clip.length <= 0f || Elapsed() < clip.length); }
-        }
 
         public float time
         {
@@ -92,11 +79,6 @@ namespace UnityEngine
         public void Play()
         {
             PlayScheduled(AudioSettings.dspTime);
-        }
-
-        public void PlayDelayed(float delay)
-        {
-            PlayScheduled(AudioSettings.dspTime + delay);
         }
 
         public void PlayScheduled(double time)
@@ -157,8 +139,6 @@ namespace UnityEngine.Audio
     public class AudioMixer : Object
     {
         public List<AudioMixerGroup> groups = new List<AudioMixerGroup>();
-        public List<AudioMixerSnapshot> snapshots = new List<AudioMixerSnapshot>();
-        public AudioMixerSnapshot currentSnapshot;
         private Dictionary<string, float> m_Floats = new Dictionary<string, float>();
 
         public bool SetFloat(string name, float value)
@@ -170,16 +150,6 @@ namespace UnityEngine.Audio
         public bool GetFloat(string name, out float value)
         {
             return m_Floats.TryGetValue(name, out value);
-        }
-
-        public AudioMixerGroup[] FindMatchingGroups(string subPath)
-        {
-            return groups.Where(g => g != null && g.name.Contains(subPath ?? string.Empty)).ToArray();
-        }
-
-        public AudioMixerSnapshot FindSnapshot(string name)
-        {
-            return snapshots.Find(s => s != null && s.name == name);
         }
     }
 
@@ -196,16 +166,6 @@ namespace UnityEngine.Audio
             this.name = name;
             audioMixer = mixer;
             mixer.groups.Add(this);
-        }
-    }
-
-    public class AudioMixerSnapshot : Object
-    {
-        public AudioMixer audioMixer;
-
-        public void TransitionTo(float timeToReach)
-        {
-            audioMixer.currentSnapshot = this;
         }
     }
 }

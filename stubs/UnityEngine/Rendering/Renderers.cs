@@ -75,30 +75,17 @@ namespace UnityEngine
 
     public class SkinnedMeshRenderer : Renderer
     {
-        public Mesh sharedMesh;
     }
 
     public class MeshFilter : Component
     {
         public Mesh sharedMesh;
-
-        public Mesh mesh
-        {
-            get { return sharedMesh; }
-            set { sharedMesh = value; }
-        }
     }
 
     public class ParticleSystem : Component
     {
         public float startSize = 1f;
-        public int particleCount;
         private bool m_Playing;
-
-        public bool isPlaying
-        {
-            get { return m_Playing; }
-        }
 
         public void Play(bool withChildren = true)
         {
@@ -108,54 +95,14 @@ namespace UnityEngine
             }
         }
 
-        public void Stop(bool withChildren = true)
-        {
-            foreach (ParticleSystem p in Systems(withChildren))
-            {
-                p.m_Playing = false;
-            }
-        }
-
-        public void Clear(bool withChildren = true)
-        {
-            foreach (ParticleSystem p in Systems(withChildren))
-            {
-                p.particleCount = 0;
-            }
-        }
-
-        public void Emit(int count)
-        {
-            particleCount += count;
-        }
-
         private ParticleSystem[] Systems(bool withChildren)
         {
             return withChildren ? GetComponentsInChildren<ParticleSystem>(true) : new ParticleSystem[] { this };
         }
     }
 
-    public enum LightType
-    {
-        Spot = 0,
-        Directional = 1,
-        Point = 2
-    }
-
-    public enum LightShadows
-    {
-        None = 0,
-        Hard = 1,
-        Soft = 2
-    }
-
     public class Light : Behaviour
     {
-        public LightType type = LightType.Point;
-        public Color color = Color.white;
-        public float intensity = 1f;
-        public float range = 10f;
-        public LightShadows shadows;
     }
 
     public class OcclusionPortal : Component

@@ -45,9 +45,7 @@ namespace UnityEngine.Rendering
 {
     public enum OpaqueSortMode
     {
-        Default = 0,
-        FrontToBack = 1,
-        NoDistanceSort = 2
+        FrontToBack = 1
     }
 
     // Three colour channels of nine coefficients each.

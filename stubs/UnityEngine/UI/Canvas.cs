@@ -3,26 +3,18 @@ namespace UnityEngine
 {
     public enum RenderMode
     {
-        ScreenSpaceOverlay = 0,
-        ScreenSpaceCamera = 1,
-        WorldSpace = 2
+        ScreenSpaceOverlay = 0
     }
 
     public class Canvas : Behaviour
     {
         public RenderMode renderMode;
         public int sortingOrder;
-        public bool overrideSorting;
-        public bool pixelPerfect;
-        public float planeDistance = 100f;
-        public Camera worldCamera;
     }
 
     public class CanvasGroup : Behaviour
     {
-        public float alpha = 1f;
         public bool interactable = true;
-        public bool blocksRaycasts = true;
         public bool ignoreParentGroups;
     }
 
@@ -43,16 +35,6 @@ namespace UnityEngine
             this.right = right;
             this.top = top;
             this.bottom = bottom;
-        }
-
-        public int horizontal
-        {
-            get { return left + right; }
-        }
-
-        public int vertical
-        {
-            get { return top + bottom; }
         }
     }
 }

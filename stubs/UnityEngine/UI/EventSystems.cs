@@ -36,15 +36,12 @@ namespace UnityEngine.EventSystems
     {
         public enum InputButton
         {
-            Left = 0,
-            Right = 1,
-            Middle = 2
+            Left = 0
         }
 
         public Vector2 position;
         public Vector2 delta;
         public Vector2 pressPosition;
-        public int pointerId;
         public int clickCount;
         public InputButton button;
 

@@ -5,7 +5,6 @@ namespace UnityEngine.UI
 {
     public class LayoutElement : UIBehaviour
     {
-        public bool ignoreLayout;
         public float minWidth = -1f;
         public float minHeight = -1f;
         public float preferredWidth = -1f;
@@ -25,8 +24,6 @@ namespace UnityEngine.UI
         public float spacing;
         public bool childForceExpandWidth = true;
         public bool childForceExpandHeight = true;
-        public bool childControlWidth = true;
-        public bool childControlHeight = true;
     }
 
     public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup
@@ -41,15 +38,12 @@ namespace UnityEngine.UI
     {
         public enum ScaleMode
         {
-            ConstantPixelSize = 0,
-            ScaleWithScreenSize = 1,
-            ConstantPhysicalSize = 2
+            ScaleWithScreenSize = 1
         }
 
         public ScaleMode uiScaleMode;
         public Vector2 referenceResolution = new Vector2(800f, 600f);
         public float matchWidthOrHeight;
-        public float scaleFactor = 1f;
     }
 
     public class GraphicRaycaster : UIBehaviour

@@ -10,21 +10,12 @@ namespace UnityEngine.UI
     {
         public enum MovementType
         {
-            Unrestricted = 0,
-            Elastic = 1,
-            Clamped = 2
+            Elastic = 1
         }
 
         public enum ScrollbarVisibility
         {
-            Permanent = 0,
-            AutoHide = 1,
             AutoHideAndExpandViewport = 2
-        }
-
-        [Serializable]
-        public class ScrollRectEvent : UnityEvent<Vector2>
-        {
         }
 
         public RectTransform content;
@@ -41,42 +32,6 @@ namespace UnityEngine.UI
         public ScrollbarVisibility verticalScrollbarVisibility;
         public float horizontalScrollbarSpacing;
         public float verticalScrollbarSpacing;
-        public ScrollRectEvent onValueChanged = new ScrollRectEvent();
-        private Vector2 m_Position = new Vector2(0f, 1f);
-
-        public Vector2 normalizedPosition
-        {
-            get { return m_Position; }
-            set
-            {
-                if (value == m_Position)
-                {
-                    return;
-                }
-                m_Position = value;
-                if (horizontalScrollbar != null)
-                {
-                    horizontalScrollbar.value = value.x;
-                }
-                if (verticalScrollbar != null)
-                {
-                    verticalScrollbar.value = value.y;
-                }
-                onValueChanged.Invoke(value);
-            }
-        }
-
-        public float horizontalNormalizedPosition
-        {
-            get { return m_Position.x; }
-            set { normalizedPosition = new Vector2(value, m_Position.y); }
-        }
-
-        public float verticalNormalizedPosition
-        {
-            get { return m_Position.y; }
-            set { normalizedPosition = new Vector2(m_Position.x, value); }
-        }
     }
 
     public class Dropdown : Selectable
@@ -96,11 +51,6 @@ namespace UnityEngine.UI
                 this.text = text;
             }
 
-            public OptionData(Sprite image)
-            {
-                this.image = image;
-            }
-
             public OptionData(string text, Sprite image)
             {
                 this.text = text;
@@ -117,7 +67,6 @@ namespace UnityEngine.UI
         public Text captionText;
         public Image captionImage;
         public Text itemText;
-        public Image itemImage;
         public DropdownEvent onValueChanged = new DropdownEvent();
         private List<OptionData> m_Options = new List<OptionData>();
         private int m_Value;
@@ -145,28 +94,6 @@ namespace UnityEngine.UI
             }
         }
 
-        public void AddOptions(List<OptionData> options)
-        {
-            m_Options.AddRange(options);
-            RefreshShownValue();
-        }
-
-        public void AddOptions(List<string> options)
-        {
-            foreach (string s in options)
-            {
-                m_Options.Add(new OptionData(s));
-            }
-            RefreshShownValue();
-        }
-
-        public void ClearOptions()
-        {
-            m_Options.Clear();
-            m_Value = 0;
-            RefreshShownValue();
-        }
-
         public void RefreshShownValue()
         {
             OptionData data = m_Value >= 0 && m_Value < m_Options.Count ? m_Options[m_Value] : null;
@@ -185,30 +112,13 @@ namespace UnityEngine.UI
     {
         public enum ContentType
         {
-            Standard = 0,
-            Autocorrected = 1,
-            IntegerNumber = 2,
-            DecimalNumber = 3,
-            Alphanumeric = 4,
-            Name = 5,
-            EmailAddress = 6,
             Password = 7,
-            Pin = 8,
-            Custom = 9
+            Pin = 8
         }
 
         public enum InputType
         {
-            Standard = 0,
-            AutoCorrect = 1,
             Password = 2
-        }
-
-        public enum LineType
-        {
-            SingleLine = 0,
-            MultiLineSubmit = 1,
-            MultiLineNewline = 2
         }
 
         public delegate char OnValidateInput(string text, int charIndex, char addedChar);
@@ -229,9 +139,7 @@ namespace UnityEngine.UI
         public int characterLimit;
         public ContentType contentType;
         public InputType inputType;
-        public LineType lineType;
         public Text textComponent;
-        public Graphic placeholder;
         private string m_Text = string.Empty;
 
         // Cut to characterLimit; raises onValueChanged when it changes and shows the text in textComponent.

@@ -3,19 +3,6 @@ namespace UnityEngine
 {
     public class RectTransform : Transform
     {
-        public enum Axis
-        {
-            Horizontal = 0,
-            Vertical = 1
-        }
-
-        public enum Edge
-        {
-            Left = 0,
-            Right = 1,
-            Top = 2,
-            Bottom = 3
-        }
 
         public Vector2 anchorMin = new Vector2(0.5f, 0.5f);
         public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
@@ -55,19 +42,6 @@ namespace UnityEngine
                 float w = parentSize.x * (anchorMax.x - anchorMin.x) + sizeDelta.x;
                 float h = parentSize.y * (anchorMax.y - anchorMin.y) + sizeDelta.y;
                 return new Rect(-pivot.x * w, -pivot.y * h, w, h);
-            }
-        }
-
-        public void SetSizeWithCurrentAnchors(Axis axis, float size)
-        {
-            Rect r = rect;
-            if (axis == Axis.Horizontal)
-            {
-                sizeDelta = new Vector2(sizeDelta.x + size - r.width, sizeDelta.y);
-            }
-            else
-            {
-                sizeDelta = new Vector2(sizeDelta.x, sizeDelta.y + size - r.height);
             }
         }
     }

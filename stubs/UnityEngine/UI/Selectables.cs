@@ -37,15 +37,12 @@ namespace UnityEngine.UI
         public enum Transition
         {
             None = 0,
-            ColorTint = 1,
-            SpriteSwap = 2,
-            Animation = 3
+            ColorTint = 1
         }
 
         public bool interactable = true;
         public Transition transition = Transition.ColorTint;
         public ColorBlock colors = ColorBlock.defaultColorBlock;
-        public Graphic targetGraphic;
 
         // Interactable unless a CanvasGroup above forbids it, as Unity decides.
         public virtual bool IsInteractable()
@@ -109,27 +106,6 @@ namespace UnityEngine.UI
         private bool m_IsOn;
         private ToggleGroup m_Group;
 
-        public ToggleGroup group
-        {
-            get { return m_Group; }
-            set
-            {
-                if (m_Group != null)
-                {
-                    m_Group.UnregisterToggle(this);
-                }
-                m_Group = value;
-                if (m_Group != null)
-                {
-                    m_Group.RegisterToggle(this);
-                    if (m_IsOn)
-                    {
-                        m_Group.NotifyToggleOn(this);
-                    }
-                }
-            }
-        }
-
         // Raises onValueChanged when the value changes; in a group, turning one on turns the others
         // off, and the last one on stays on unless the group allows switching off.
         public bool isOn
@@ -173,19 +149,6 @@ namespace UnityEngine.UI
         public bool allowSwitchOff;
         private List<Toggle> m_Toggles = new List<Toggle>();
 
-        public void RegisterToggle(Toggle toggle)
-        {
-            if (!m_Toggles.Contains(toggle))
-            {
-                m_Toggles.Add(toggle);
-            }
-        }
-
-        public void UnregisterToggle(Toggle toggle)
-        {
-            m_Toggles.Remove(toggle);
-        }
-
         public void NotifyToggleOn(Toggle toggle)
         {
             foreach (Toggle t in m_Toggles.ToArray())
@@ -200,11 +163,6 @@ namespace UnityEngine.UI
         public bool AnyTogglesOn()
         {
             return m_Toggles.Exists(t => t != null && t.isOn);
-        }
-
-        public IEnumerable<Toggle> ActiveToggles()
-        {
-            return m_Toggles.FindAll(t => t != null && t.isOn);
         }
     }
 
@@ -268,9 +226,7 @@ namespace UnityEngine.UI
         public enum Direction
         {
             LeftToRight = 0,
-            RightToLeft = 1,
-            BottomToTop = 2,
-            TopToBottom = 3
+            BottomToTop = 2
         }
 
         [Serializable]
@@ -282,20 +238,7 @@ namespace UnityEngine.UI
         public Direction direction;
         public ScrollEvent onValueChanged = new ScrollEvent();
         private float m_Value;
-        private float m_Size = 0.2f;
         private int m_NumberOfSteps;
-
-        public float size
-        {
-            get { return m_Size; }
-            set { m_Size = Mathf.Clamp01(value); }
-        }
-
-        public int numberOfSteps
-        {
-            get { return m_NumberOfSteps; }
-            set { m_NumberOfSteps = value; this.value = m_Value; }
-        }
 
         public float value
         {
