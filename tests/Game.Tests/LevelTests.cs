@@ -141,6 +141,32 @@ public class LevelTests : World
     }
 
     [Fact]
+    public void ShotAndAxeHitTheZombieInFront()
+    {
+        PlayerBinaryDataManager.SettingsData.AutoFire = false;
+        NewGame();
+        Do("wait 3");
+        // A zombie the level spawned, standing in front of the player.
+        AI_Agent_Enemy zombie = UnityEngine.Object.FindObjectsOfType<AI_Agent_Enemy>().First();
+        Transform view = Camera.main.transform;
+        Vector3 front = view.position + view.forward * 6f;
+        zombie.transform.position = new Vector3(front.x, Player.position.y, front.z);
+        int health = zombie.Health;
+        Do("click Shoot", "wait 0.1");
+        Assert.Equal(1, StatisticsManager.GetInstance().Hits);
+        Assert.True(zombie.Health < health);
+
+        // The axe, as a weapon crate hands it over, hits what stands within its reach.
+        Camera.main.SendMessage("AddExtraWeapon", "weapon_ex_axe");
+        front = view.position + view.forward * 1.2f;
+        zombie.transform.position = new Vector3(front.x, Player.position.y, front.z);
+        health = zombie.Health;
+        Do("click Shoot", "wait 1");
+        Assert.Equal("weapon_ex_axe", Human.CurrentWeapon.GoogleIAPKey.ToString());
+        Assert.True(zombie.Health < health);
+    }
+
+    [Fact]
     public void ReloadSwitchAndScopeButtons()
     {
         NewGame();
