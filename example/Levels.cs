@@ -18,7 +18,7 @@ public static partial class Scenes
         Engine.RegisterScene("_MainGameplay", MainGameplay);
     }
 
-    // A hall along +z: the start, a barricade, a wall with the door at z 30, two spawn areas with
+    // A hall along +z: the start, a barricade, a wall with the door at z 30, spawn areas with
     // their points behind cover, crates near the start. Story levels keep the door locked until
     // their script unlocks it; arenas leave it open to use and bring back taken ammo.
     static void Level(bool arena)
@@ -59,6 +59,14 @@ public static partial class Scenes
         SpawnArea hall = Area("AreaHall", new Vector3(0f, 1.5f, 55f), new Vector3(20f, 3f, 50f), new Vector3(-5f, 0.5f, 40f), new Vector3(5f, 0.5f, 50f), new Vector3(0f, 0.5f, 65f), new Vector3(-4f, 0.5f, 75f));
         near.Neighbors.Add(hall);
         hall.Neighbors.Add(near);
+        // Past the hall, a chain of small rooms: from the last one the start is four steps away.
+        SpawnArea store = Area("AreaStore", new Vector3(0f, 1.5f, 81.5f), new Vector3(10f, 3f, 3f), new Vector3(4f, 0.5f, 81.5f));
+        SpawnArea yard = Area("AreaYard", new Vector3(0f, 1.5f, 84.5f), new Vector3(10f, 3f, 3f), new Vector3(-4f, 0.5f, 84.5f));
+        SpawnArea exit = Area("AreaExit", new Vector3(0f, 1.5f, 87.5f), new Vector3(10f, 3f, 3f));
+        hall.Neighbors.Add(store);
+        store.Neighbors.AddRange(new[] { hall, yard });
+        yard.Neighbors.AddRange(new[] { store, exit });
+        exit.Neighbors.Add(yard);
         // Added after the points, as its Awake rates them by their distance from the start.
         new GameObject("AIDirector").AddComponent<AIDirector>();
 

@@ -236,7 +236,7 @@ public class SpawnArea : MonoBehaviour
                 if (currentdepth > 0 && Points.Length > 0)
                 {
                     MobPoint = Points[Utils.RandomRange(0, Points.Length - 1)];
-                    Dispather.GetInstance().Respawner.MobQueueAdd(MobPoint);
+                    if (MobPoint != null) Dispather.GetInstance().Respawner.MobQueueAdd(MobPoint);
                 }
             }
         }

@@ -169,4 +169,51 @@ public class ZombieTests : World
         Assert.Same(player, Assert.Single(NewAI.GetInstance().AITargets).go);
         Assert.Contains(Zombies(), zombie => zombie.CurrentTarget == player);
     }
+
+    // Past the hall the level goes on through a chain of rooms (AreaStore, AreaYard, AreaExit): from
+    // AreaExit the start area is four steps away, one beyond the three kept active.
+    [Fact]
+    public void WalkingFourAreasOnSwitchesTheStartOffAndPoolsItsIdleZombies()
+    {
+        PlayFirstLevel();
+        Do("wait 10");
+        SpawnPoint[] start = Object.FindObjectsOfType<SpawnPoint>().Where(point => point.name == "AreaStart_Point").ToArray();
+        AI_Agent_Enemy[] theirs = start.SelectMany(point => point.Spawned).ToArray();
+        Assert.NotEmpty(theirs);
+
+        Do("axis MoveJoystick 0 1", "wait 21.5", "axis MoveJoystick 0 0", "wait 2");
+        GameObject player = Camera.main.gameObject;
+        Assert.All(start, point => Assert.False(point.allowed));
+        Assert.All(start, point => Assert.Empty(point.Spawned));
+        // Those not after the player went back to their pools; those chasing him stay on him.
+        Assert.Contains(theirs, zombie => !zombie.gameObject.activeSelf);
+        Assert.All(theirs, zombie => Assert.True(!zombie.gameObject.activeSelf || zombie.CurrentTarget == player));
+        Assert.Contains(Object.FindObjectsOfType<SpawnPoint>(), point => point.name == "AreaHall_Point" && point.allowed);
+    }
+
+    [Fact]
+    public void MobComesFromTheLastQueuedNeighbourTwoMinutesIntoTheLevel()
+    {
+        PlayFirstLevel();
+        // The player kills what comes until the level's points have spent their limits.
+        for (int round = 0; round < 3; round++)
+        {
+            foreach (AI_Agent_Enemy zombie in Zombies().Where(z => z.Health > 0))
+            {
+                Kill(zombie);
+            }
+            Do("wait 7");
+        }
+        Do("wait 90");
+        Assert.Empty(Zombies());
+
+        // The mob timer (120 s from StartSpawn) runs out: the mob comes from the point AreaStart
+        // queued last (AreaYard's, three steps away), with its sound, and goes for the player.
+        Do("wait 12");
+        SpawnPoint yard = Object.FindObjectsOfType<SpawnPoint>().Single(point => point.name == "AreaYard_Point");
+        Assert.True(Zombies().Length > 1);
+        Assert.All(Zombies(), zombie => Assert.Same(yard, zombie.point));
+        Assert.All(Zombies(), zombie => Assert.Same(Camera.main.gameObject, zombie.CurrentTarget));
+        Assert.Equal("Mob_Incoming", yard.GetComponent<AudioSource>().clip.name);
+    }
 }
