@@ -222,6 +222,7 @@ public static partial class Scenes
         HudButton(ui.Pause, "Settings", Signal.P_Settings);
         HudButton(ui.Pause, "Abort", Signal.G_PlayerAbortGame);
         ui.Settings = SettingsPanel(hud, shoot, radarCamera);
+        HudButton(ui.Settings, "CloseSettings", Signal.P_Settings_Close);
         ui.GameOver = Panel(hud, "GameOverPanel");
         HudButton(ui.GameOver, "ReplayCheckpoint", Signal.E_ReplayCheckpoint);
         HudButton(ui.GameOver, "ReplayLevel", Signal.E_ReplayLevel);
@@ -269,7 +270,7 @@ public static partial class Scenes
         stick.Pointer = (RectTransform)Panel(stick.Joystick_Image.gameObject, "Pointer").transform;
     }
 
-    // The in-game settings, as in the menu: row and divider templates that Settings clones.
+    // The settings panel of the menu and of the game: row and divider templates that Settings clones.
     static GameObject SettingsPanel(GameObject parent, GameObject fireButton, GameObject radarCamera)
     {
         GameObject panel = Panel(parent, "SettingsPanel");
@@ -287,7 +288,6 @@ public static partial class Scenes
         settings.RadarCamera = radarCamera;
         settings.panel = content.AddComponent<UpdatePanelSize>();
         settings.panel.size = new Vector2(0f, 60f);
-        HudButton(panel, "CloseSettings", Signal.P_Settings_Close);
         return panel;
     }
 

@@ -73,23 +73,7 @@ public static partial class Scenes
         control.ShopBackground = shopBackground;
         control.Weapon = weapon;
 
-        // Settings: one row template (label, slider, toggle) and one divider template that Settings clones.
-        GameObject settingsPanel = Panel(canvas, "SettingsPanel");
-        GameObject content = Panel(settingsPanel, "Content");
-        GameObject rowTemplate = Panel(content, "RowTemplate");
-        Label(rowTemplate, "Label", "");
-        Panel(rowTemplate, "Slider").AddComponent<Slider>();
-        Panel(rowTemplate, "Toggle").AddComponent<Toggle>();
-        GameObject dividerTemplate = Panel(content, "DividerTemplate");
-        Label(dividerTemplate, "Label", "");
-        UpdatePanelSize size = content.AddComponent<UpdatePanelSize>();
-        size.size = new Vector2(0f, 60f);
-        Settings settings = settingsPanel.AddComponent<Settings>();
-        settings.RowTemplate = rowTemplate;
-        settings.DividerTemplate = dividerTemplate;
-        settings.FireButton_Right = fireButton;
-        settings.RadarCamera = radarCamera;
-        settings.panel = size;
+        GameObject settingsPanel = SettingsPanel(canvas, fireButton, radarCamera);
         OnClick(AddButton(settingsPanel, "CloseSettings", "<Back>"), () => settingsPanel.SetActive(false));
         OnClick(settingsButton, () => settingsPanel.SetActive(true));
         settingsPanel.SetActive(false);
