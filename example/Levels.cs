@@ -270,6 +270,18 @@ public static partial class Scenes
         stick.Pointer = (RectTransform)Panel(stick.Joystick_Image.gameObject, "Pointer").transform;
     }
 
+    // The level-select row UI_Control clones per level: name, icon, lock and completed marks.
+    static Level LevelRow(GameObject parent)
+    {
+        GameObject row = Panel(parent, "Level");
+        Level level = row.AddComponent<Level>();
+        level.Name = Label(row, "Name", "").GetComponent<TextMeshProUGUI>();
+        level.Icon = Panel(row, "Icon").AddComponent<Image>();
+        level.Lock = Panel(row, "Lock");
+        level.Completed = Panel(row, "Completed");
+        return level;
+    }
+
     // The settings panel of the menu and of the game: row and divider templates that Settings clones.
     static GameObject SettingsPanel(GameObject parent, GameObject fireButton, GameObject radarCamera)
     {
@@ -320,12 +332,7 @@ public static partial class Scenes
     {
         GameObject layers = Panel(hud, "MenuLayers");
         GameObject levelSelect = Panel(layers, "LevelSelect");
-        GameObject row = Panel(levelSelect, "Level");
-        Level level = row.AddComponent<Level>();
-        level.Name = Label(row, "Name", "").GetComponent<TextMeshProUGUI>();
-        level.Icon = Panel(row, "Icon").AddComponent<Image>();
-        level.Lock = Panel(row, "Lock");
-        level.Completed = Panel(row, "Completed");
+        Level level = LevelRow(levelSelect);
         UI_Control control = hud.AddComponent<UI_Control>();
         control.l = level;
         control.MainUI = inGame;

@@ -51,12 +51,7 @@ public static partial class Scenes
 
         GameObject levelSelect = Panel(mainUI, "LevelSelectPanel");
         GameObject list = Panel(levelSelect, "List");
-        GameObject row = Panel(list, "Level");
-        Level level = row.AddComponent<Level>();
-        level.Name = Label(row, "Name", "").GetComponent<TextMeshProUGUI>();
-        level.Icon = Panel(row, "Icon").AddComponent<Image>();
-        level.Lock = Panel(row, "Lock");
-        level.Completed = Panel(row, "Completed");
+        Level level = LevelRow(list);
         AddButton(levelSelect, "HideLevelSelect", "<Back>", Signal.MM_HideLevelSelect);
 
         GameObject shopBackground = Panel(canvas, "ShopBackground");
