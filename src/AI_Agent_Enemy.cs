@@ -99,8 +99,9 @@ public class AI_Agent_Enemy : AI_Agent
         if (attackTimer >= AttackDelay)
         {
             attackTimer = 0;
-            CurrentTarget.SendMessage("TakeDamage", Damage, SendMessageOptions.DontRequireReceiver);
+            // Counted first, so the end panel that a fatal bite opens counts it too.
             StatisticsManager.GetInstance().Bites++;
+            CurrentTarget.SendMessage("TakeDamage", Damage, SendMessageOptions.DontRequireReceiver);
         }
     }
 

@@ -111,15 +111,15 @@ public class Agent_Human : AI_Agent
 	}
 
 	/// <summary>
-	/// With auto fire on, the weapon in hand fires by itself while a zombie is in its range under
-	/// the crosshair.
+	/// With auto fire on, the weapon in hand fires by itself while a living zombie is in its range
+	/// under the crosshair.
 	/// </summary>
 	private void Update()
 	{
 		if (isInited && !isDead && !levelEnded && PlayerBinaryDataManager.SettingsData.AutoFire && CurrentWeapon != null && !CurrentWeapon.Reloading)
 		{
 			RaycastHit hit;
-			if (Physics.Raycast(transform.position, transform.forward, out hit, CurrentWeapon.Range, ~((1 << Layers.Player) | (1 << Layers.Gun) | (1 << Layers.IgnoreRaycast))) && hit.collider.gameObject.layer == Layers.Enemies)
+			if (Physics.Raycast(transform.position, transform.forward, out hit, CurrentWeapon.Range, ~((1 << Layers.Player) | (1 << Layers.Gun) | (1 << Layers.IgnoreRaycast))) && hit.collider.gameObject.layer == Layers.Enemies && Weapon.IsLivingZombie(hit.collider))
 			{
 				CurrentWeapon.Fire();
 			}

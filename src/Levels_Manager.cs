@@ -128,7 +128,20 @@ public class Levels_Manager : Singleton<Levels_Manager>
     public void LoadMenu()
     {
         Time.timeScale = 1;
+        LeaveLevel();
         SceneManager.LoadScene(MenuScene);
+    }
+
+    /// <summary>
+    /// The respawner and the pooled zombies outlive scenes: the level being left stops spawning,
+    /// takes its zombies back to the pools and leaves arena mode.
+    /// </summary>
+    private static void LeaveLevel()
+    {
+        IRespawner respawner = Singleton<Dispather>.GetInstance().Respawner;
+        respawner.StopSpawn();
+        respawner.DespawnAll();
+        respawner.ArenaOff();
     }
 
     /// <summary>
@@ -158,6 +171,7 @@ public class Levels_Manager : Singleton<Levels_Manager>
         Singleton<StatisticsManager>.GetInstance().ResetLevelStats();
         // Pause and the end panels stop time; the level starts running.
         Time.timeScale = 1;
+        LeaveLevel();
         SceneManager.LoadScene(level.Scene);
     }
 }

@@ -116,7 +116,7 @@ public class NewAI : Singleton<NewAI>
         NavMesh.SamplePosition(hit.point, out navHit, 5, NavMesh.AllAreas);
 
         for (var i = 0; i < AIEnemies.Count; i++)
-            if (AIEnemies[i].agent.gameObject.activeSelf && AIEnemies[i].State == AIUnitState.Idle || AIEnemies[i].State == AIUnitState.Walk)
+            if (AIEnemies[i].agent.gameObject.activeSelf && (AIEnemies[i].State == AIUnitState.Idle || AIEnemies[i].State == AIUnitState.Walk))
             {
                 nmpath = new NavMeshPath();
                 NavMesh.CalculatePath(navHit.position, AIEnemies[i].agent.transform.position, NavMesh.AllAreas,

@@ -385,6 +385,9 @@ public abstract class Weapon : MonoBehaviour
 		nextShotTime = Time.time + interval;
 		isFiring = true;
 		FireNow();
+		// The shot is heard: idle and walking zombies within the weapon's range come to its origin.
+		GetLocalDirections();
+		NewAI.GetInstance().AddBeacon(ShotOrigin, Range);
 		StartCoroutine(ShotEvents(interval));
 		ReloadIfEmpty();
 		return true;
@@ -506,9 +509,18 @@ public abstract class Weapon : MonoBehaviour
 	private bool ApplyHit(RaycastHit hit)
 	{
 		EffectManager.GetInstance().InstantiateEffect(hit.collider.sharedMaterial, hit.point, hit.normal, hit.transform);
-		bool zombie = hit.collider.GetComponent<Zombie_Damager>() != null;
+		bool zombie = IsLivingZombie(hit.collider);
 		hit.collider.SendMessage("Hit", BaseDamage, SendMessageOptions.DontRequireReceiver);
 		return zombie;
+	}
+
+	/// <summary>
+	/// A hit zone of a zombie that still lives: a body keeps its zones for its corpse time.
+	/// </summary>
+	public static bool IsLivingZombie(Collider collider)
+	{
+		Zombie_Damager part = collider.GetComponent<Zombie_Damager>();
+		return part != null && part.Agent.Health > 0;
 	}
 
 	/// <summary>

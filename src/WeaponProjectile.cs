@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -15,6 +16,13 @@ public class WeaponProjectile : Weapon
 	public AudioClip AmmoInSound;
 
 	public AudioClip PullSound;
+
+	/// <summary>
+	/// A thrown grenade explodes after Fuse seconds and blows up the zombies within BlastRadius.
+	/// </summary>
+	public float Fuse = 1f;
+
+	public float BlastRadius = 3f;
 
 
 	/// <summary>
@@ -78,7 +86,12 @@ public class WeaponProjectile : Weapon
 	public void ThrowProjectile()
 	{
 		
-		EffectManager.GetInstance().InstantiateEffect(this.Projectile, this.Pivot.position + Camera.main.transform.forward, transform.forward, (Transform)null, 10f);
+		GameObject thrown = EffectManager.GetInstance().InstantiateEffect(this.Projectile, this.Pivot.position + Camera.main.transform.forward, transform.forward, (Transform)null, 10f);
+		// The hand is put away after the throw: the effect manager keeps the fuse burning.
+		if (thrown != null && this.CollectableClipID == Weapon.AmmoType.Grenades)
+		{
+			EffectManager.GetInstance().StartCoroutine(this.Explode(thrown.transform));
+		}
 		this.PlayRandomShotSound();
 		this.Clip--;
 		StatisticsManager.GetInstance().Shots++;
@@ -88,6 +101,19 @@ public class WeaponProjectile : Weapon
 	}
 
 	
+
+	private IEnumerator Explode(Transform grenade)
+	{
+		yield return new WaitForSeconds(this.Fuse);
+		Vector3 position = grenade.position;
+		foreach (Zombie_Damager part in FindObjectsOfType<Zombie_Damager>())
+		{
+			if ((part.transform.position - position).magnitude < this.BlastRadius)
+			{
+				part.SendMessage("Explosion", position, SendMessageOptions.DontRequireReceiver);
+			}
+		}
+	}
 
 
 	/// <summary>

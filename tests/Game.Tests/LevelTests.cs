@@ -156,7 +156,15 @@ public class LevelTests : World
         Assert.Equal(1, StatisticsManager.GetInstance().Hits);
         Assert.True(zombie.Health < health);
 
+        // A body keeps its hit zones for its corpse time: a shot at it is no hit, and auto fire
+        // leaves it be.
+        zombie.transform.Find("Pelvis/Head").SendMessage("Hit", 10);
+        PlayerBinaryDataManager.SettingsData.AutoFire = true;
+        Do("wait 1", "click Shoot", "wait 0.1");
+        Assert.Equal(new[] { 2, 1 }, new[] { StatisticsManager.GetInstance().Shots, StatisticsManager.GetInstance().Hits });
+
         // The axe, as a weapon crate hands it over, hits what stands within its reach.
+        zombie = UnityEngine.Object.FindObjectsOfType<AI_Agent_Enemy>().First(living => living.Health > 0);
         Camera.main.SendMessage("AddExtraWeapon", "weapon_ex_axe");
         front = view.position + view.forward * 1.2f;
         zombie.transform.position = new Vector3(front.x, Player.position.y, front.z);
@@ -169,6 +177,8 @@ public class LevelTests : World
     [Fact]
     public void ReloadSwitchAndScopeButtons()
     {
+        // The shots call the zombies; auto fire would shoot those that come into view.
+        PlayerBinaryDataManager.SettingsData.AutoFire = false;
         NewGame();
         Weapon rifle = Human.CurrentWeapon;
         Do("click Shoot", "wait 0.2", "click Shoot", "wait 0.2", "click Reload", "wait 1");
@@ -238,6 +248,27 @@ public class LevelTests : World
         Do("wait 3");
         Assert.True(Human.CurrentWeapon.gameObject.activeSelf);
         Assert.False(Human.Grenade.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void ThrownGrenadeBlowsUpTheZombiesNearWhereItLands()
+    {
+        PlayerBinaryDataManager.SettingsData.AutoFire = false;
+        NewGame();
+        Do("wait 3");
+        PlayerBinaryDataManager.WeaponsData.Grenades = 1;
+        AI_Agent_Enemy[] zombies = UnityEngine.Object.FindObjectsOfType<AI_Agent_Enemy>().Take(3).ToArray();
+        Transform view = Camera.main.transform;
+        float[] distances = { 2f, 1f, 15f };
+        for (int i = 0; i < 3; i++)
+        {
+            Vector3 at = view.position + view.forward * distances[i] + view.right * (i == 1 ? 1f : 0f);
+            zombies[i].transform.position = new Vector3(at.x, Player.position.y, at.z);
+        }
+        Do("click Grenade", "wait 1.5");
+        Assert.Equal(new[] { 0, 0 }, new[] { zombies[0].Health, zombies[1].Health });
+        Assert.True(zombies[2].Health > 0);
+        Assert.Equal(2, StatisticsManager.GetInstance().Kills);
     }
 
     [Fact]

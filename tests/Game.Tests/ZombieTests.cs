@@ -154,6 +154,33 @@ public class ZombieTests : World
         string screen = Do("screen");
         Assert.Contains("GameOverPanel", screen);
         Assert.Matches("Kills 0\\s+Shots 0\\s+Hits 0\\s+Headshots 0\\s+Bites \\d+\\s+Time [1-9]", screen);
+        // The fatal bite is counted on the panel too.
+        Assert.Matches("Bites " + StatisticsManager.Instance.Bites + "\\s", screen);
+    }
+
+    // The respawner and the pooled zombies outlive scenes: the level left takes its zombies,
+    // its spawning and its arena mode with it.
+    [Fact]
+    public void LeavingTheArenaForTheMenuPoolsItsZombiesAndStopsSpawning()
+    {
+        PlayArena();
+        Do("wait 2");
+        Assert.NotEmpty(Zombies());
+        Do("click Pause", "click Abort", "click Menu", "wait 2");
+        IRespawner respawner = Dispather.GetInstance().Respawner;
+        Assert.Empty(Zombies());
+        Assert.False(respawner.IsSpawn);
+        Assert.False(respawner.ArenaMode);
+    }
+
+    [Fact]
+    public void ShotsBringTheIdleZombiesToThePlayer()
+    {
+        PlayFirstLevel();
+        Do("wait 10");
+        Assert.All(Zombies(), zombie => Assert.Null(zombie.CurrentTarget));
+        Do("click Shoot", "wait 0.5", "click Shoot", "wait 0.5", "click Shoot", "wait 15");
+        Assert.Contains(Zombies(), zombie => zombie.CurrentTarget == Camera.main.gameObject);
     }
 
     [Fact]
@@ -167,7 +194,9 @@ public class ZombieTests : World
         // The AI outlives the level; the first level's player left its targets with his scene.
         GameObject player = Camera.main.gameObject;
         Assert.Same(player, Assert.Single(NewAI.GetInstance().AITargets).go);
-        Assert.Contains(Zombies(), zombie => zombie.CurrentTarget == player);
+        // Its own zombies: their spawn points are in the new level.
+        Assert.Contains(Zombies(), zombie => zombie.CurrentTarget == player && zombie.point != null);
+        Assert.All(Zombies(), zombie => Assert.True(zombie.point != null || zombie.Health <= 0));
     }
 
     // Past the hall the level goes on through a chain of rooms (AreaStore, AreaYard, AreaExit): from
