@@ -7,30 +7,27 @@ using Random = UnityEngine.Random;
 /// <summary>
 /// Runs the level's script: its steps in order, from the level's script data
 /// (BinaryGameDatAsset, a BinaryGameScript written by BinarySerializer). A step either does its
-/// work and moves on, or waits: for the dialogue box to be closed, for some seconds, or for a
-/// scene object (a door being called, a lever being used) to call NextStep. When the last step is
-/// done the level is complete.
+/// work and moves on, or waits: for the dialogue box to be closed, or for a scene object (a door
+/// being called, a lever being used) to call NextStep. When the last step is done the level is
+/// complete.
 /// </summary>
 public class ScriptEditor : Singleton<ScriptEditor>, IDestroyable
 {
+    /// <summary>
+    /// The level data holds each step's type as its int value, so the values must stay.
+    /// </summary>
     public enum StepType
     {
         /// <summary>Shows DialogueCount entries from Dialogue on, one per NextStep.</summary>
         Dialogue,
         /// <summary>Waits until something in the scene calls NextStep.</summary>
         WaitNextStep,
-        /// <summary>Waits Value seconds.</summary>
-        Wait,
         /// <summary>Sends Message to the scene object named Target (e.g. a door's Unlock).</summary>
-        SendMessage,
+        SendMessage = 3,
         /// <summary>Points the objective marker at the scene object named Target.</summary>
         Objective,
         /// <summary>Starts the respawner's spawning.</summary>
-        StartSpawn,
-        /// <summary>Stops the respawner's spawning.</summary>
-        StopSpawn,
-        /// <summary>Shakes the camera for Value seconds.</summary>
-        Shake
+        StartSpawn
     }
 
     /// <summary>
@@ -155,9 +152,6 @@ public class ScriptEditor : Singleton<ScriptEditor>, IDestroyable
                 break;
             case StepType.WaitNextStep:
                 break;
-            case StepType.Wait:
-                StartCoroutine(WaitIE(CurrentStep, step.Value));
-                break;
             case StepType.SendMessage:
                 GameObject.Find(step.Target).SendMessage(step.Message);
                 NextStep();
@@ -168,14 +162,6 @@ public class ScriptEditor : Singleton<ScriptEditor>, IDestroyable
                 break;
             case StepType.StartSpawn:
                 Singleton<Dispather>.GetInstance().Respawner.StartSpawn();
-                NextStep();
-                break;
-            case StepType.StopSpawn:
-                Singleton<Dispather>.GetInstance().Respawner.StopSpawn();
-                NextStep();
-                break;
-            case StepType.Shake:
-                Shake(step.Value);
                 NextStep();
                 break;
         }
@@ -189,16 +175,6 @@ public class ScriptEditor : Singleton<ScriptEditor>, IDestroyable
         DialogueEntry entry = GameScript.Dialogues[CurrentDialogue];
         bool more = CurrentDialogue < step.Dialogue + step.DialogueCount - 1;
         Dialogue.GetInstance().ShowDialogue(entry.Actor, entry.Text, more);
-    }
-
-    /// <summary>
-    /// Moves on only if no one else has moved the script on in the meantime.
-    /// </summary>
-    private IEnumerator WaitIE(int step, float seconds)
-    {
-        yield return new WaitForSeconds(seconds);
-        if (CurrentStep == step)
-            NextStep();
     }
 
     private IEnumerator ShakeIE(float duration)

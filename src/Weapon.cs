@@ -158,37 +158,9 @@ public abstract class Weapon : MonoBehaviour
 
 	public abstract void CalculateWeaponParameters();
 
-	/// <summary>
-	/// Store price of the fitted attachments and of a bought sight.
-	/// </summary>
 	protected virtual int GetAdditionalPrice()
 	{
-		long price = 0;
-		IShop shop = Singleton<Dispather>.GetInstance().Shop;
-		for (int i = 0; i < Attachments.Count; i++)
-		{
-			if (!Attachments[i].Fitted)
-			{
-				continue;
-			}
-			switch (Attachments[i].Type)
-			{
-			case AttachmentType.Silencer:
-				price += shop.GetItemPrice(IAPid.attachment_silencer.ToString());
-				break;
-			case AttachmentType.Laser:
-				price += shop.GetItemPrice(IAPid.attachment_laser_pointer.ToString());
-				break;
-			case AttachmentType.GrenadeLauncher:
-				price += shop.GetItemPrice(IAPid.attachment_grenade_launcher.ToString());
-				break;
-			}
-		}
-		if (CurrentSight != null && CurrentSight.Type != SightType.none)
-		{
-			price += shop.GetItemPrice("scope_" + CurrentSight.Type.ToString());
-		}
-		return (int)price;
+		return 0;
 	}
 
 	protected virtual void OnAmmoCollected()

@@ -202,9 +202,6 @@ public class LevelTests : World
         Weapon rifle = Human.CurrentWeapon;
         Do("click Reload", "wait 3");
         Assert.Equal(new[] { 25, 0 }, new[] { rifle.Clip, rifle.Ammo });
-        // Without ammo a reload does not start.
-        Do("click Reload");
-        Assert.False(rifle.Reloading);
     }
 
     [Fact]

@@ -157,7 +157,6 @@ public class ServicesTests : World
     [Theory]
     [InlineData(Dispather.AdProviders.Mediator, ShowResult.Finished, 3)]
     [InlineData(Dispather.AdProviders.Mediator, ShowResult.Skipped, 0)]
-    [InlineData(Dispather.AdProviders.Unity, ShowResult.Finished, 3)]
     [InlineData(Dispather.AdProviders.Dummy, ShowResult.Finished, 3)]
     [InlineData(Dispather.AdProviders.Admob, ShowResult.Finished, 0)]
     public void RewardedAdForGrenadesAddsThemToTheSave(Dispather.AdProviders provider, ShowResult result, int grenades)

@@ -5,9 +5,7 @@ namespace UnityEngine
 {
     public enum ForceMode
     {
-        Force = 0,
-        Acceleration = 5,
-        Impulse = 1
+        Force = 0
     }
 
     public class Rigidbody : Component
@@ -35,26 +33,17 @@ namespace UnityEngine
             set { m_IsKinematic = value; }
         }
 
-        private Vector3 Change(Vector3 amount, ForceMode mode)
+        // ForceMode.Force: the force acts over one fixed step.
+        private Vector3 Change(Vector3 amount)
         {
-            switch (mode)
-            {
-                case ForceMode.Force:
-                    return amount * (Time.fixedDeltaTime / m_Mass);
-                case ForceMode.Acceleration:
-                    return amount * Time.fixedDeltaTime;
-                case ForceMode.Impulse:
-                    return amount / m_Mass;
-                default:
-                    return amount;
-            }
+            return amount * (Time.fixedDeltaTime / m_Mass);
         }
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
             if (!m_IsKinematic)
             {
-                m_Velocity += Change(force, mode);
+                m_Velocity += Change(force);
             }
         }
 
@@ -62,7 +51,7 @@ namespace UnityEngine
         {
             if (!m_IsKinematic)
             {
-                m_AngularVelocity += Change(torque, mode);
+                m_AngularVelocity += Change(torque);
             }
         }
     }
@@ -84,13 +73,6 @@ namespace UnityEngine
 
     public class Joint : Component
     {
-        private Rigidbody m_ConnectedBody;
-
-        public Rigidbody connectedBody
-        {
-            get { return m_ConnectedBody; }
-            set { m_ConnectedBody = value; }
-        }
     }
 
     public class CharacterJoint : Joint

@@ -65,7 +65,6 @@ namespace UnityEngine.UI
 
         public RectTransform template;
         public Text captionText;
-        public Image captionImage;
         public Text itemText;
         public DropdownEvent onValueChanged = new DropdownEvent();
         private List<OptionData> m_Options = new List<OptionData>();
@@ -101,58 +100,27 @@ namespace UnityEngine.UI
             {
                 captionText.text = data != null ? data.text ?? string.Empty : string.Empty;
             }
-            if (captionImage != null)
-            {
-                captionImage.sprite = data != null ? data.image : null;
-            }
         }
     }
 
     public class InputField : Selectable
     {
-        public enum ContentType
-        {
-            Password = 7,
-            Pin = 8
-        }
-
-        public enum InputType
-        {
-            Password = 2
-        }
-
-        public delegate char OnValidateInput(string text, int charIndex, char addedChar);
-
         [Serializable]
         public class OnChangeEvent : UnityEvent<string>
         {
         }
 
-        [Serializable]
-        public class SubmitEvent : UnityEvent<string>
-        {
-        }
-
         public OnChangeEvent onValueChanged = new OnChangeEvent();
-        public SubmitEvent onEndEdit = new SubmitEvent();
-        public OnValidateInput onValidateInput;
-        public int characterLimit;
-        public ContentType contentType;
-        public InputType inputType;
         public Text textComponent;
         private string m_Text = string.Empty;
 
-        // Cut to characterLimit; raises onValueChanged when it changes and shows the text in textComponent.
+        // Raises onValueChanged when it changes and shows the text in textComponent.
         public string text
         {
             get { return m_Text; }
             set
             {
                 string v = value ?? string.Empty;
-                if (characterLimit > 0 && v.Length > characterLimit)
-                {
-                    v = v.Substring(0, characterLimit);
-                }
                 if (v == m_Text)
                 {
                     return;
@@ -160,8 +128,7 @@ namespace UnityEngine.UI
                 m_Text = v;
                 if (textComponent != null)
                 {
-                    bool hidden = contentType == ContentType.Password || contentType == ContentType.Pin || inputType == InputType.Password;
-                    textComponent.text = hidden ? new string('*', m_Text.Length) : m_Text;
+                    textComponent.text = m_Text;
                 }
                 onValueChanged.Invoke(m_Text);
             }

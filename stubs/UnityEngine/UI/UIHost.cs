@@ -160,28 +160,14 @@ namespace UnityEngine.UI
             return false;
         }
 
-        // Clears the field, types each character through onValidateInput and the character limit,
-        // then ends the edit.
+        // Clears the field, then types each character.
         private static void Type(InputField field, string value)
         {
             field.text = string.Empty;
             foreach (char c in value)
             {
-                if (field.characterLimit > 0 && field.text.Length >= field.characterLimit)
-                {
-                    break;
-                }
-                char added = c;
-                if (field.onValidateInput != null)
-                {
-                    added = field.onValidateInput(field.text, field.text.Length, c);
-                }
-                if (added != '\0')
-                {
-                    field.text = field.text + added;
-                }
+                field.text = field.text + c;
             }
-            field.onEndEdit.Invoke(field.text);
         }
 
         // The enabled components implementing T on the nearest object at or above go that has any.
