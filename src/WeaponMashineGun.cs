@@ -55,7 +55,7 @@ public class WeaponMashineGun : Weapon
 	{
 		if (this.Clip > 0)
 		{
-			// A partly full clip only takes the missing rounds, and ammo drops by no more than
+			// A partly full clip takes at most the missing rounds, and ammo drops by no more than
 			// that.
 			count = Mathf.Min(this.ClipSize - this.Clip, count);
 			// Example: clip 30 of 100 with 100 in reserve loads 70 and removes 70 from Ammo.

@@ -50,8 +50,8 @@ public class WeaponPistol : Weapon
 
 	protected override void LoadAmmoIntoClip(int count, int AmmoDecrement)
 	{
-		// When rounds remain, only the gap to ClipSize is filled, capped by the requested
-		// decrement.
+		// When rounds remain, no more than the gap to ClipSize is filled, and the decrement is
+		// capped by what was loaded.
 		if (this.Clip > 0)
 		{
 			count = Mathf.Min(this.ClipSize - this.Clip, count);

@@ -26,7 +26,7 @@ public class WeaponProjectile : Weapon
 
 
 	/// <summary>
-	/// Tops up a partly full clip to ClipSize and takes from Ammo no more than was loaded.
+	/// Loads a partly full clip with no more than it lacks and takes from Ammo no more than was loaded.
 	/// </summary>
 	protected override void LoadAmmoIntoClip(int count, int AmmoDecrement)
 	{

@@ -47,7 +47,7 @@ public class WeaponRifle : Weapon
 	}
 
 	/// <summary>
-	/// Top-up only: with rounds left, count becomes ClipSize − Clip and Ammo drops by at most that.
+	/// Top-up only: with rounds left, count is at most ClipSize − Clip and Ammo drops by at most that.
 	/// </summary>
 	protected override void LoadAmmoIntoClip(int count, int AmmoDecrement)
 	{

@@ -44,7 +44,7 @@ public class WeaponSniperRifle : Weapon
 	}
 
 	/// <summary>
-	/// Tops up a partly full clip and takes from Ammo at most the rounds loaded.
+	/// Loads a partly full clip with no more than it lacks and takes from Ammo at most the rounds loaded.
 	/// </summary>
 	protected override void LoadAmmoIntoClip(int count, int AmmoDecrement)
 	{
