@@ -208,7 +208,7 @@ public static partial class Scenes
         HudButton(inGame, "NextWeapon", Signal.G_Weapon_Next);
         HudButton(inGame, "PrevWeapon", Signal.G_Weapon_Prev);
         GameObject scope = HudButton(inGame, "Scope", Signal.G_Weapon_UseScope);
-        HudButton(inGame, "Interact", Signal.G_PlayerInteract);
+        GameObject interact = HudButton(inGame, "Interact", Signal.G_PlayerInteract);
         HudButton(inGame, "Medkit", Signal.G_PlayerUseMedkit);
         HudButton(inGame, "Grenade", Signal.G_PlayerThrowGrenade);
         HudButton(inGame, "Flashlight", Signal.G_PlayerFlashlight_Toggle);
@@ -243,7 +243,10 @@ public static partial class Scenes
         InGameControl(hud, inGame);
 
         GameObject managers = new GameObject("Gameplay");
-        Child(managers, "InteractionManager", Vector3.zero).AddComponent<InteractionManager>();
+        InteractionManager interaction = Child(managers, "InteractionManager", Vector3.zero).AddComponent<InteractionManager>();
+        interaction.Button = interact;
+        interaction.Label = interact.transform.Find("Label").GetComponent<TextMeshProUGUI>();
+        interact.SetActive(false);
         ZoomControl zoom = Child(managers, "ZoomControl", Vector3.zero).AddComponent<ZoomControl>();
         zoom.GunCamera = gun;
         zoom.ZoomButton = scope;

@@ -399,6 +399,49 @@ public class Agent_Human : AI_Agent
 	}
 	#endregion
 
+	/// <summary>
+	/// Saves the player's kit as the level's newest checkpoint, the one Continue and a replay from
+	/// the checkpoint give back: health, batteries, the weapons' clips and ammo, the extra weapon
+	/// (the last slot), and the crates taken, which stay taken. Medkits and grenades are recorded
+	/// as well; they stay in the save data.
+	/// </summary>
+	public void RecordCheckpoint()
+	{
+		LevelData.Checkpoint checkpoint = new LevelData.Checkpoint();
+		checkpoint.Health = Health;
+		checkpoint.Medkits = PlayerBinaryDataManager.WeaponsData.Medkits;
+		checkpoint.Grenades = PlayerBinaryDataManager.WeaponsData.Grenades;
+		// The charge and the batteries not yet put in, as much as the flashlight takes.
+		checkpoint.Batteries = Mathf.Min(Flashlight.Clip + Flashlight.Ammo, Flashlight.ClipSize);
+		checkpoint.LightWeapon = WeaponSlots[0].SlotWeapon.GoogleIAPKey;
+		checkpoint.LightWeaponAmmoInClip = WeaponSlots[0].SlotWeapon.Clip;
+		checkpoint.HeavyWeapon = WeaponSlots[1].SlotWeapon.GoogleIAPKey;
+		checkpoint.HeavyWeaponAmmoInClip = WeaponSlots[1].SlotWeapon.Clip;
+		checkpoint.HeavyWeaponAmmo = WeaponSlots[1].SlotWeapon.Ammo;
+		checkpoint.hasExtraWeapon = WeaponSlots.Count > 2;
+		if (checkpoint.hasExtraWeapon)
+		{
+			Weapon extra = WeaponSlots[WeaponSlots.Count - 1].SlotWeapon;
+			checkpoint.ExtraWeapon = extra.GoogleIAPKey;
+			checkpoint.ExtraWeaponAmmoInClip = extra.Clip;
+			checkpoint.ExtraWeaponAmmo = extra.Ammo;
+		}
+		List<MonoBehaviour> crates = new List<MonoBehaviour>(Resources.FindObjectsOfTypeAll<AmmoCrate>());
+		crates.AddRange(Resources.FindObjectsOfTypeAll<WeaponCrate>());
+		foreach (MonoBehaviour crate in crates)
+		{
+			if (!crate.gameObject.activeSelf)
+			{
+				checkpoint.CollectedItems.Add(crate.name);
+			}
+		}
+
+		string level = Levels_Manager.GetInstance().currentLevel.ID;
+		LevelData data = PlayerBinaryDataManager.GetLevelData(level);
+		data.Checkpoints.Add(checkpoint);
+		PlayerBinaryDataManager.SetLevelData(level, data);
+	}
+
 	#region Health
 	/// <summary>
 	/// A medkit (from the save data) heals to full health.

@@ -1,10 +1,11 @@
 using System.Collections;
+using TMPro;
 using UnityEngine;
 
 /// <summary>
 /// Holds the one thing the player can use right now (a door, a lever), set by the target's trigger
-/// and cleared when the player leaves it. The player's interact action calls Interact, which uses
-/// the target after its fill time.
+/// and cleared when the player leaves it, and shows it on the HUD's interact button with its
+/// prompt. The player's interact action calls Interact, which uses the target after its fill time.
 /// </summary>
 public class InteractionManager : Singleton<InteractionManager>, IDestroyable
 {
@@ -13,9 +14,10 @@ public class InteractionManager : Singleton<InteractionManager>, IDestroyable
     public float TimeToFill;
 
     /// <summary>
-    /// Progress of the current use, 0 to 1; it reaches 1 TimeToFill seconds after Interact.
+    /// The HUD's interact button and its label, hidden while there is no target.
     /// </summary>
-    public float Fill;
+    public GameObject Button;
+    public TextMeshProUGUI Label;
 
     private Coroutine Filling;
 
@@ -25,6 +27,8 @@ public class InteractionManager : Singleton<InteractionManager>, IDestroyable
         Target = target;
         TimeToFill = timeToFill;
         Prompt = prompt;
+        Label.text = prompt;
+        Button.SetActive(showButton);
     }
 
     /// <summary>
@@ -39,6 +43,7 @@ public class InteractionManager : Singleton<InteractionManager>, IDestroyable
         Target = null;
         TimeToFill = 0;
         Prompt = "";
+        Button.SetActive(false);
     }
 
     /// <summary>
@@ -51,7 +56,6 @@ public class InteractionManager : Singleton<InteractionManager>, IDestroyable
 
         if (TimeToFill <= 0)
         {
-            Fill = 1;
             Target.Interact();
             return;
         }
@@ -64,7 +68,7 @@ public class InteractionManager : Singleton<InteractionManager>, IDestroyable
     /// </summary>
     private IEnumerator FillIE(InteractionTarget target)
     {
-        Fill = 0;
+        float Fill = 0;
         while (Fill < 1)
         {
             yield return null;
@@ -80,6 +84,5 @@ public class InteractionManager : Singleton<InteractionManager>, IDestroyable
         if (Filling != null)
             StopCoroutine(Filling);
         Filling = null;
-        Fill = 0;
     }
 }

@@ -102,6 +102,11 @@ public class ScriptEditor : Singleton<ScriptEditor>, IDestroyable
             return;
         }
 
+        // The player's action moves the script on (a door called, an object used): his kit is the
+        // level's new checkpoint.
+        if (step.Type == StepType.WaitNextStep)
+            Camera.main.GetComponent<Agent_Human>().RecordCheckpoint();
+
         RunStep(CurrentStep + 1);
     }
 

@@ -61,12 +61,14 @@ public class StoryTests : World
         StartLevel1();
         Do("click Next", "click OK");
         InteractionManager interaction = InteractionManager.GetInstance();
+        Assert.DoesNotContain("Interact [Button]", Do("screen"));
         Do("axis MoveJoystick 0 1", "wait 7", "axis MoveJoystick 0 0", "wait 0.1");
         Assert.Same(Door, interaction.Target);
-        Assert.Equal("Call", interaction.Prompt);
+        Assert.Matches("Interact \\[Button\\]\\s+Label \"Call\"", Do("screen"));
 
         Do("axis MoveJoystick 0 -1", "wait 1", "axis MoveJoystick 0 0", "wait 0.1");
         Assert.Null(interaction.Target);
+        Assert.DoesNotContain("Interact [Button]", Do("screen"));
     }
 
     [Fact]
@@ -85,11 +87,36 @@ public class StoryTests : World
         Do("wait 2");
         Assert.Equal(-3f, LeftLeafX, 2);
         Assert.False(obstacle.enabled);
-        Assert.Equal("Close", interaction.Prompt);
+        Assert.Matches("Interact \\[Button\\]\\s+Label \"Close\"", Do("screen"));
 
         Do("click Interact", "wait 1.2");
         Assert.Equal(-1f, LeftLeafX, 2);
         Assert.True(obstacle.enabled);
+    }
+
+    // The door's call moves the script on: the player's kit is recorded as the level's checkpoint.
+    [Fact]
+    public void CheckpointAtTheDoorsCallGivesTheKitBackAndKeepsTakenCratesTaken()
+    {
+        PlayerBinaryDataManager.SettingsData.AutoFire = false;
+        Agent_Human human = StartLevel1();
+        Do("click Next", "click OK");
+        PlaceAt(-3f, 8f);
+        PlaceAt(3f, 12f);
+        Do("click Shoot", "wait 0.5");
+        string kit = human.AmmoText.text + " " + (human.Flashlight.Clip + human.Flashlight.Ammo);
+        Assert.Equal("29/60 100", kit);
+        PlaceAt(0f, 29f);
+        Do("click Interact", "click Pause", "click Abort", "click ReplayCheckpoint", "wait 3");
+        human = Camera.main.GetComponent<Agent_Human>();
+        Assert.Equal(kit, human.AmmoText.text + " " + human.Flashlight.Clip);
+        Assert.Null(GameObject.Find("AmmoCrate"));
+        Assert.Null(GameObject.Find("BatteryCrate"));
+
+        Do("click Pause", "click Abort", "click ReplayLevel", "wait 3");
+        human = Camera.main.GetComponent<Agent_Human>();
+        Assert.Equal("30/30 0", human.AmmoText.text + " " + human.Flashlight.Clip);
+        Assert.NotNull(GameObject.Find("AmmoCrate"));
     }
 
     [Fact]
