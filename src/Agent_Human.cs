@@ -47,7 +47,6 @@ public class Agent_Human : AI_Agent
 	private bool levelEnded;
 	private bool throwing;
 	private ISignals signals;
-	private AudioSource audioSource;
 
 	public Weapon CurrentWeapon
 	{
@@ -607,19 +606,6 @@ public class Agent_Human : AI_Agent
 	/// </summary>
 	public void PlaySound(string clipName)
 	{
-		AudioClip clip = Sounds.Find(query => query != null && query.name == clipName);
-		if (clip == null)
-		{
-			return;
-		}
-		if (audioSource == null)
-		{
-			audioSource = GetComponent<AudioSource>();
-			if (audioSource == null)
-			{
-				audioSource = gameObject.AddComponent<AudioSource>();
-			}
-		}
-		audioSource.PlayOneShot(clip);
+		Utils.PlayOneShot(gameObject, Sounds.Find(query => query != null && query.name == clipName));
 	}
 }

@@ -68,6 +68,23 @@ public static class Utils
     }
 
     /// <summary>
+    /// Plays the clip once on the owner's AudioSource, added on first use; no clip plays nothing.
+    /// </summary>
+    public static void PlayOneShot(GameObject owner, AudioClip clip)
+    {
+        if (clip == null)
+        {
+            return;
+        }
+        AudioSource source = owner.GetComponent<AudioSource>();
+        if (source == null)
+        {
+            source = owner.AddComponent<AudioSource>();
+        }
+        source.PlayOneShot(clip);
+    }
+
+    /// <summary>
     /// Licence check: a build that can tell it was altered or unsigned quits.
     /// </summary>
     public static void GenuineCheck()

@@ -137,7 +137,6 @@ public abstract class Weapon : MonoBehaviour
 	protected Vector3 ShotUp;
 
 	private float nextShotTime;
-	private AudioSource audioSource;
 
 	/// <summary>
 	/// Rays ignore the player, the gun models, grenades and the radar/UI layers.
@@ -533,18 +532,6 @@ public abstract class Weapon : MonoBehaviour
 
 	protected void PlaySound(AudioClip clip)
 	{
-		if (clip == null)
-		{
-			return;
-		}
-		if (audioSource == null)
-		{
-			audioSource = GetComponent<AudioSource>();
-			if (audioSource == null)
-			{
-				audioSource = gameObject.AddComponent<AudioSource>();
-			}
-		}
-		audioSource.PlayOneShot(clip);
+		Utils.PlayOneShot(gameObject, clip);
 	}
 }
