@@ -10,7 +10,6 @@ using UnityEngine;
 public class InteractionManager : Singleton<InteractionManager>, IDestroyable
 {
     public InteractionTarget Target;
-    public string Prompt = "";
     public float TimeToFill;
 
     /// <summary>
@@ -26,7 +25,6 @@ public class InteractionManager : Singleton<InteractionManager>, IDestroyable
         StopFilling();
         Target = target;
         TimeToFill = timeToFill;
-        Prompt = prompt;
         Label.text = prompt;
         Button.SetActive(showButton);
     }
@@ -42,7 +40,6 @@ public class InteractionManager : Singleton<InteractionManager>, IDestroyable
         StopFilling();
         Target = null;
         TimeToFill = 0;
-        Prompt = "";
         Button.SetActive(false);
     }
 

@@ -167,7 +167,7 @@ public class StoryTests : World
         Assert.Same(load.transform, ObjectiveManager.Target);
 
         PlaceAt(0f, 42f);
-        Assert.Equal("Drop", interaction.Prompt);
+        Assert.Matches("Interact \\[Button\\]\\s+Label \"Drop\"", Do("screen"));
         Quaternion look = Camera.main.transform.localRotation;
         Do("click Interact", "wait 0.5");
         Assert.False(load.GetComponent<Rigidbody>().isKinematic);
