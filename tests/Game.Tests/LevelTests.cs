@@ -10,16 +10,7 @@ public class LevelTests : World
 {
     public LevelTests()
     {
-        // The effect pools (Pools.Effects) survive the reset as in Unity: drop the effects an earlier test's world took
-        // with it, leaving live ones as a fresh start has.
-        foreach (Smooth.Pools.Pool<GameObject> pool in Pools.Effects.EffectPools)
-        {
-            GameObject effect;
-            while ((effect = pool.Borrow()) == null)
-            {
-            }
-            pool.Release(effect);
-        }
+        DropDestroyedPooledObjects();
     }
 
     static Agent_Human Human

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Smooth.Pools;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -9,24 +8,9 @@ public class ZombieTests : World
 {
     public ZombieTests()
     {
-        DropDestroyedZombies();
+        DropDestroyedPooledObjects();
         // Auto fire would shoot zombies in view by itself: off, as the settings screen sets it.
         PlayerBinaryDataManager.SettingsData.AutoFire = false;
-    }
-
-    // Pools statics survive Engine.Reset() as in Unity, still holding the zombies the reset
-    // destroyed (they were DontDestroyOnLoad): drop those so the pools create live ones.
-    static void DropDestroyedZombies()
-    {
-        foreach (Pool<GameObject> pool in Pools.Enemies.EnemyPools)
-        {
-            GameObject zombie;
-            do
-            {
-                zombie = pool.Borrow();
-            } while (zombie == null);
-            pool.Release(zombie);
-        }
     }
 
     // Menu -> New game -> Play, behind the licence check (it runs mid-splash and requests the
