@@ -3,6 +3,8 @@ using System.IO;
 
 using UnityEngine;
 using System.Security.Cryptography;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 public static class BinarySerializer
@@ -103,6 +105,7 @@ public static class BinarySerializer
 		object data = null;
 
 		BinaryFormatter formatter = new BinaryFormatter();
+		formatter.Binder = new DataBinder();
 		if (inSecure)
 		{
 			data = formatter.Deserialize(stream);
@@ -130,5 +133,30 @@ public static class BinarySerializer
 		}
 
 		return data;
+	}
+
+	/// <summary>
+	/// Admits only the types that the save and data files hold (the player's prefs, the
+	/// localization and the level scripts); a file naming any other type is refused before
+	/// anything of it is built.
+	/// </summary>
+	class DataBinder : SerializationBinder
+	{
+		static readonly System.Type[] allowed = {
+			typeof(BinaryPlayerPrefs), typeof(Dictionary<string, object>), typeof(KeyValuePair<string, object>), System.Type.GetType("System.Collections.Generic.GenericEqualityComparer`1[[System.String]]"),
+			typeof(LevelData), typeof(LevelData.Checkpoint), typeof(List<LevelData.Checkpoint>), typeof(List<string>), typeof(IAPid),
+			typeof(BinaryLocalization), typeof(BinaryLocalization.LocalizationEntry), typeof(List<BinaryLocalization.LocalizationEntry>), typeof(SystemLanguage), typeof(List<SystemLanguage>),
+			typeof(BinaryGameScript), typeof(ScriptEditor.Script), typeof(ScriptEditor.DialogueEntry), typeof(List<ScriptEditor.Script>), typeof(List<ScriptEditor.DialogueEntry>), typeof(ScriptEditor.StepType), typeof(Dialogue.Actors)
+		};
+
+		public override System.Type BindToType(string assemblyName, string typeName)
+		{
+			System.Type type = System.Type.GetType(typeName + ", " + assemblyName);
+			if (type == null || System.Array.IndexOf(allowed, type) < 0)
+			{
+				throw new SerializationException("Type not allowed in a data file: " + typeName);
+			}
+			return type;
+		}
 	}
 }

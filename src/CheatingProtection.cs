@@ -28,6 +28,11 @@ public class CheatingProtection : MonoBehaviour
         ObscuredPrefs.onAlterationDetected += Cheater;
     }
 
+    void OnDisable()
+    {
+        ObscuredPrefs.onAlterationDetected -= Cheater;
+    }
+
     void Cheater()
     {
 

@@ -40,10 +40,10 @@ public class FileLogger : Singleton<FileLogger>, ILogger
 		if (type == LogType.Log || type == LogType.Warning)
 		{
 			stackTrace = string.Empty;
-			if (logString.Contains("color"))
+			if (logString.Contains("color") && logString.Contains(" "))
 			{
-				// Messages containing "color" are split at the first space, and the first word
-				// becomes the sender.
+				// Messages containing "color" and a space are split at the first space, and the
+				// first word becomes the sender.
 				sender = logString.Substring(0, logString.IndexOf(" "));
 				logString = logString.Substring(logString.IndexOf(" ") + 1);
 			}
@@ -66,8 +66,10 @@ public class FileLogger : Singleton<FileLogger>, ILogger
 		if (HasError && !Sended)
 		{
 			Sended = true;
-			// The writer must be closed before SendLog reads the same file back.
+			// The writer must be closed before SendLog reads the same file back; the next write
+			// opens it again.
 			SW.Close();
+			SW = null;
 			SendLog();
 		}
 	}
@@ -88,8 +90,9 @@ public class FileLogger : Singleton<FileLogger>, ILogger
 	{
 		if (SW == null)
 		{
-			// The file is opened on first write and overwrites any Log.csv from an earlier run.
-			SW = new StreamWriter(Application.persistentDataPath + "/Log.csv");
+			// The file is opened on first write and overwrites any Log.csv from an earlier run;
+			// once the error log has been sent it is opened again for appending.
+			SW = new StreamWriter(Application.persistentDataPath + "/Log.csv", Sended);
 		}
 		builder = builder ?? new StringBuilder(256);
 		builder.Length = 0;

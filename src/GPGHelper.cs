@@ -48,9 +48,10 @@ public class GPGHelper : Singleton<GPGHelper>
 		}
 		if (!PlayGamesPlatform.Instance.IsAuthenticated())
 		{
-			// Authenticate runs asynchronously, so the auth code request below may run before
-			// sign-in finishes.
-			Login(null);
+			// Authenticate runs asynchronously, so the auth code is asked for once sign-in has
+			// succeeded.
+			Login((success) => { if (success) GetAuthToken(onTokenReceived); });
+			return;
 		}
         // The callback fires only on Success. On failure Token and code stay unchanged, and
         // onTokenReceived is never called.

@@ -45,28 +45,31 @@ public class GameSparksLeaderboards : Singleton<GameSparksLeaderboards>, ILeader
                 LeaderboardValues.Add(Convert.ToInt64(entry.JSONData[ScoreAttribute].ToString()));
                 LeaderboardUserIDs.Add(entry.UserId);
             }
+            // The flag is set before onLoad runs, so onLoad can read the loaded score and rank.
+            leaderboardsloaded = true;
             if (onLoad != null)
             {
                 onLoad();
             }
-            // The flag is set only after onLoad has run.
-            leaderboardsloaded = true;
         });
     }
 
     public long GetCurrentPlayerScore(LeaderboardID leaderboardId)
     {
-        // Returns -1 when not connected or before the first load.
+        // Returns -1 when not connected, before the first load or when the player is not among
+        // the loaded entries.
         if (!Singleton<Dispather>.GetInstance().PlayerServices.ConnectedNow) return -1;
         if (!leaderboardsloaded) return -1;
-        return LeaderboardValues[LeaderboardUserIDs.FindIndex(query => query == PlayerBinaryDataManager.PlayerData.PlayerID)];
+        int index = LeaderboardUserIDs.FindIndex(query => query == PlayerBinaryDataManager.PlayerData.PlayerID);
+        return index < 0 ? -1 : LeaderboardValues[index];
     }
 
     public long GetCurrentPlayerRank(LeaderboardID leaderboardId)
     {
         if (!Singleton<Dispather>.GetInstance().PlayerServices.ConnectedNow) return -1;
         if (!leaderboardsloaded) return -1;
-        return LeaderboadrRanks[LeaderboardUserIDs.FindIndex(query => query == PlayerBinaryDataManager.PlayerData.PlayerID)];
+        int index = LeaderboardUserIDs.FindIndex(query => query == PlayerBinaryDataManager.PlayerData.PlayerID);
+        return index < 0 ? -1 : LeaderboadrRanks[index];
     }
 
     public void PostScore(long score, LeaderboardID leaderboardId, Action onPost)
@@ -95,14 +98,13 @@ public class GameSparksLeaderboards : Singleton<GameSparksLeaderboards>, ILeader
         // This load is asynchronous, so the lists read below still hold the previous results.
         LoadLeaderboards(null, null);    
         List<LeaderboardEntry> Entries = new List<LeaderboardEntry>();
-        for (int i = 0; i < LeaderboardUserIDs.Count; i++)
+        for (int i = 0; i < LeaderboardUserIDs.Count && i < count; i++)
         {
-            // This looks up entries by rank 1, 2, 3 and so on, so it assumes the loaded ranks
-            // start at 1 and have no gaps.
-            var id = LeaderboadrRanks.FindIndex(query => query == (i + 1));
+            // The loaded entries come in rank order, from the first rank around the player, which
+            // need not be 1; the first count of them are returned.
             LeaderboardEntry entry = new LeaderboardEntry();
-            entry.Name = LeaderboardNames[id];
-            entry.Score = LeaderboardValues[id];
+            entry.Name = LeaderboardNames[i];
+            entry.Score = LeaderboardValues[i];
 			Entries.Add(entry);
 		}
 		return Entries.ToArray();

@@ -16,6 +16,7 @@ public class GameSparksServices : Singleton<GameSparksServices> ,IPlayerServices
     public System.Action<string> RegisterError;
     #region GameSparks services
     private bool _ConnectedNow;
+    private bool _Reconnecting;
     public AccountDetailsResponse Details;
 
  
@@ -29,7 +30,7 @@ public class GameSparksServices : Singleton<GameSparksServices> ,IPlayerServices
                 CheckConnection();
             }
             // The getter has a side effect: while the flag is set, every read runs
-            // CheckConnection, which can start the reconnect flow and the five-second quit timer.
+            // CheckConnection, which can start the reconnect flow and its quit timer.
             // The result is true only when the SDK is available, authenticated and the local flag
             // is set.
             return GS.Instance.Available && GS.Instance.Authenticated && _ConnectedNow; }
@@ -38,11 +39,12 @@ public class GameSparksServices : Singleton<GameSparksServices> ,IPlayerServices
     void CheckConnection()
     {
        
-        // Runs only when the SDK has lost availability or authentication. Each call in that state
-        // starts another reconnect chain and another five-second timer, so repeated reads of
-        // ConnectedNow can stack them.
-        if (!GS.Instance.Available || !GS.Instance.Authenticated)//отвалился соединение
+        // Runs only when the SDK has lost availability or authentication, and starts one
+        // reconnect chain and one quit timer; reads of ConnectedNow before that timer ends start
+        // no other.
+        if ((!GS.Instance.Available || !GS.Instance.Authenticated) && !_Reconnecting)//отвалился соединение
         {
+            _Reconnecting = true;
             // Shown before either branch. Only the timer below hides it again, and only if the
             // connection came back.
             Singleton<PlayServices>.GetInstance().ShowLoader(this.name);
@@ -94,8 +96,8 @@ public class GameSparksServices : Singleton<GameSparksServices> ,IPlayerServices
                     if (success)
                     {
                         // After a fresh Google Play login, this waits five seconds before asking
-                        // for a server auth code. The quit timer below is also five seconds, so
-                        // the two can finish in either order.
+                        // for a server auth code; the quit timer below waits five seconds more on
+                        // this path.
                         WaitFor(5.0f, () =>
                             {
                                 GooglePlayGames.PlayGamesPlatform.Instance.GetServerAuthCode(
@@ -127,11 +129,13 @@ public class GameSparksServices : Singleton<GameSparksServices> ,IPlayerServices
                 });
             }
 
-            // This timer starts at the same time as the reconnect attempt, not after it. If the
-            // SDK is still unavailable or unauthenticated five seconds later, the app shows an
-            // error and quits, whether or not a slower sign-in would have succeeded.
-            WaitFor(5.0f, () =>
+            // This timer starts at the same time as the reconnect attempt: five seconds, or ten on
+            // the fresh sign-in path (still signing in here), which asks for its auth code only
+            // after five. If the SDK is still unavailable or unauthenticated then, the app shows an
+            // error and quits.
+            WaitFor(GooglePlayGames.PlayGamesPlatform.Instance.IsAuthenticated() ? 5.0f : 10.0f, () =>
              {
+                 _Reconnecting = false;
                  if (!GS.Instance.Available || !GS.Instance.Authenticated)
                  {
                      _ConnectedNow = false;
@@ -233,7 +237,8 @@ public class GameSparksServices : Singleton<GameSparksServices> ,IPlayerServices
     {
         new AccountDetailsRequest().Send((details) =>
         {
-          
+            // A failed request keeps the previous details; the callback still runs.
+            if (!details.HasErrors)
             Details = details;
             if(callback!=null)
             callback();

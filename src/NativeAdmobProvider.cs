@@ -46,7 +46,15 @@ public class NativeAdmobProvider : Singleton<NativeAdmobProvider>, IAdProvider
 		{
 			// The view is only sent when an ad is actually loaded and about to be shown.
 			Singleton<Dispather>.GetInstance().Analytics.SendView("ShowAd_Admob");
+			// onclose runs once, when the viewer closes this ad.
+			EventHandler<EventArgs> closed = null;
+			closed = (sender, args) => { interstitial.OnAdClosed -= closed; if (onclose != null) onclose(); };
+			interstitial.OnAdClosed += closed;
 			interstitial.Show();
+		}
+		else if (onclose != null)
+		{
+			onclose();
 		}
 	}
 

@@ -583,9 +583,9 @@ public static class PlayerBinaryDataManager
             PlayerBinaryDataManager.WeaponsData.SetOfflinePurchase(id.ToString(), PlayerDataManager.GetOfflinePurchase(id.ToString()));
         }
 
-        // Runs after all values are copied into the new store, and before the save.
-        PlayerDataManager.Exterminatus();
+        // The old prefs are erased only after the new store has been saved.
         SaveBinaryPrefs();
+        PlayerDataManager.Exterminatus();
     }
 
     public static LevelData GetLevelData(string ID)

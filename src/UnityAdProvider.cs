@@ -53,11 +53,14 @@ public class UnityAdProvider : Singleton<UnityAdProvider>, IAdProvider
 		if (Advertisement.IsReady("video"))
 		{
 			Singleton<Dispather>.GetInstance().Analytics.SendView("ShowAd_Unity");
-			// The loader is hidden straight after Show returns, because this call passes no result
-			// callback.
+			// The loader is hidden straight after Show returns; onclose runs when the ad ends.
 			Singleton<PlayServices>.GetInstance().ShowLoader("Show AD");
-			Advertisement.Show ("video");
+			Advertisement.Show ("video", new UnityEngine.Advertisements.ShowOptions { resultCallback = (result) => { if (onclose != null) onclose(); } });
 			Singleton<PlayServices>.GetInstance().HideLoader ();
+		}
+		else if (onclose != null)
+		{
+			onclose();
 		}
 
 	}

@@ -1,4 +1,5 @@
-// Stand-in for GoogleMobileAds.Api (Google Mobile Ads plugin): an interstitial loads on a later frame and is used up when shown.
+// Stand-in for GoogleMobileAds.Api (Google Mobile Ads plugin): an interstitial loads on a later frame, is used up when shown and reports its close a second later.
+using System;
 using Standins;
 using UnityEngine;
 
@@ -19,6 +20,8 @@ namespace GoogleMobileAds.Api
     {
         private readonly string adUnitId;
         private bool loaded;
+
+        public event EventHandler<EventArgs> OnAdClosed;
 
         public InterstitialAd(string adUnitId)
         {
@@ -41,6 +44,11 @@ namespace GoogleMobileAds.Api
                 return;
             loaded = false;
             Debug.Log("InterstitialAd: showing " + adUnitId);
+            ServiceRunner.Post(1f, () =>
+            {
+                if (OnAdClosed != null)
+                    OnAdClosed(this, EventArgs.Empty);
+            });
         }
     }
 }

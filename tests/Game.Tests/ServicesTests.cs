@@ -4,8 +4,10 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Runtime.Serialization;
 using System.Text;
 using System.Threading.Tasks;
+using GameSparks.Api.Requests;
 using GameSparks.Core;
 using UnityEngine;
 using UnityEngine.Advertisements;
@@ -83,6 +85,33 @@ public class ServicesTests : World
         PlayerBinaryDataManager.Prefs = null; // read back from the save file
         Assert.Equal("player-1", PlayerBinaryDataManager.PlayerData.PlayerID);
         Assert.Equal("Online", PlayerBinaryDataManager.PlayerData.PlayerName);
+
+        // A save holding a type the game never stores is refused, not built.
+        PlayerBinaryDataManager.SetBinaryValue("Version", new Version(1, 0));
+        PlayerBinaryDataManager.SaveBinaryPrefs();
+        PlayerBinaryDataManager.Prefs = null;
+        Assert.Throws<SerializationException>(() => PlayerBinaryDataManager.PlayerData.PlayerID);
+    }
+
+    [Fact]
+    public void DroppedConnectionReconnectsOnceAndQuitsOnlyWhenItStaysDown()
+    {
+        Menu();
+        // Down 5.5 s while not signed in to Google Play: the fresh sign-in asks for its code after 5 s and connects.
+        GSServer.Reachable = false;
+        Assert.False(Services.PlayerServices.ConnectedNow);
+        Do("wait 5.5");
+        GSServer.Reachable = true;
+        Do("wait 6");
+        Assert.DoesNotContain("Connection lost", Do("screen"));
+        Assert.True(Services.PlayerServices.ConnectedNow);
+
+        // Down for good: three events read the state while it is down; one reconnect and one error follow.
+        GSServer.Reachable = false;
+        for (int i = 0; i < 3; i++)
+            Services.PlayerServices.Event("KillZombie");
+        Do("wait 6");
+        Assert.Equal(2, Do("screen").Split("Connection lost").Length);
     }
 
     [Fact]
@@ -229,6 +258,13 @@ public class ServicesTests : World
         Assert.Equal("Google Player", PlayerBinaryDataManager.PlayerData.PlayerName);
         Assert.Equal("player-1", PlayerBinaryDataManager.PlayerData.PlayerID);
         Assert.True(Services.PlayerServices.ConnectedNow);
+
+        // Asked for while signed out, the auth token comes once the sign-in has completed.
+        Singleton<GPGHelper>.GetInstance().Logout();
+        string token = null;
+        Singleton<GPGHelper>.GetInstance().GetAuthToken(t => token = t);
+        Do("wait 1");
+        Assert.NotNull(token);
     }
 
     [Fact]
@@ -247,15 +283,37 @@ public class ServicesTests : World
         Assert.DoesNotContain("Loader", Do("screen"));
     }
 
+    [Theory]
+    [InlineData(Dispather.AdProviders.Admob)]
+    [InlineData(Dispather.AdProviders.Unity)]
+    public void InterstitialAdCallsBackWhenClosed(Dispather.AdProviders provider)
+    {
+        Menu();
+        Services.CurrentAd = provider;
+        Services.Ad.LoadAD();
+        Do("wait 1");
+        int closed = 0;
+        Services.Ad.ShowAD(() => closed++);
+        Do("wait 2");
+        Services.Ad.ShowAD(() => closed++); // Admob: the ad was used up, none is loaded
+        Do("wait 2");
+
+        Assert.Equal(2, closed);
+    }
+
     [Fact]
     public void FileLoggerWritesTheGameLogAsCsv()
     {
         Menu();
         Services.CurrentLogger = Dispather.Loggers.File;
         Do("click GPG_Info");
+        Debug.LogError("Error"); // the log is sent on the first error, and later writes go on
+        Services.Logger.WriteLog("After the error");
         UnityEngine.Object.DestroyImmediate(Singleton<FileLogger>.GetInstance().gameObject);
 
-        Assert.Contains("\",\"Dispatch GPG_ShowInfo\"", File.ReadAllText(Application.persistentDataPath + "/Log.csv"));
+        string log = File.ReadAllText(Application.persistentDataPath + "/Log.csv");
+        Assert.Contains("\",\"Dispatch GPG_ShowInfo\"", log);
+        Assert.Contains("After the error", log);
     }
 
     [Fact]
@@ -333,11 +391,26 @@ public class ServicesTests : World
     public void LeaderboardsPostAndReadTheScore()
     {
         Menu();
+        Services.Leaderboards.LoadLeaderboards(null, null); // nothing posted: the player is not on the board
+        Do("wait 1");
+        Assert.Equal(-1, Services.Leaderboards.GetCurrentPlayerScore(LeaderboardID.PlayersTop));
+        Assert.Equal(-1, Services.Leaderboards.GetCurrentPlayerRank(LeaderboardID.PlayersTop));
+
+        // Ten players score higher, so the ten entries around the player start at rank 2.
+        for (int i = 1; i <= 10; i++)
+        {
+            GSServer.DeviceId = "other-" + i;
+            new DeviceAuthenticationRequest().Send(r => { });
+            Services.Leaderboards.PostScore(1000 + i, LeaderboardID.PlayersTop, null);
+        }
+        GSServer.DeviceId = "standin-device";
+        new DeviceAuthenticationRequest().Send(r => { });
         Services.Leaderboards.PostScore(500, LeaderboardID.PlayersTop, null);
         Services.Leaderboards.LoadLeaderboards(null, null);
         Do("wait 1");
         Assert.Equal(500, Services.Leaderboards.GetCurrentPlayerScore(LeaderboardID.PlayersTop));
-        Assert.Equal(1, Services.Leaderboards.GetCurrentPlayerRank(LeaderboardID.PlayersTop));
+        Assert.Equal(11, Services.Leaderboards.GetCurrentPlayerRank(LeaderboardID.PlayersTop));
+        Assert.Equal(new long[] { 1009, 1008, 1007 }, Array.ConvertAll(Services.Leaderboards.GetTop(LeaderboardID.PlayersTop, 3), e => e.Score));
 
         Services.CurrentLeaderboards = Dispather.LeaderboardsProviders.Dummy;
         Assert.Equal("Online", Services.Leaderboards.GetTop(LeaderboardID.PlayersTop, 3)[0].Name);
