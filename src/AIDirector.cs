@@ -74,9 +74,11 @@ public class AIDirector : MonoBehaviour
         Utils.Shuffle(ref Points);
         for (int i = 0; i < Points.Count; i++)
         {
-            // Points removed here shrink the list while it is being walked, so later indices shift
-            // onto the next point.
-            RemoveExtraPoints(ref Points, Points[i], destroy);
+            // Points removed here shrink the list while it is being walked, so the walk goes on
+            // from the current point's new index.
+            SpawnPoint current = Points[i];
+            RemoveExtraPoints(ref Points, current, destroy);
+            i = Points.IndexOf(current);
 
         }
 

@@ -87,7 +87,8 @@ public class Area : MonoBehaviour
             {
                 int rnd = 0;
                 rnd = Random.Range(0, ZombiesList.Count);
-                if(Areas_manager.Instance.variations)
+                // Variations only while some prefab has fewer than three generated.
+                if(Areas_manager.Instance.variations && ZombiesList.Exists(z => GeneratedZombies.FindAll(q => q == z.name).Count < 3))
                 {
                     do
                     {

@@ -165,7 +165,7 @@ public class Damager :MonoBehaviour{
 			PlayServices.Instance.UnlockAchievement(PlayServices.AchievementId.StayAway);	
 
 				Health = 0;
-				StartCoroutine(RemoveBody());
+				if (!remove) StartCoroutine(RemoveBody());
 				return;
 		}
 

@@ -35,19 +35,20 @@ public class NewAI : Singleton<NewAI>
         {
             AIUnits[i] = new AIUnit(unit, unit.GetComponent<Animator>(), unit.GetComponent<NavMeshAgent>(),
                 unit.GetComponent<AI_Agent>(), unit.GetComponent<AudioPlayer>());
-            AIEnemies.Add(AIUnits[i]);
+            if (AIUnits[i].go != null) AIEnemies.Add(AIUnits[i]);
             return i;
         }
 
         AIUnits.Add(new AIUnit(unit, unit.GetComponent<Animator>(), unit.GetComponent<NavMeshAgent>(),
             unit.GetComponent<AI_Agent>(), unit.GetComponent<AudioPlayer>()));
-        AIEnemies.Add(AIUnits[AIUnits.Count - 1]);
+        if (AIUnits[AIUnits.Count - 1].go != null) AIEnemies.Add(AIUnits[AIUnits.Count - 1]);
         return AIUnits.Count - 1;
     }
 
     public void RemoveEnemyUnit(GameObject unit)
     {
-        AIUnits.RemoveAll(query => query.go == unit);
+        var i = AIUnits.FindIndex(query => query != null && query.go == unit);
+        if (i > 0) AIUnits[i] = new AIUnit(null);
         AIEnemies.RemoveAll(query => query.go == unit);
     }
 
@@ -75,6 +76,8 @@ public class NewAI : Singleton<NewAI>
 
     public void RemoveNeutralUnit(GameObject unit)
     {
+        var i = AIUnits.FindIndex(query => query != null && query.go == unit);
+        if (i > 0) AIUnits[i] = new AIUnit(null);
         AITargets.RemoveAll(query => query.go == unit);
     }
 
@@ -549,7 +552,7 @@ public class NewAI : Singleton<NewAI>
 
         private void ChaseDetector()
         {
-            if (ChaseTarget == null || ChaseTargetAgent == null || ChaseTargetAgent.Health <= 0)
+            if (ChaseTarget == null || (ChaseTargetAgent == null || ChaseTargetAgent.Health <= 0) && !ChaseTarget.CompareTag("Beacon"))
             {
                 AIOff();
                 Init();
@@ -586,7 +589,7 @@ public class NewAI : Singleton<NewAI>
                 }
             }
 
-            if (ChaseTargetAgent.Health <= 0)
+            if (ChaseTargetAgent != null && ChaseTargetAgent.Health <= 0)
             {
                 StopChase();
                 return;
@@ -687,6 +690,7 @@ public class NewAI : Singleton<NewAI>
                 agent.Resume();
 
             agent.speed = 0.5f;
+            SetCrawlTarget();
             SetNewAIState(null, Crawl, null);
         }
 
@@ -979,9 +983,10 @@ public class NewAI : Singleton<NewAI>
         public void AIOff()
         {
             Detectors.Clear();
+            // The running state's exit hook runs first, so a chase leaves its target handler.
+            SetNewAIState(null, null, null);
             OnStateEnter = null;
             OnStateExit = null;
-            SetNewAIState(null, null, null);
         }
 
         public void SetNull()
@@ -1105,7 +1110,7 @@ public class NewAI : Singleton<NewAI>
         public void WanderTo(Vector3 Destination)
         {
             State = AIUnitState.Walk;
-            UseWaypoints = true;
+            UseWaypoints = false;
 
             if (agent.isActiveAndEnabled && agent.isOnNavMesh)
                 agent.Resume();
@@ -1153,8 +1158,8 @@ public class NewAI : Singleton<NewAI>
             }
             else
             {
-                // WanderIterator is advanced every frame while turning at a waypoint.
-                if (aiAgent.Patrol && WanderIterator > aiAgent.Waypoints.Count)
+                // WanderIterator is advanced once per arrival at a waypoint.
+                if (aiAgent.Patrol && WanderIterator >= aiAgent.Waypoints.Count)
                     WanderIterator = 0;
 
                 // Chooses a waypoint different from the previous one. With a single waypoint,
@@ -1205,9 +1210,6 @@ public class NewAI : Singleton<NewAI>
 
                 if (WanderArrived)
                 {
-                    if (aiAgent.Patrol)
-                        WanderIterator++;
-
                     // WanderT grows by deltaTime, so the turn takes about one second before
                     // idling.
                     if (WanderT < 1)
@@ -1217,6 +1219,9 @@ public class NewAI : Singleton<NewAI>
                     }
                     else
                     {
+                        if (aiAgent.Patrol)
+                            WanderIterator++;
+
                         if (aiAgent.Waypoints.Count == 1)
                             aiAgent.Waypoints.Clear();
 

@@ -75,7 +75,7 @@ public class Pools : MonoBehaviour
             {
                 GameObject prefab = prefabs[i] as GameObject;
                 int instances = System.Convert.ToInt32(prefab.name.Split(new char[] { '_' })[1]);
-                float scale = System.Convert.ToSingle(prefab.name.Split(new char[] { '_' })[2]);
+                float scale = System.Convert.ToSingle(prefab.name.Split(new char[] { '_' })[2], System.Globalization.CultureInfo.InvariantCulture);
                 pools.Add(new Pool<GameObject>(() => { return CreateEffect(prefab, scale); }, ResetEffect, instances, prefab.name));
             }
             return pools.ToArray();

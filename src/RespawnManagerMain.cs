@@ -148,9 +148,10 @@ public class RespawnManagerMain : Singleton<RespawnManagerMain>, IRespawner {
 		// not change it until a new instance is made.
 		_maxActiveEnemies = Singleton<GraphicsOptimizer>.GetInstance().isLimitSkinnedMeshes ? LowEnemiesLimit : NormalEnemiesLinit;
 		_longDelay = new WaitForSeconds(LongSpawnDelay);
-		// _shortDelay and _delay are never assigned here, so in arena mode the daemon yields null
-		// (one frame) until SetFastSpawn or SetSlowSpawn is called, and SetFastSpawn keeps it
-		// null.
+		// In arena mode the daemon waits the short delay after each spawn until SetSlowSpawn is
+		// called.
+		_shortDelay = new WaitForSeconds(ShortSpawnDelay);
+		_delay = _shortDelay;
 		_despawnQueue = new List<AI_Agent_Enemy>();
 	}
 	/// <summary>
@@ -171,6 +172,8 @@ public class RespawnManagerMain : Singleton<RespawnManagerMain>, IRespawner {
 	/// It is really useful on startsequence to clear all spawned enemies, when they are wandering around
 	/// </summary>
 	public void DespawnAll() {
+		// Queued agents are pooled here, so the daemon must not pool them again.
+		_despawnQueue.Clear();
 		AI_Agent_Enemy[] _enemies = FindObjectsOfType<AI_Agent_Enemy>();
 		for (int i = 0; i < _enemies.Length; i++) {
 			PutBack(_enemies[i].gameObject, _enemies[i].pool);
@@ -434,6 +437,8 @@ public class RespawnManagerMain : Singleton<RespawnManagerMain>, IRespawner {
 		if(_currentActive >= _maxActiveEnemies) {
 			yield break;
 		}
+		// Reset at the start too, so the daemon does not start another mob while this one spawns.
+		_mobInterval = MobTimer;
 		PlayMobSound(spawn);
 		// The mob size is ArenaDelay, which is 10 enemies, capped by the active enemy limit.
 		yield return SpawnMob(spawn, ArenaDelay);
@@ -545,9 +550,9 @@ public class RespawnManagerMain : Singleton<RespawnManagerMain>, IRespawner {
 			_spawnQueue.RemoveAll((SpawnPoint query) => {return query == null;});
 			/// Sort spawn queue by distance to player
 			_spawnQueue.Sort(delegate(SpawnPoint s1, SpawnPoint s2) {
-				// Points whose distance from the start is closest to the player's come first; the
-				// comparer never returns 0, so equal keys have no stable order.
-				return Mathf.Abs(s1.MagnitudeFromStart - distanceFromPlayer)>Mathf.Abs(s2.MagnitudeFromStart - distanceFromPlayer) ? 1 : -1;
+				// Points whose distance from the start is closest to the player's come first; equal
+				// keys compare as 0.
+				return Mathf.Abs(s1.MagnitudeFromStart - distanceFromPlayer).CompareTo(Mathf.Abs(s2.MagnitudeFromStart - distanceFromPlayer));
 			});
 			/// Force spawn when player on story level
 			_mobSpawnPoint = _spawnQueue[_spawnQueue.Count-1];

@@ -20,7 +20,7 @@ public class SenderUp : MonoBehaviour {
         do
         {
             damager = go.GetComponent<Damager>();
-            go = go.transform.parent.gameObject;
-        } while (damager == null);
+            go = go.transform.parent != null ? go.transform.parent.gameObject : null;
+        } while (damager == null && go != null);
     }
 }

@@ -180,8 +180,8 @@ public class SpawnArea : MonoBehaviour
 
     IEnumerator ProcessList()
     {
-        // Spreads the work over frames, one spawn point per frame, so entering an area does not
-        // stall one frame.
+        // Spreads the work over frames, one area per frame, so entering an area does not stall one
+        // frame, and an area stopped by the next entry is never left half switched.
         for (int i = 0; i < ActivationList.Count; i++)
         {
             if (!ActivationList[i]._active)
@@ -189,15 +189,14 @@ public class SpawnArea : MonoBehaviour
                 ActivationList[i]._active = true;
                 for (int j = 0; j < ActivationList[i].Points.Length; j++)
                 {
-                    // The lists are checked again after every yield because they can change while
+                    // The lists are checked again for each point because they can change while
                     // the coroutine is paused.
                     if (ActivationList != null && ActivationList.Count > i)
                         if (ActivationList[i].Points != null && ActivationList[i].Points.Length > j)
                             if (ActivationList[i].Points[j] != null)
                                 ActivationList[i].Points[j].allowed = true;
-
-                    yield return null;
                 }
+                yield return null;
             }
         }
         for (int i = 0; i < DeactivationList.Count; i++)
@@ -214,8 +213,8 @@ public class SpawnArea : MonoBehaviour
                             if (DeactivationList[i].Points != null && DeactivationList[i].Points.Length > j)
                                 if (DeactivationList[i].Points[j] != null)
                                     DeactivationList[i].Points[j].allowed = false;
-                        yield return null;
                     }
+                    yield return null;
                 }
             }
         }
@@ -225,6 +224,8 @@ public class SpawnArea : MonoBehaviour
     {
         // currentdepth starts at 0 for this area; each step to a neighbor adds one.
         if (currentdepth > Depth + 1) return;
+        // An area that started before the dispatcher existed is set up when first listed.
+        if (!inited) Init();
 
         if (currentdepth <= Depth)
         {

@@ -107,10 +107,10 @@ public class SpawnPoint : MonoBehaviour
         }
         set
         {
-            // Going over spawnlimit despawns the current enemies before the new count is stored.
-            if (value > spawnlimit) Despawn();
-
+            // Going over spawnlimit despawns the current enemies after the new count is stored, so
+            // the count drops by those handed back.
             _spawned = value;
+            if (value > spawnlimit) Despawn();
         }
     }
 

@@ -124,10 +124,37 @@ public class ZombieTests : World
         Assert.True(Zombies().Length <= 15);
     }
 
+    // A zombie shot down to one leg crawls on after its target, to where the target is now.
+    [Fact]
+    public void ZombieThatLosesALegCrawlsAfterThePlayer()
+    {
+        PlayFirstLevel();
+        Do("wait 10");
+        WalkIntoTheHall(1);
+        GameObject player = Camera.main.gameObject;
+        foreach (AI_Agent_Enemy biter in Zombies().Where(z => z.CurrentTarget != null))
+        {
+            Kill(biter);
+        }
+        // A shot brings one from the hall; leg shots fell it on its way.
+        AI_Agent_Enemy zombie = Zombies().First(z => z.CurrentTarget == null && (z.transform.position - player.transform.position).magnitude is > 8 and < 20);
+        zombie.transform.Find("Pelvis/Spine").SendMessage("Hit", 10);
+        Do("wait 1.6");
+        while (zombie.GetUnit().LegsCount == 2)
+        {
+            zombie.transform.Find("Pelvis/LeftLeg").SendMessage("Hit", 10);
+        }
+        Do("wait 2", "axis MoveJoystick 0 -1", "wait 0.5", "axis MoveJoystick 0 0", "wait 0.5");
+        Assert.Equal(NewAI.AIUnitState.Crawl, zombie.GetUnit().State);
+        Assert.Equal(player.transform.position, zombie.GetComponent<NavMeshAgent>().destination);
+    }
+
     [Fact]
     public void ArenaSendsEveryZombieAfterThePlayerAndKeepsScoreAndTime()
     {
         PlayArena();
+        // One zombie every 0.3 s, not one a frame: three seconds in, the arena is under its cap.
+        Assert.InRange(Zombies().Length, 1, 10);
         Do("wait 2");
         GameObject player = Camera.main.gameObject;
         Assert.True(Dispather.GetInstance().Respawner.ArenaMode);
@@ -150,11 +177,19 @@ public class ZombieTests : World
         PlayArena();
         Do("wait 2");
         Assert.NotEmpty(Zombies());
-        Do("click Pause", "click Abort", "click Menu", "wait 2");
+        // The bodies' corpse time runs out as the player leaves: each goes back to its pool once.
+        foreach (AI_Agent_Enemy zombie in Zombies())
+        {
+            Kill(zombie);
+        }
+        Do("wait 5.05", "click Pause", "click Abort", "click Menu", "wait 2");
         IRespawner respawner = Dispather.GetInstance().Respawner;
         Assert.Empty(Zombies());
         Assert.False(respawner.IsSpawn);
         Assert.False(respawner.ArenaMode);
+        // So the next level spawns no more than its cap.
+        Do("click NewGame", "wait 1", "click StartButton", "wait 5", "click Next", "wait 1", "click OK", "wait 10");
+        Assert.True(Zombies().Length <= 15);
     }
 
     [Fact]
@@ -224,9 +259,10 @@ public class ZombieTests : World
         // queued last (AreaYard's, three steps away), with its sound, and goes for the player.
         Do("wait 12");
         SpawnPoint yard = Object.FindObjectsOfType<SpawnPoint>().Single(point => point.name == "AreaYard_Point");
-        Assert.True(Zombies().Length > 1);
+        // One mob of ten, with one sound.
+        Assert.Equal(10, Zombies().Length);
         Assert.All(Zombies(), zombie => Assert.Same(yard, zombie.point));
         Assert.All(Zombies(), zombie => Assert.Same(Camera.main.gameObject, zombie.CurrentTarget));
-        Assert.Equal("Mob_Incoming", yard.GetComponent<AudioSource>().clip.name);
+        Assert.Equal("Mob_Incoming", Assert.Single(yard.GetComponents<AudioSource>()).clip.name);
     }
 }
