@@ -45,9 +45,9 @@ public class Door : MonoBehaviour {
 		Obstacle = gameObject.GetComponent<NavMeshObstacle> ();
 
 		if (CurrentType == DoorOpenType.Closed) {
-			// A permanently closed door drops its obstacle, and its button is never made
+			// A permanently closed door keeps its obstacle, and its button is never made
 			// pressable.
-			Obstacle.enabled = false;		
+			Obstacle.enabled = true;		
 		}
 	
 	}
@@ -97,6 +97,7 @@ public class Door : MonoBehaviour {
 			}
 			else if(Timer <= 0)
 			{
+				StopAllCoroutines();
 				StartCoroutine(OpenDoor());			
 			}		
 			

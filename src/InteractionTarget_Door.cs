@@ -123,6 +123,7 @@ using UnityEngine;
                 Portal.open = State == _State.Open;
             if (Obstacle != null)
                 Obstacle.carving = _isLocked;
+            time = State == _State.Open ? 1 : 0;
             SetObjectsTransforms();
         }
 
@@ -300,7 +301,7 @@ using UnityEngine;
             yield return null;
             PlaySound(StopSound, false);
             if (Portal != null)
-                Portal.open = true;
+                Portal.open = false;
         }
 
         void UpdateTarget()

@@ -39,7 +39,7 @@ public static class Layers
     /// name, and 1 &lt;&lt; -1 in C# shifts by 31 and sets the sign bit.
     /// </summary>
     public static LayerMask MaskDefault = 1 << LayerMask.NameToLayer("Default");
-    public static LayerMask MaskTransparentFX = 1 << LayerMask.NameToLayer("Transparent FX");
+    public static LayerMask MaskTransparentFX = 1 << LayerMask.NameToLayer("TransparentFX");
     public static LayerMask MaskIgnoreRaycast = 1 << LayerMask.NameToLayer("Ignore Raycast");
     public static LayerMask MaskWater = 1 << LayerMask.NameToLayer("Water");
     public static LayerMask MaskUI = 1 << LayerMask.NameToLayer("UI");

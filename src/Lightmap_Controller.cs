@@ -30,7 +30,7 @@ public class Lightmap_Controller : Singleton<Lightmap_Controller>, IDestroyable
 	/// <param name="name"></param>
 	public void LoadLM(string name)
 	{
-		Debug.Log(name == Lightmaps[0].LightmapType.ToString());
+		Debug.Log(Lightmaps.Count > 0 && name == Lightmaps[0].LightmapType.ToString());
 
 		// An unknown name gives -1, which is clamped to 0 below so the first set loads instead.
 		int i = Lightmaps.FindIndex(query => query.LightmapType.ToString() == name);
@@ -53,7 +53,7 @@ public class Lightmap_Controller : Singleton<Lightmap_Controller>, IDestroyable
 			return;
 		}
 
-		if (Lightmaps[index].IntensityLightmap == null)
+		if (Lightmaps[index] == null)
 		{
 			return;
 		}

@@ -74,7 +74,7 @@ private IEnumerator StartIE()
         isLoaded = true;
         PlayServices.GetInstance().HideLoader();
         Destroy(GameObject.Find("MenuCamera"));
-        Dispather.GetInstance().Analytics.SendView((Levels_Manager.GetInstance().currentLevel.isArena ? "Arena " : "Level") + Levels_Manager.GetInstance().currentLevel.Name);
+        Dispather.GetInstance().Analytics.SendView((Levels_Manager.GetInstance().currentLevel.isArena ? "Arena " : "Level ") + Levels_Manager.GetInstance().currentLevel.Name);
         if (isActiveAndEnabled) StartCoroutine(FadeInAudio(PlayerBinaryDataManager.SettingsData.SoundLevel));
     }
 

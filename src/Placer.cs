@@ -20,7 +20,7 @@ public class Placer : MonoBehaviour {
             {
                 go.transform.position = new Vector3(i * 2, 0, m * 1);
                 i++;
-                if (i > size)
+                if (i >= size)
                 {
                     i = 0; m++;
                 }

@@ -10,7 +10,6 @@ public class ResetTransform : MonoBehaviour
     {
         if (ResetPosition) transform.localPosition = Vector3.zero;
         if (ResetRotation) transform.localRotation = Quaternion.Euler(Vector3.zero);
-        // Scale is set to zero, not one, so ResetScale makes the object invisible.
-        if (ResetScale) transform.localScale = Vector3.zero;
+        if (ResetScale) transform.localScale = Vector3.one;
     }
 }

@@ -8,10 +8,10 @@ public class Rotator : MonoBehaviour
 
     void Update()
     {
-        // With a rigidbody the torque is applied every frame, so spin keeps building; otherwise
-        // Rotate is degrees per second.
+        // With a rigidbody Rotate is a torque, scaled by the frame's share of a physics step so
+        // each step gets the same at any frame rate; otherwise Rotate is degrees per second.
         if (rb != null)
-            rb.AddTorque(Rotate);
+            rb.AddTorque(Rotate * (Time.deltaTime / Time.fixedDeltaTime));
         else
             transform.Rotate(Rotate * Time.deltaTime, Space.Self);
     }

@@ -40,11 +40,13 @@ public class Signals :  Singleton<Signals> , IDestroyable, ISignals
 		if (!_signalsDictionary.ContainsKey(signal))
 			return;
 
-		for(int i = 0 ; i < _signalsDictionary[signal].Count; i++)
+		// A copy: a listener that removes itself while called shifts no other out of this round.
+		List<Action> listeners = new List<Action>(_signalsDictionary[signal]);
+		for(int i = 0 ; i < listeners.Count; i++)
 		{
 
-            if (_signalsDictionary[signal][i] != null)
-                _signalsDictionary[signal][i]();
+            if (listeners[i] != null)
+                listeners[i]();
             else
                 isDirty = true;
 		}

@@ -59,8 +59,7 @@ public class LevelTests : World
         // The start checkpoint has no batteries: the flashlight stays off when toggled.
         Do("click Flashlight");
         Assert.False(Human.Flashlight.Flashlight.enabled);
-        // First-commit text: no space after "Level".
-        Assert.Contains(UnityEngine.Analytics.Analytics.Events, e => e.Key == "LevelLevel 1");
+        Assert.Contains(UnityEngine.Analytics.Analytics.Events, e => e.Key == "Level Level 1");
         Assert.InRange(Player.position.y, -0.01f, 0.01f);
     }
 

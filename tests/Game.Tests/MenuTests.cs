@@ -172,8 +172,14 @@ public class MenuTests : World
 
         Do("click ExitButton", "wait 1");
         Assert.True(Active("MenuButtons"));
-        Do("click NewGame", "wait 1", "click ShopButton", "wait 1", "click ExitButton", "wait 1");
+        // The shop's close reaches equip's one-shot listener, which removes itself as it runs, and
+        // still every later listener.
+        Do("click NewGame", "wait 1", "click ShopButton", "wait 1");
+        int heard = 0;
+        Singleton<Dispather>.GetInstance().Signal.AddListener(Signal.RTUI_CloseShop, () => heard++);
+        Do("click ExitButton", "wait 1");
         Assert.True(Active("StartButton"));
+        Assert.Equal(1, heard);
     }
 
     [Fact]

@@ -78,6 +78,7 @@ public class StoryTests : World
         Do("click Next", "click OK");
         InteractionManager interaction = InteractionManager.GetInstance();
         NavMeshObstacle obstacle = Door.GetComponent<NavMeshObstacle>();
+        OcclusionPortal portal = Door.GetComponent<OcclusionPortal>();
         PlaceAt(0f, 29f);
 
         // The call moves the script on at once; the leaves move after the call delay (1 s).
@@ -87,11 +88,14 @@ public class StoryTests : World
         Do("wait 2");
         Assert.Equal(-3f, LeftLeafX, 2);
         Assert.False(obstacle.enabled);
+        Assert.True(portal.open);
         Assert.Matches("Interact \\[Button\\]\\s+Label \"Close\"", Do("screen"));
 
+        // Closed, the doorway's occlusion portal is closed again.
         Do("click Interact", "wait 1.2");
         Assert.Equal(-1f, LeftLeafX, 2);
         Assert.True(obstacle.enabled);
+        Assert.False(portal.open);
     }
 
     // The door's call moves the script on: the player's kit is recorded as the level's checkpoint.
