@@ -65,14 +65,14 @@ public class HandBobbing : MonoBehaviour
             deltay *= multiplier;
 
             // A footstep fires when the middle cached sample is lower than both neighbours, i.e.
-            // once per local minimum of the sine.
-            if (deltay - deltaycache1 > Mathf.Epsilon && deltaycache2 - deltaycache1 > Mathf.Epsilon)
+            // once per local minimum of the sine; tested only on the frame the caches advance.
+            if (delay == 0 && deltay - deltaycache1 > Mathf.Epsilon && deltaycache2 - deltaycache1 > Mathf.Epsilon)
             {
                 fs.PlayFootStep();
             }
 
 
-            transform.localPosition = new Vector3(position.x, position.y + deltay, position.z);
+            transform.localPosition = new Vector3(position.x, deltay, position.z);
 
             roty = Mathf.Sin(timer * (freq / 2) * Mathf.Clamp(Weapon.AccuracyModifier / 10f, 1, 2));
             roty *= Amplitude * 1000 * Weapon.AccuracyModifier / 10f;

@@ -18,10 +18,10 @@ public class RuintimeUIMonoEquip : RuntimeUIMonoShopCommon
     {
 
         AllItems = Singleton<Dispather>.GetInstance().Shop.LoadShopItems();
-        // Each slot starts from the saved SKU. If that SKU matches no shop item, CurrentItem is
-        // null, and BuildSlotInfo and FillData dereference it while the screen is built.
-        SelectedLightWeapon.CurrentItem = AllItems.Find(item => item.SKU == PlayerBinaryDataManager.WeaponsData.LightWeapon);
-        SelectedHeavyWeapon.CurrentItem = AllItems.Find(item => item.SKU == PlayerBinaryDataManager.WeaponsData.HeavyWeapon);
+        // Each slot starts from the saved SKU; a SKU that matches no shop item shows the slot's
+        // default weapon.
+        SelectedLightWeapon.CurrentItem = AllItems.Find(item => item.SKU == PlayerBinaryDataManager.WeaponsData.LightWeapon) ?? AllItems.Find(item => item.SKUid == IAPid.defaultLightWeapon);
+        SelectedHeavyWeapon.CurrentItem = AllItems.Find(item => item.SKU == PlayerBinaryDataManager.WeaponsData.HeavyWeapon) ?? AllItems.Find(item => item.SKUid == IAPid.defaultHeavyWeapon);
 
         Canvas = UIExtensions.BuildCanvas("Canvas");
         var back = UIExtensions.AddImage(UIExtensions.BuildRect(Canvas, "Back", UIStyleDefault.FillRect,
@@ -269,9 +269,8 @@ public class RuintimeUIMonoEquip : RuntimeUIMonoShopCommon
         // the other sights are owned.
         var needPlus = (hasSight1 && !sight1) || (hasSight2 && !sight2) || hasSight3 && !sight3;
 
-        // The dropdown's visibility depends on the Attachments count being greater than 1, not on
-        // the Sights list.
-        CurrentWeaponSlot.SightsDropdown.gameObject.SetActive(CurrentWeaponSlot.CurrentItem.ItemObject.Attachments.Count > 1);
+        // The dropdown shows only for weapons with more than one sight to choose from.
+        CurrentWeaponSlot.SightsDropdown.gameObject.SetActive(CurrentWeaponSlot.CurrentItem.ItemObject.Sights.Count > 1);
         var sightTypes = new System.Collections.Generic.List<Dropdown.OptionData>();
 
         for (int i = 0; i < CurrentWeaponSlot.CurrentItem.ItemObject.Sights.Count; i++)
@@ -348,6 +347,10 @@ public class RuintimeUIMonoEquip : RuntimeUIMonoShopCommon
         CurrentWeaponSlot.Silencer.interactable = sEnabled;
         CurrentWeaponSlot.Laser.interactable = lEnabled;
 
+        CurrentWeaponSlot.Glauncher.onValueChanged.RemoveAllListeners();
+        CurrentWeaponSlot.Silencer.onValueChanged.RemoveAllListeners();
+        CurrentWeaponSlot.Laser.onValueChanged.RemoveAllListeners();
+
         // A saved "on" state only counts while its purchase is present. Removing a purchase shows
         // the attachment as off without clearing the stored flag.
         CurrentWeaponSlot.Glauncher.isOn = PlayerBinaryDataManager.WeaponsData.GetGrenadeLaucher(CurrentWeaponSlot.CurrentItem.SKU)&&glEnabled;
@@ -359,7 +362,6 @@ public class RuintimeUIMonoEquip : RuntimeUIMonoShopCommon
         CurrentWeaponSlot.Silencer.graphic.gameObject.SetActive(CurrentWeaponSlot.Silencer.isOn);
         CurrentWeaponSlot.Laser.graphic.gameObject.SetActive(CurrentWeaponSlot.Laser.isOn);
 
-        CurrentWeaponSlot.Glauncher.onValueChanged.RemoveAllListeners();
         CurrentWeaponSlot.Glauncher.onValueChanged.AddListener(delegate (bool v)
         {
             CurrentWeaponSlot.Glauncher.graphic.gameObject.SetActive(v);
@@ -368,7 +370,6 @@ public class RuintimeUIMonoEquip : RuntimeUIMonoShopCommon
             FillData();
         });
 
-        CurrentWeaponSlot.Silencer.onValueChanged.RemoveAllListeners();
         CurrentWeaponSlot.Silencer.onValueChanged.AddListener(delegate (bool v)
         {
             CurrentWeaponSlot.Silencer.graphic.gameObject.SetActive(v);
@@ -378,7 +379,6 @@ public class RuintimeUIMonoEquip : RuntimeUIMonoShopCommon
         });
 
 
-        CurrentWeaponSlot.Laser.onValueChanged.RemoveAllListeners();
         CurrentWeaponSlot.Laser.onValueChanged.AddListener(delegate (bool v)
         {
             CurrentWeaponSlot.Laser.graphic.gameObject.SetActive(v);

@@ -76,15 +76,15 @@ public class RuntimeMonoUIShop : RuntimeUIMonoShopCommon
         AllItems = Singleton<Dispather>.GetInstance().Shop.LoadShopItems();
         // These remember the equipped items per slot, so that switching slot tabs can return to
         // them. Equipping updates them without reloading from saved data.
-        LightItem = AllItems.Find(item => item.SKU == PlayerBinaryDataManager.WeaponsData.LightWeapon);
-        HeavyItem = AllItems.Find(item => item.SKU == PlayerBinaryDataManager.WeaponsData.HeavyWeapon);
+        LightItem = AllItems.Find(item => item.SKU == PlayerBinaryDataManager.WeaponsData.LightWeapon) ?? AllItems.Find(item => item.SKUid == IAPid.defaultLightWeapon);
+        HeavyItem = AllItems.Find(item => item.SKU == PlayerBinaryDataManager.WeaponsData.HeavyWeapon) ?? AllItems.Find(item => item.SKUid == IAPid.defaultHeavyWeapon);
 
-        // The shop always opens on the primary slot, and the category starts at the equipped heavy
-        // weapon's class.
+        // The shop always opens on the primary slot, and the category starts at the tab of the
+        // equipped heavy weapon's class.
         CurrentSlot = Weapon._Slot.HeavyWeapon;
 
         SelectedWeapon.CurrentItem = HeavyItem;
-        CurrentCategory = SelectedWeapon.CurrentItem.ItemObject.WeaponClass;
+        CurrentCategory = TabCategory(SelectedWeapon.CurrentItem.ItemObject.WeaponClass);
 
 
         // --------------------------------------------
@@ -409,9 +409,8 @@ public class RuntimeMonoUIShop : RuntimeUIMonoShopCommon
 
 
 
-        // The dropdown shows only for weapons with more than one entry in Attachments, not in
-        // Sights.
-        CurrentWeaponSlot.SightsDropdown.SetActive(CurrentWeaponSlot.CurrentItem.ItemObject.Attachments.Count > 1);
+        // The dropdown shows only for weapons with more than one sight to choose from.
+        CurrentWeaponSlot.SightsDropdown.SetActive(CurrentWeaponSlot.CurrentItem.ItemObject.Sights.Count > 1);
         var items = new List<Dropdown.OptionData>();
         for (var i = 0; i < CurrentWeaponSlot.CurrentItem.ItemObject.Sights.Count; i++)
         {
@@ -479,6 +478,10 @@ public class RuntimeMonoUIShop : RuntimeUIMonoShopCommon
         CurrentWeaponSlot.Silencer.interactable = buyGrenageSilencer;
         CurrentWeaponSlot.Laser.interactable = buyGrenageLaser;
 
+        CurrentWeaponSlot.Glauncher.onValueChanged.RemoveAllListeners();
+        CurrentWeaponSlot.Silencer.onValueChanged.RemoveAllListeners();
+        CurrentWeaponSlot.Laser.onValueChanged.RemoveAllListeners();
+
         CurrentWeaponSlot.Glauncher.isOn = PlayerBinaryDataManager.WeaponsData.GetGrenadeLaucher(CurrentWeaponSlot.CurrentItem.SKU) && buyGrenageLauncher;
         CurrentWeaponSlot.Silencer.isOn = PlayerBinaryDataManager.WeaponsData.GetSilencer(CurrentWeaponSlot.CurrentItem.SKU) && buyGrenageSilencer;
         CurrentWeaponSlot.Laser.isOn = PlayerBinaryDataManager.WeaponsData.GetLaser(CurrentWeaponSlot.CurrentItem.SKU) && buyGrenageLaser;
@@ -488,7 +491,6 @@ public class RuntimeMonoUIShop : RuntimeUIMonoShopCommon
         CurrentWeaponSlot.Silencer.graphic.gameObject.SetActive(CurrentWeaponSlot.Silencer.isOn);
         CurrentWeaponSlot.Laser.graphic.gameObject.SetActive(CurrentWeaponSlot.Laser.isOn);
 
-        CurrentWeaponSlot.Glauncher.onValueChanged.RemoveAllListeners();
         CurrentWeaponSlot.Glauncher.onValueChanged.AddListener(v =>
         {
             CurrentWeaponSlot.Glauncher.graphic.gameObject.SetActive(v);
@@ -497,7 +499,6 @@ public class RuntimeMonoUIShop : RuntimeUIMonoShopCommon
             FillData();
         });
 
-        CurrentWeaponSlot.Silencer.onValueChanged.RemoveAllListeners();
         CurrentWeaponSlot.Silencer.onValueChanged.AddListener(v =>
         {
             CurrentWeaponSlot.Silencer.graphic.gameObject.SetActive(v);
@@ -506,7 +507,6 @@ public class RuntimeMonoUIShop : RuntimeUIMonoShopCommon
             FillData();
         });
 
-        CurrentWeaponSlot.Laser.onValueChanged.RemoveAllListeners();
         CurrentWeaponSlot.Laser.onValueChanged.AddListener(v =>
         {
             CurrentWeaponSlot.Laser.graphic.gameObject.SetActive(v);
@@ -579,8 +579,21 @@ public class RuntimeMonoUIShop : RuntimeUIMonoShopCommon
     }
 
     /// <summary>
+    /// The category whose tab lists a class: sniper rifles sit under AssaultRifle and machine guns
+    /// under Shotgun (Support), as FillItemsList groups them.
+    /// </summary>
+    private static Weapon.WeaponClassType TabCategory(Weapon.WeaponClassType weaponClass)
+    {
+        if (weaponClass == Weapon.WeaponClassType.SniperRifle)
+            return Weapon.WeaponClassType.AssaultRifle;
+        if (weaponClass == Weapon.WeaponClassType.Mashinegun)
+            return Weapon.WeaponClassType.Shotgun;
+        return weaponClass;
+    }
+
+    /// <summary>
     /// Highlights the tab of the current slot. Clicking a slot tab selects that slot's equipped
-    /// item and jumps to its class.
+    /// item and jumps to its class's tab.
     /// </summary>
     private void FillSlot(Tab tab, Weapon._Slot slot)
     {
@@ -596,7 +609,7 @@ public class RuntimeMonoUIShop : RuntimeUIMonoShopCommon
             CurrentSlot = slot;
 
             SelectedWeapon.CurrentItem = slot == Weapon._Slot.LightWeapon ? LightItem : HeavyItem;
-            CurrentCategory = SelectedWeapon.CurrentItem.ItemObject.WeaponClass;
+            CurrentCategory = TabCategory(SelectedWeapon.CurrentItem.ItemObject.WeaponClass);
             FillData();
         });
     }

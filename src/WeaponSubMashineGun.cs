@@ -87,9 +87,9 @@ public class WeaponSubMashineGun : Weapon
 		}
 		this.AnimatorChange("Fire");
 		this.Clip--;
-		// Two guns use two rounds per shot but still count as one shot, so Clip can drop below
-		// zero from an odd count.
-		if (this.TwoHands)
+		// Two guns use two rounds per shot but still count as one shot; the last odd round is
+		// fired alone, so Clip stops at zero.
+		if (this.TwoHands && this.Clip > 0)
 		{
 			this.Clip--;
 		}

@@ -43,6 +43,11 @@ public class ZoomControl : Singleton<ZoomControl>, IDestroyable
 
 
     bool Zoomed;
+    /// <summary>
+    /// Set by zoom in and cleared when a zoom out ends, so a zoom in that interrupts a zoom out
+    /// keeps the cached FOVs instead of caching the partly narrowed ones.
+    /// </summary>
+    bool Narrowed;
     Transform SightDot;
     GameObject CameraTarget;
 
@@ -120,12 +125,15 @@ public class ZoomControl : Singleton<ZoomControl>, IDestroyable
         // restarting it.
         Zoomed = true;
 
-        // The caches are overwritten on every zoom in. If this coroutine is stopped and another
-        // zoom in starts before zoom out, the cache holds the slowed speed and the narrowed FOV,
-        // and ZoomOut then restores those.
+        // The speed cache is overwritten on every zoom in (zoom out restores it at once); the FOV
+        // caches only while the cameras are at their own FOV, not during a zoom out's transition.
         CharacterMaxSpeedChche = Singleton<CharacterMoveAndLook>.GetInstance().Speed;
-        CameraMainFOVCahce = Camera.main.fieldOfView;
-        CameraGunFOVCache = GunCamera.fieldOfView;
+        if (!Narrowed)
+        {
+            CameraMainFOVCahce = Camera.main.fieldOfView;
+            CameraGunFOVCache = GunCamera.fieldOfView;
+        }
+        Narrowed = true;
 
         Singleton<CharacterMoveAndLook>.GetInstance().Speed = speed;
         Bobber.Booby = false;
@@ -190,6 +198,7 @@ public class ZoomControl : Singleton<ZoomControl>, IDestroyable
         GunCamera.transform.localRotation = Quaternion.Euler(Vector3.zero);
         Camera.main.fieldOfView = CameraMainFOVCahce;
         GunCamera.fieldOfView = CameraGunFOVCache;
+        Narrowed = false;
     }
 
 
@@ -262,9 +271,9 @@ public class ZoomControl : Singleton<ZoomControl>, IDestroyable
             case Weapon.SightType.acog:
                 return 2f;
             case Weapon.SightType.none:
-                // Indexes Sights[0] without a count check, unlike GetDot, so a weapon with no
-                // sights throws here.
-                switch (weapon.Sights[0].Type)
+                // With no sight type, the first listed sight decides; a weapon with no sights
+                // gets no zoom.
+                switch (weapon.Sights.Count > 0 ? weapon.Sights[0].Type : Weapon.SightType.none)
                 {
                     case Weapon.SightType.iron:
                         return 1f;

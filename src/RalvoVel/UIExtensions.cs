@@ -388,7 +388,7 @@ namespace RalvoVel
 			Transform hscrollt = t.BuildRect("HScroll", new Vector4(0, 1, 0, 0), new Vector4(0f, 0f, -17.5f, 17.5f));
 			hscrollt.AddImage(style.ForegroundColor, (Sprite)null);
 			Scrollbar hscrolls = hscrollt.gameObject.AddComponent<Scrollbar>();
-			hscrolls.direction = Scrollbar.Direction.BottomToTop;
+			hscrolls.direction = Scrollbar.Direction.LeftToRight;
 			hscrolls.transition = Selectable.Transition.None;
 			Transform hscrollhandle = hscrollt.BuildRect("Handle", UIStyleDefault.FillRect, UIStyleDefault.ZeroOffset);
 			hscrollhandle.AddImage(style.ForegroundColor, (Sprite)null);

@@ -104,12 +104,21 @@ public class LevelTests : World
         NewGame();
         Transform hands = Human.WeaponHolder;
         Vector3 start = Player.position;
-        Do("axis MoveJoystick 0 1", "wait 0.5");
-        float bob = hands.localPosition.y;
-        Do("wait 0.5", "axis MoveJoystick 0 0");
+        Do("axis MoveJoystick 0 1");
+        float bob = 0f;
+        for (int i = 0; i < 10; i++)
+        {
+            Do("wait 0.1");
+            bob = Math.Max(bob, Math.Abs(hands.localPosition.y));
+        }
+        Do("axis MoveJoystick 0 0");
         // Speed 4 a second, forward along +z.
         Assert.InRange(Player.position.z - start.z, 3.8f, 4.2f);
-        Assert.NotEqual(0f, bob);
+        // The hands bob around their rest point, by at most Amplitude × the weapon's modifier.
+        Assert.InRange(bob, 0.001f, 0.02f);
+        // One step a trough: the two step sources started a bob period apart, not a frame.
+        float[] steps = Player.GetComponents<AudioSource>().Select(s => s.time).ToArray();
+        Assert.True(Math.Abs(steps[0] - steps[1]) > 0.1f, string.Join(" ", steps));
         Assert.Equal(0f, InputAxisWrapper.Vertical);
 
         Do("axis LookJoystick 1 0", "wait 0.5", "axis LookJoystick 0 0");
@@ -170,6 +179,7 @@ public class LevelTests : World
     {
         // The shots call the zombies; auto fire would shoot those that come into view.
         PlayerBinaryDataManager.SettingsData.AutoFire = false;
+        PlayerBinaryDataManager.WeaponsData.SetSight("defaultHeavyWeapon", (int)Weapon.SightType.acog);
         NewGame();
         Weapon rifle = Human.CurrentWeapon;
         Do("click Shoot", "wait 0.2", "click Shoot", "wait 0.2", "click Reload", "wait 1");
@@ -190,6 +200,11 @@ public class LevelTests : World
         Assert.DoesNotContain("Crosshair", Do("screen"));
         Do("click Scope", "wait 0.5");
         Assert.Equal(4f, CharacterMoveAndLook.GetInstance().Speed);
+        // Scoping in again while the scope-out still eases back: the view still comes back to
+        // its own field of view.
+        float fov = Camera.main.fieldOfView;
+        Do("click Scope", "wait 0.5", "click Scope", "wait 0.1", "click Scope", "wait 0.5", "click Scope", "wait 0.5");
+        Assert.Equal(fov, Camera.main.fieldOfView);
     }
 
     [Fact]

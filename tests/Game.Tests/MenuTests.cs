@@ -125,8 +125,10 @@ public class MenuTests : World
         Assert.Equal("weapon_p_m1911", PlayerBinaryDataManager.WeaponsData.LightWeapon);
         Assert.Equal("weapon_ar_ak47", PlayerBinaryDataManager.WeaponsData.HeavyWeapon);
 
-        // The light slot's controls come first; the rifle's are the second of each.
-        Assert.StartsWith("set ", Do("set Dropdown#2 cp70301"));
+        // The light slot's controls come first; the rifle's are the second of each. The pistol has
+        // one sight, so only the rifle offers a sight dropdown.
+        Assert.StartsWith("nothing", Do("set Dropdown#2 cp70301"));
+        Assert.StartsWith("set ", Do("set Dropdown#1 cp70301"));
         Do("set " + Id(Find("ToggleComponent", "Silencer", 2)) + " on");
         Assert.Equal((int)Weapon.SightType.cp70301, PlayerBinaryDataManager.WeaponsData.GetSight("weapon_ar_ak47"));
         Assert.True(PlayerBinaryDataManager.WeaponsData.GetSilencer("weapon_ar_ak47"));
@@ -140,7 +142,7 @@ public class MenuTests : World
     [Fact]
     public void ShopShowsStatsBuysEquipsAndReturnsToMenuOrEquip()
     {
-        Catalogue(5000, "weapon_ar_ak47", "attachment_silencer");
+        Catalogue(5000, "weapon_ar_ak47", "attachment_silencer", "weapon_mg_m249");
         Menu();
         Do("click Shop", "wait 1");
         string rifle = Do("screen");
@@ -164,6 +166,16 @@ public class MenuTests : World
         Do("click " + Id(Find("Tab", "Primary").Find("TitleImage")));
         Assert.StartsWith("set ", Do("set " + Id(Find("ToggleComponent", "Silencer")) + " on"));
 
+        // A machine gun (three sights, one attachment) offers its sights; equipped, the primary
+        // slot opens on the Support tab, which lists shotguns and machine guns.
+        Do("click " + Id(Find("Tab", "Support").Find("TitleImage")));
+        Do("click " + Id(Find("Item", "M249")));
+        Assert.True(Active("DropdownGroup"));
+        Do("click BuyButton", "wait 1", "click BuyButton");
+        Do("click " + Id(Find("Tab", "Secondary").Find("TitleImage")));
+        Do("click " + Id(Find("Tab", "Primary").Find("TitleImage")));
+        Assert.Contains("\"M1014\"", Do("screen"));
+
         Do("click " + Id(Find("Tab", "Secondary").Find("TitleImage")));
         Do("click " + Id(Find("Tab", "Submachine gun").Find("TitleImage")));
         string smg = Do("screen");
@@ -172,7 +184,9 @@ public class MenuTests : World
 
         Do("click ExitButton", "wait 1");
         Assert.True(Active("MenuButtons"));
-        Do("click NewGame", "wait 1", "click ShopButton", "wait 1", "click ExitButton", "wait 1");
+        Do("click NewGame", "wait 1", "click ShopButton", "wait 1");
+        Assert.Contains("\"M1014\"", Do("screen"));
+        Do("click ExitButton", "wait 1");
         Assert.True(Active("StartButton"));
     }
 
@@ -238,6 +252,7 @@ public class MenuTests : World
     [Fact]
     public void UnownedEquippedWeaponFallsBackToTheDefault()
     {
+        Catalogue(1000, "weapon_ar_retired");
         PlayerBinaryDataManager.WeaponsData.HeavyWeapon = "weapon_ar_ak47";
         Menu();
         Do("click NewGame", "wait 1");
@@ -247,6 +262,15 @@ public class MenuTests : World
         Assert.DoesNotContain("Sight\"", equip);
         Assert.DoesNotContain("\"AK-47\"", equip);
         Assert.Equal("defaultHeavyWeapon", PlayerBinaryDataManager.WeaponsData.HeavyWeapon);
+
+        // An owned good that this build sells no weapon for shows the default in its slot.
+        Singleton<Dispather>.GetInstance().Shop.Purchase("weapon_ar_retired", null, null);
+        Do("wait 0.5", "click ExitButton", "wait 1");
+        PlayerBinaryDataManager.WeaponsData.HeavyWeapon = "weapon_ar_retired";
+        Do("click NewGame", "wait 1");
+        Assert.Contains("\"M16A2\"", Do("screen"));
+        Do("click ShopButton", "wait 1");
+        Assert.Contains("\"Model M16A2\"", Do("screen"));
     }
 
     [Fact]
