@@ -34,8 +34,10 @@ public class DummyAdProvider : Singleton<DummyAdProvider>, IAdProvider
 
     public void ShowAD(Action onclose)
     {
-        // onclose is never called, so callers waiting on it do not continue.
+        // Nothing is shown, so onclose runs at once and callers waiting on it continue.
         Dispather.GetInstance().Logger.WriteLog("ShowAD");
+        if (onclose != null)
+            onclose();
     }
 
     public void ShowRewardedAD(Action onclose, Action rewardCallback)
