@@ -76,8 +76,8 @@ public class RuntimeUIManager : Singleton<RuntimeUIManager>
     public void BuildShop() {
         
         List<StoreItem> AllStoreItems = Dispather.GetInstance().Shop.LoadShopItems();
-        StoreItem LightWeapon = AllStoreItems.Find(item => item.SKU == PlayerBinaryDataManager.WeaponsData.LightWeapon);
-        StoreItem HeavyWeapon = AllStoreItems.Find(item => item.SKU == PlayerBinaryDataManager.WeaponsData.HeavyWeapon);
+        StoreItem LightWeapon = AllStoreItems.Find(item => item.SKU == PlayerBinaryDataManager.WeaponsData.LightWeapon) ?? AllStoreItems.Find(item => item.SKUid == IAPid.defaultLightWeapon);
+        StoreItem HeavyWeapon = AllStoreItems.Find(item => item.SKU == PlayerBinaryDataManager.WeaponsData.HeavyWeapon) ?? AllStoreItems.Find(item => item.SKUid == IAPid.defaultHeavyWeapon);
         StoreItem AllStoreItemScarH = AllStoreItems.Find(item => item.SKUid == IAPid.weapon_ar_scarh);
 
         BuildStyles();
@@ -248,13 +248,13 @@ public class RuntimeUIManager : Singleton<RuntimeUIManager>
 
     /// <summary>
     /// Builds the loadout screen: heavy weapons on the right, light weapons on the left, and a
-    /// preview for each equipped slot. Both equipped items must be found in the shop list, or
-    /// BuildSlotInfo throws on a null item.
+    /// preview for each equipped slot. An equipped SKU missing from the shop list shows the slot's
+    /// default weapon.
     /// </summary>
     public void BuildEquip() {
         List<StoreItem> shopItems = Dispather.GetInstance().Shop.LoadShopItems();
-        StoreItem LightWeapon = shopItems.Find(item => item.SKU == PlayerBinaryDataManager.WeaponsData.LightWeapon);
-        StoreItem HeavyWeapon = shopItems.Find(item => item.SKU == PlayerBinaryDataManager.WeaponsData.HeavyWeapon);
+        StoreItem LightWeapon = shopItems.Find(item => item.SKU == PlayerBinaryDataManager.WeaponsData.LightWeapon) ?? shopItems.Find(item => item.SKUid == IAPid.defaultLightWeapon);
+        StoreItem HeavyWeapon = shopItems.Find(item => item.SKU == PlayerBinaryDataManager.WeaponsData.HeavyWeapon) ?? shopItems.Find(item => item.SKUid == IAPid.defaultHeavyWeapon);
 
         BuildStyles();
 
