@@ -10,7 +10,7 @@ public class RespawnManagerMain : Singleton<RespawnManagerMain>, IRespawner {
 	/// <summary>
 	/// Logs debug prefix
 	/// </summary>
-	private const string D = "RespawnManager ";
+	private const string LogPrefix = "RespawnManager ";
 	/// <summary>
 	/// All npcs can't spawn closer, than this radius at player's pos
 	/// </summary>
@@ -38,7 +38,7 @@ public class RespawnManagerMain : Singleton<RespawnManagerMain>, IRespawner {
 	/// <summary>
 	/// Number of enemies in a mob
 	/// </summary>
-	private const int ArenaDelay = 10;
+	private const int MobSize = 10;
 
 	/// <summary>
 	/// Npcs that should be despawned
@@ -254,7 +254,7 @@ public class RespawnManagerMain : Singleton<RespawnManagerMain>, IRespawner {
 		if(!_despawnDaemonRunning && isActiveAndEnabled) {
 			_desapwnDaemonHandler = StartCoroutine(DespawnDaemon());
 		}
-		Singleton<Dispather>.GetInstance().Logger.WriteLog(D,"Initialization done");
+		Singleton<Dispather>.GetInstance().Logger.WriteLog(LogPrefix,"Initialization done");
 	}
 	/// <summary>
 	/// Starts spawnning. 
@@ -288,7 +288,7 @@ public class RespawnManagerMain : Singleton<RespawnManagerMain>, IRespawner {
 	/// You must start spawn daemon by yourself.
 	/// </summary>
 	public void ArenaOn() {
-		Singleton<Dispather>.GetInstance().Logger.WriteLog(D,"Arena On");
+		Singleton<Dispather>.GetInstance().Logger.WriteLog(LogPrefix,"Arena On");
 		Singleton<NewAI>.GetInstance().Arena();
 		_arenamode = true;
 	}
@@ -296,7 +296,7 @@ public class RespawnManagerMain : Singleton<RespawnManagerMain>, IRespawner {
 	/// Turn arena mode off
 	/// </summary>
 	public void ArenaOff() {
-		Singleton<Dispather>.GetInstance().Logger.WriteLog(D,"Arena Off");
+		Singleton<Dispather>.GetInstance().Logger.WriteLog(LogPrefix,"Arena Off");
 		_arenamode = false;
 	}
 	/// <summary>
@@ -429,7 +429,7 @@ public class RespawnManagerMain : Singleton<RespawnManagerMain>, IRespawner {
 	/// <param name="spawn">Spawnpoint</param>
 	/// <returns>Enumerator</returns>
 	private IEnumerator SpawnMobIE(SpawnPoint spawn) {
-		Singleton<Dispather>.GetInstance().Logger.WriteLog(D,"Spawn mob");
+		Singleton<Dispather>.GetInstance().Logger.WriteLog(LogPrefix,"Spawn mob");
 		if(spawn == null) {
 			yield break;
 		}
@@ -440,8 +440,8 @@ public class RespawnManagerMain : Singleton<RespawnManagerMain>, IRespawner {
 		// Reset at the start too, so the daemon does not start another mob while this one spawns.
 		_mobInterval = MobTimer;
 		PlayMobSound(spawn);
-		// The mob size is ArenaDelay, which is 10 enemies, capped by the active enemy limit.
-		yield return SpawnMob(spawn, ArenaDelay);
+		// A mob is MobSize, 10 enemies, capped by the active enemy limit.
+		yield return SpawnMob(spawn, MobSize);
 		_mobInterval = MobTimer;
 	}
 	/// <summary>
