@@ -28,7 +28,7 @@ public class SpawnArea : MonoBehaviour
     /// Floor area per spawn point: a 20 by 30 box (600) keeps 600 / 40 = 15 points, and never fewer
     /// than 1.
     /// </summary>
-    const Int32 Population = 40;
+    const Int32 AreaPerPoint = 40;
     [EnumFlag]
     public SpawnPoint.EnemyClasses AllowedEnemiesOverride = SpawnPoint.EnemyClasses.Doctor | SpawnPoint.EnemyClasses.Worker | SpawnPoint.EnemyClasses.Office | SpawnPoint.EnemyClasses.Sport | SpawnPoint.EnemyClasses.Military | SpawnPoint.EnemyClasses.Civillian | SpawnPoint.EnemyClasses.Police;
     public bool OverrideEnemies;
@@ -91,7 +91,7 @@ public class SpawnArea : MonoBehaviour
 
         float Square = (S.x * S.z);
 
-        int LocalPopulation = Mathf.Max(1, ((int)(Square) / Population));
+        int LocalPopulation = Mathf.Max(1, ((int)(Square) / AreaPerPoint));
 
         // Shuffled so the kept points are a random subset; the extra points lose their SpawnPoint
         // component.
@@ -149,10 +149,10 @@ public class SpawnArea : MonoBehaviour
         CurrentProcessor = StartCoroutine(ProcessList());
         CurrentProcessingArea = this;
 
-        ByeCulling(ref ActivationList, ref DeactivationList);
+        CullRenderers(ref ActivationList, ref DeactivationList);
 
     }
-    void ByeCulling(ref List<SpawnArea> activationList, ref List<SpawnArea> deactivationList)
+    void CullRenderers(ref List<SpawnArea> activationList, ref List<SpawnArea> deactivationList)
     {
         // Renderers are switched on for active areas before switching off distant ones; areas in
         // both lists stay visible.
