@@ -8,7 +8,7 @@ public class KillerTrigger : MonoBehaviour
 {
     private void OnTriggerEnter(Collider other)
     {
-        if (other.gameObject.layer == 11)
+        if (other.gameObject.layer == Layers.Enemies)
         {
             Zombie_Damager component = other.GetComponent<Zombie_Damager>();
             if (component)
@@ -16,7 +16,7 @@ public class KillerTrigger : MonoBehaviour
                 component.BlowIt();
             }
         }
-        if (other.gameObject.layer == 16)
+        if (other.gameObject.layer == Layers.Player)
         {
             // DontRequireReceiver keeps this silent when nothing on the camera handles TakeDamage.
             Camera.main.gameObject.SendMessage("TakeDamage", 999, SendMessageOptions.DontRequireReceiver);

@@ -618,8 +618,8 @@ public class RespawnManagerMain : Singleton<RespawnManagerMain>, IRespawner {
 			// level.
 			return Vector3.SqrMagnitude(position-position2) > 475f;
 		}
-		// 15f*15f keeps the same value as MinRange, compared as a squared distance.
-		return Vector3.SqrMagnitude(position-position2) > 15f*15f;
+		// MinRange, compared as a squared distance.
+		return Vector3.SqrMagnitude(position-position2) > MinRange*MinRange;
 	}
 	/// <summary>
 	/// Scolls spawn queue
