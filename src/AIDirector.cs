@@ -47,7 +47,7 @@ public class AIDirector : MonoBehaviour
     public void GenerateLevel(bool destroy = false)
     {
         Points.Clear();
-        Points.AddRange(FindObjectsOfType<SpawnPoint>() as SpawnPoint[]);
+        Points.AddRange(FindObjectsOfType<SpawnPoint>());
         GameObject startpoint = GameObject.FindGameObjectWithTag("StartPoint");
 
 
