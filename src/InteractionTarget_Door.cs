@@ -133,8 +133,8 @@ using UnityEngine;
             // gives +1 or -1, and Mathf.Sign returns +1 for 0. The open rotation is multiplied by
             // this sign, so it is mirrored depending on which side of the door the camera is on.
             Vector3 doorcenter = door.GetComponentInChildren<MeshRenderer>().bounds.center;
-            Vector3 cammytoWall = Vector3.Normalize(doorcenter - Camera.main.transform.position);
-            return (int)Mathf.Sign(Vector3.Dot(cammytoWall, transform.up));
+            Vector3 cameraToDoor = Vector3.Normalize(doorcenter - Camera.main.transform.position);
+            return (int)Mathf.Sign(Vector3.Dot(cameraToDoor, transform.up));
         }
 
         void SetObjectsTransforms()

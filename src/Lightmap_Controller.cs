@@ -131,13 +131,13 @@ public class Lightmap_Controller : Singleton<Lightmap_Controller>, IDestroyable
 		// they are.
 		for (var i = 0; i < t.childCount; i++)
 		{
-			var component = t.GetChild(i).gameObject;
-            bool flag = false;
+			var child = t.GetChild(i).gameObject;
+            bool isVariant = false;
             foreach(_LigtmapType item in Enum.GetValues(typeof(_LigtmapType)))
             {
-                if (component.name == item.ToString()) flag = true;
+                if (child.name == item.ToString()) isVariant = true;
             }
-            if (flag) component.SetActive(component.name == type.ToString());
+            if (isVariant) child.SetActive(child.name == type.ToString());
 			if (t.GetChild(i).childCount > 0)
 				SetActive(t.GetChild(i), type);
 		}

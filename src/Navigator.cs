@@ -30,9 +30,9 @@ public class Navigator : MonoBehaviour
             }
             // Both ends are snapped to the navmesh within 5 units, the arrow's end sampled one
             // unit below along the parent's up; if either misses, the last heading is kept.
-            bool flag = NavMesh.SamplePosition(base.transform.position - base.transform.parent.up, out this.hitArrow, 5f, -1);
-            bool flag2 = NavMesh.SamplePosition(ObjectiveManager.Target.position, out this.hitTarget, 5f, -1);
-            if (flag && flag2)
+            bool arrowOnNavMesh = NavMesh.SamplePosition(base.transform.position - base.transform.parent.up, out this.hitArrow, 5f, -1);
+            bool targetOnNavMesh = NavMesh.SamplePosition(ObjectiveManager.Target.position, out this.hitTarget, 5f, -1);
+            if (arrowOnNavMesh && targetOnNavMesh)
             {
                 NavMesh.CalculatePath(this.hitArrow.position, this.hitTarget.position, -1, this.path);
                 // corners[0] is the start point, so corners[1] is the first turn to head for; a
