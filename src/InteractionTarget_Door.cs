@@ -158,7 +158,7 @@ using UnityEngine;
             for (int i = 0; i < RotatingObjects.Length; i++)
             {
                 if (RotatingObjects[i] != null)
-                    RotatingObjects[i].localRotation = State == _State.Open ? Quaternion.Euler((float)RotationDirection[i] * RotatingObjectsOpen[i]) : Quaternion.Euler(RotatingObjectsClosed[i]);
+                    RotatingObjects[i].localRotation = State == _State.Open ? Quaternion.Euler(RotationDirection[i] * RotatingObjectsOpen[i]) : Quaternion.Euler(RotatingObjectsClosed[i]);
             }
 
             // Agents are blocked only while the door is closed.
@@ -249,7 +249,7 @@ using UnityEngine;
 
                 for (int i = 0; i < RotatingObjects.Length; i++)
                 {
-                    RotatingObjects[i].localRotation = Quaternion.Lerp(Quaternion.Euler(RotatingObjectsClosed[i]), Quaternion.Euler((float)RotationDirection[i] * RotatingObjectsOpen[i]), time);
+                    RotatingObjects[i].localRotation = Quaternion.Lerp(Quaternion.Euler(RotatingObjectsClosed[i]), Quaternion.Euler(RotationDirection[i] * RotatingObjectsOpen[i]), time);
                 }
 
                 time += Time.deltaTime * speed;
@@ -290,7 +290,7 @@ using UnityEngine;
 
                 for (int i = 0; i < RotatingObjects.Length; i++)
                 {
-                    RotatingObjects[i].localRotation = Quaternion.Lerp(Quaternion.Euler(RotatingObjectsClosed[i]), Quaternion.Euler((float)RotationDirection[i] * RotatingObjectsOpen[i]), time);
+                    RotatingObjects[i].localRotation = Quaternion.Lerp(Quaternion.Euler(RotatingObjectsClosed[i]), Quaternion.Euler(RotationDirection[i] * RotatingObjectsOpen[i]), time);
                 }
 
                 time -= Time.deltaTime * speed;

@@ -93,7 +93,7 @@ private IEnumerator StartIE()
         }
         else
         {
-            reference.WeaponSlots[0].SlotWeapon.Clip = (int)reference.WeaponSlots[0].SlotWeapon.ClipSize;
+            reference.WeaponSlots[0].SlotWeapon.Clip = reference.WeaponSlots[0].SlotWeapon.ClipSize;
         }
         if (reference.WeaponSlots[1].SlotWeapon.GoogleIAPKey == lastCheckpoint.HeavyWeapon)
         {
@@ -102,9 +102,9 @@ private IEnumerator StartIE()
         }
         else
         {
-            reference.WeaponSlots[1].SlotWeapon.Clip = (int)reference.WeaponSlots[1].SlotWeapon.ClipSize;
+            reference.WeaponSlots[1].SlotWeapon.Clip = reference.WeaponSlots[1].SlotWeapon.ClipSize;
             // For a different heavy weapon, reserve ammo is set to one clip's size.
-            reference.WeaponSlots[1].SlotWeapon.Ammo = (int)reference.WeaponSlots[1].SlotWeapon.ClipSize;
+            reference.WeaponSlots[1].SlotWeapon.Ammo = reference.WeaponSlots[1].SlotWeapon.ClipSize;
         }
         reference.Flashlight.Clip = lastCheckpoint.Batteries;
         if (lastCheckpoint.hasExtraWeapon)

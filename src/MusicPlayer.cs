@@ -78,7 +78,7 @@ public class MusicPlayer : MonoBehaviour
             Audio2.clip = Playlist[GetIndex(index + 1)];
             // Schedules the next clip at the moment the current one ends, measured from its
             // current playback time.
-            Audio2.PlayScheduled((AudioSettings.dspTime + (double)Audio1.clip.length) - Audio1.time);
+            Audio2.PlayScheduled((AudioSettings.dspTime + Audio1.clip.length) - Audio1.time);
             yield return new WaitForSeconds(Audio1.clip.length);
             // Swap roles: the source that was scheduled becomes the current one.
             Audio1 = (Audio1 == Sources[0]) ? Sources[1] : Sources[0];
@@ -121,7 +121,7 @@ public class MusicPlayer : MonoBehaviour
             if (Audio1.clip != null)
             {
                 Audio1.UnPause();
-                Audio2.PlayScheduled((AudioSettings.dspTime + (double)Audio1.clip.length) - Audio1.time);
+                Audio2.PlayScheduled((AudioSettings.dspTime + Audio1.clip.length) - Audio1.time);
                 paused = false;
             }
         }
