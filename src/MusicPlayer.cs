@@ -83,9 +83,7 @@ public class MusicPlayer : MonoBehaviour
             // Swap roles: the source that was scheduled becomes the current one.
             Audio1 = (Audio1 == Sources[0]) ? Sources[1] : Sources[0];
             Audio2 = (Audio1 == Sources[0]) ? Sources[1] : Sources[0];
-            int index2 = ++index;
-            index = index2 + 1;
-            index = GetIndex(index2);
+            index = GetIndex(index + 1);
         }
     }
 
