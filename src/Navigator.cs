@@ -30,11 +30,11 @@ public class Navigator : MonoBehaviour
             }
             // Both ends are snapped to the navmesh within 5 units, the arrow's end sampled one
             // unit below along the parent's up; if either misses, the last heading is kept.
-            bool arrowOnNavMesh = NavMesh.SamplePosition(base.transform.position - base.transform.parent.up, out this.hitArrow, 5f, -1);
-            bool targetOnNavMesh = NavMesh.SamplePosition(ObjectiveManager.Target.position, out this.hitTarget, 5f, -1);
+            bool arrowOnNavMesh = NavMesh.SamplePosition(base.transform.position - base.transform.parent.up, out this.hitArrow, 5f, NavMesh.AllAreas);
+            bool targetOnNavMesh = NavMesh.SamplePosition(ObjectiveManager.Target.position, out this.hitTarget, 5f, NavMesh.AllAreas);
             if (arrowOnNavMesh && targetOnNavMesh)
             {
-                NavMesh.CalculatePath(this.hitArrow.position, this.hitTarget.position, -1, this.path);
+                NavMesh.CalculatePath(this.hitArrow.position, this.hitTarget.position, NavMesh.AllAreas, this.path);
                 // corners[0] is the start point, so corners[1] is the first turn to head for; a
                 // path with fewer corners leaves the heading unchanged.
                 if (this.path.corners.Length > 1)
