@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.SceneManagement;
-using Utilities;
 
 public class LoadGameplayComponent : Singleton<LoadGameplayComponent>, IDestroyable
 {
@@ -150,4 +149,3 @@ private IEnumerator FadeInAudio(float volume)
 	Mixer.SetFloat("Sounds", volume);
 }
 }
-namespace Utilities { }
