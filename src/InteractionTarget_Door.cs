@@ -133,8 +133,8 @@ using UnityEngine;
             // gives +1 or -1, and Mathf.Sign returns +1 for 0. The open rotation is multiplied by
             // this sign, so it is mirrored depending on which side of the door the camera is on.
             Vector3 doorcenter = door.GetComponentInChildren<MeshRenderer>().bounds.center;
-            Vector3 cammytoWall = Vector3.Normalize(doorcenter - Camera.main.transform.position);
-            return (int)Mathf.Sign(Vector3.Dot(cammytoWall, transform.up));
+            Vector3 cameraToDoor = Vector3.Normalize(doorcenter - Camera.main.transform.position);
+            return (int)Mathf.Sign(Vector3.Dot(cameraToDoor, transform.up));
         }
 
         void SetObjectsTransforms()
@@ -158,7 +158,7 @@ using UnityEngine;
             for (int i = 0; i < RotatingObjects.Length; i++)
             {
                 if (RotatingObjects[i] != null)
-                    RotatingObjects[i].localRotation = State == _State.Open ? Quaternion.Euler((float)RotationDirection[i] * RotatingObjectsOpen[i]) : Quaternion.Euler(RotatingObjectsClosed[i]);
+                    RotatingObjects[i].localRotation = State == _State.Open ? Quaternion.Euler(RotationDirection[i] * RotatingObjectsOpen[i]) : Quaternion.Euler(RotatingObjectsClosed[i]);
             }
 
             // Agents are blocked only while the door is closed.
@@ -249,7 +249,7 @@ using UnityEngine;
 
                 for (int i = 0; i < RotatingObjects.Length; i++)
                 {
-                    RotatingObjects[i].localRotation = Quaternion.Lerp(Quaternion.Euler(RotatingObjectsClosed[i]), Quaternion.Euler((float)RotationDirection[i] * RotatingObjectsOpen[i]), time);
+                    RotatingObjects[i].localRotation = Quaternion.Lerp(Quaternion.Euler(RotatingObjectsClosed[i]), Quaternion.Euler(RotationDirection[i] * RotatingObjectsOpen[i]), time);
                 }
 
                 time += Time.deltaTime * speed;
@@ -290,7 +290,7 @@ using UnityEngine;
 
                 for (int i = 0; i < RotatingObjects.Length; i++)
                 {
-                    RotatingObjects[i].localRotation = Quaternion.Lerp(Quaternion.Euler(RotatingObjectsClosed[i]), Quaternion.Euler((float)RotationDirection[i] * RotatingObjectsOpen[i]), time);
+                    RotatingObjects[i].localRotation = Quaternion.Lerp(Quaternion.Euler(RotatingObjectsClosed[i]), Quaternion.Euler(RotationDirection[i] * RotatingObjectsOpen[i]), time);
                 }
 
                 time -= Time.deltaTime * speed;

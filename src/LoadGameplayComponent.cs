@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.SceneManagement;
-using Utilities;
 
 public class LoadGameplayComponent : Singleton<LoadGameplayComponent>, IDestroyable
 {
@@ -93,7 +92,7 @@ private IEnumerator StartIE()
         }
         else
         {
-            reference.WeaponSlots[0].SlotWeapon.Clip = (int)reference.WeaponSlots[0].SlotWeapon.ClipSize;
+            reference.WeaponSlots[0].SlotWeapon.Clip = reference.WeaponSlots[0].SlotWeapon.ClipSize;
         }
         if (reference.WeaponSlots[1].SlotWeapon.GoogleIAPKey == lastCheckpoint.HeavyWeapon)
         {
@@ -102,9 +101,9 @@ private IEnumerator StartIE()
         }
         else
         {
-            reference.WeaponSlots[1].SlotWeapon.Clip = (int)reference.WeaponSlots[1].SlotWeapon.ClipSize;
+            reference.WeaponSlots[1].SlotWeapon.Clip = reference.WeaponSlots[1].SlotWeapon.ClipSize;
             // For a different heavy weapon, reserve ammo is set to one clip's size.
-            reference.WeaponSlots[1].SlotWeapon.Ammo = (int)reference.WeaponSlots[1].SlotWeapon.ClipSize;
+            reference.WeaponSlots[1].SlotWeapon.Ammo = reference.WeaponSlots[1].SlotWeapon.ClipSize;
         }
         reference.Flashlight.Clip = lastCheckpoint.Batteries;
         if (lastCheckpoint.hasExtraWeapon)
@@ -150,4 +149,3 @@ private IEnumerator FadeInAudio(float volume)
 	Mixer.SetFloat("Sounds", volume);
 }
 }
-namespace Utilities { }
