@@ -7,18 +7,18 @@ public class VersionInfo : MonoBehaviour
     /// Static, so the version shows only on the first Start per session; later instances clear the
     /// text.
     /// </summary>
-    private static bool FirstRun = false;
+    private static bool VersionShown = false;
 
     public TextMeshProUGUI version;
     void Start()
     {
-        if (FirstRun)
+        if (VersionShown)
         {
             version.text = string.Empty;
             return;
         }
 
-        FirstRun = true;
+        VersionShown = true;
         version.text = Application.version;
     }
 }
