@@ -137,7 +137,7 @@ public abstract class CommonShop : MonoBehaviour, IShop
 
                     // Scales the largest collider side to the class size, for example 2.5 / 0.5
                     // gives a scale of 5.
-                    _pivot.transform.localScale = Vector3.one * (ss/GetZSize(weaponInstance));
+                    _pivot.transform.localScale = Vector3.one * (ss/GetLargestSide(weaponInstance));
                     // The pivot is tilted 10 degrees on X for display.
                     _pivot.transform.localRotation = Quaternion.Euler(new Vector3(-10,0,0));
                     _pivot.SetActive(false);
@@ -162,7 +162,7 @@ public abstract class CommonShop : MonoBehaviour, IShop
         return WeaponObject.GetComponent<BoxCollider>().center;
     }
 
-    public float GetZSize(GameObject WeaponObject)
+    public float GetLargestSide(GameObject WeaponObject)
     {
         Vector3 size = WeaponObject.GetComponent<BoxCollider>().size;
         return Mathf.Max(size.x,size.y,size.z);
