@@ -91,7 +91,7 @@ public abstract class CommonShop : MonoBehaviour, IShop
                     // Moving the pivot to local zero cancels the collider centre, so each weapon
                     // is centred on WeaponRoot.
                     _pivot.transform.localPosition = Vector3.zero;
-                    float ss = 0;
+                    float displaySize = 0;
                     item.isBuyed = CheckIAP(item.SKU);
                     item.isEquiped = PlayerBinaryDataManager.WeaponsData.LightWeapon == item.SKU || PlayerBinaryDataManager.WeaponsData.HeavyWeapon == item.SKU;
                     // The weapon is set up before it is used as a store item; the order of these
@@ -104,40 +104,40 @@ public abstract class CommonShop : MonoBehaviour, IShop
                     switch(item.ItemObject.WeaponClass)
                     {
                         case Weapon.WeaponClassType.AssaultRifle:
-                            ss = 2.5f;
+                            displaySize = 2.5f;
                             break;
                         case Weapon.WeaponClassType.Shotgun:
-                            ss = 2.5f;
+                            displaySize = 2.5f;
                             break;
                         case Weapon.WeaponClassType.Mashinegun:
-                            ss = 2.5f;
+                            displaySize = 2.5f;
                             break;
                         case Weapon.WeaponClassType.SMG:
-                            ss = 1.5f;
+                            displaySize = 1.5f;
                             break;
                         case Weapon.WeaponClassType.Pistol:
-                            ss = 1f;
+                            displaySize = 1f;
                             break;
                         case Weapon.WeaponClassType.SniperRifle:
-                            ss = 2.5f;
+                            displaySize = 2.5f;
                             break;
                         case Weapon.WeaponClassType.Melee:
-                            ss = 1.5f;
+                            displaySize = 1.5f;
                             break;
                         case Weapon.WeaponClassType.Projectile:
-                            ss = 2.5f;
+                            displaySize = 2.5f;
                             break;
                         case Weapon.WeaponClassType.Attachment:
-                            ss = 1.5f;
+                            displaySize = 1.5f;
                             break;
                         default:
-                            ss = 2.5f;
+                            displaySize = 2.5f;
                             break;
                     }
 
                     // Scales the largest collider side to the class size, for example 2.5 / 0.5
                     // gives a scale of 5.
-                    _pivot.transform.localScale = Vector3.one * (ss/GetLargestSide(weaponInstance));
+                    _pivot.transform.localScale = Vector3.one * (displaySize/GetLargestSide(weaponInstance));
                     // The pivot is tilted 10 degrees on X for display.
                     _pivot.transform.localRotation = Quaternion.Euler(new Vector3(-10,0,0));
                     _pivot.SetActive(false);
