@@ -33,12 +33,12 @@ public class NetworkLogger : Singleton<NetworkLogger>, ILogger
 
     private StringBuilder builder;
     private NetworkClient client = new NetworkClient();
-    private List<string> stack = new List<string>();
+    private List<string> pending = new List<string>();
     private DebugMessage message = new DebugMessage();
     private void InitOnAwake()
     {
         Application.logMessageReceived += HandleLog;
-        // The connect call runs asynchronously, so early logs are queued in stack until
+        // The connect call runs asynchronously, so early logs are queued in pending until
         // isConnected becomes true.
         client.Connect(System.Environment.GetEnvironmentVariable("NETWORK_LOGGER_HOST") ?? "192.168.1.50", int.Parse(System.Environment.GetEnvironmentVariable("NETWORK_LOGGER_PORT") ?? "7777"));
     }
@@ -60,22 +60,22 @@ public class NetworkLogger : Singleton<NetworkLogger>, ILogger
         {
             // Queued entries are flushed in order before the current one, which keeps the sequence
             // intact.
-            if (stack.Count > 0)
+            if (pending.Count > 0)
             {
-                for (int i = 0; i < stack.Count; i++)
+                for (int i = 0; i < pending.Count; i++)
                 {
-                    message.logentry = stack[i];
+                    message.logentry = pending[i];
                     client.Send(DebugMsgType.DebugMsg, message);
                 }
-                stack.Clear();
+                pending.Clear();
             }
             message.logentry = builder.ToString();
             client.Send(DebugMsgType.DebugMsg, message);
         }
         else
         {
-            // When not connected, entries build up in stack with no upper bound.
-            stack.Add(builder.ToString());
+            // When not connected, entries build up in pending with no upper bound.
+            pending.Add(builder.ToString());
         }
     }
 
