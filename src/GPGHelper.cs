@@ -55,6 +55,6 @@ public class GPGHelper : Singleton<GPGHelper>
 		}
         // The callback fires only on Success. On failure Token and code stay unchanged, and
         // onTokenReceived is never called.
-        PlayGamesPlatform.Instance.GetServerAuthCode((codes, s) => { if (codes == CommonStatusCodes.Success) {code = CommonStatusCodes.Success; Token = s; if (onTokenReceived != null) { onTokenReceived(Token);}}});
+        PlayGamesPlatform.Instance.GetServerAuthCode((status, authCode) => { if (status == CommonStatusCodes.Success) {code = CommonStatusCodes.Success; Token = authCode; if (onTokenReceived != null) { onTokenReceived(Token);}}});
 	}
 }

@@ -52,13 +52,13 @@ public class GameSparksServices : Singleton<GameSparksServices> ,IPlayerServices
             if (GooglePlayGames.PlayGamesPlatform.Instance.IsAuthenticated())
             {
                 GooglePlayGames.PlayGamesPlatform.Instance.GetServerAuthCode(
-                       (arg1, arg2) =>
+                       (status, authCode) =>
                        {
                                    // A device authentication is sent first, and the Google Play
                                    // connect is sent from its callback. Its response is never
                                    // inspected, so the connect is tried even if the device step
                                    // failed.
-                                   new GameSparks.Api.Requests.DeviceAuthenticationRequest().Send((obj) =>
+                                   new GameSparks.Api.Requests.DeviceAuthenticationRequest().Send((deviceResponse) =>
                                    {
 
                                        // DoNotLinkToCurrentPlayer(false) links the Google account
@@ -66,7 +66,7 @@ public class GameSparksServices : Singleton<GameSparksServices> ,IPlayerServices
                                        // SwitchIfPossible(false) keeps that player rather than
                                        // switching accounts.
                                        new GameSparks.Api.Requests.GooglePlayConnectRequest()
-                                       .SetCode(arg2)
+                                       .SetCode(authCode)
                                        .SetRedirectUri("http://gamesparks.com/oauth2callback")
                                        .SetDisplayName(GooglePlayGames.PlayGamesPlatform.Instance.GetUserDisplayName())
                                        .SetDoNotLinkToCurrentPlayer(false).SetSwitchIfPossible(false).Send((googleAuthResponse) =>
@@ -101,13 +101,13 @@ public class GameSparksServices : Singleton<GameSparksServices> ,IPlayerServices
                         WaitFor(5.0f, () =>
                             {
                                 GooglePlayGames.PlayGamesPlatform.Instance.GetServerAuthCode(
-                                   (arg1, arg2) =>
+                                   (status, authCode) =>
                                    {
-                                               new GameSparks.Api.Requests.DeviceAuthenticationRequest().Send((obj) =>
+                                               new GameSparks.Api.Requests.DeviceAuthenticationRequest().Send((deviceResponse) =>
                                                {
 
                                                    new GameSparks.Api.Requests.GooglePlayConnectRequest()
-                                                   .SetCode(arg2)
+                                                   .SetCode(authCode)
                                                    .SetRedirectUri("http://gamesparks.com/oauth2callback")
                                                    .SetDisplayName(GooglePlayGames.PlayGamesPlatform.Instance.GetUserDisplayName())
                                                    .SetDoNotLinkToCurrentPlayer(false).SetSwitchIfPossible(false).Send((googleAuthResponse) =>
