@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using System;
-using Manager;
 using SVGImporter;
 using GameSparks.Api.Requests;
 using GameSparks.Api.Responses;
@@ -1380,4 +1379,3 @@ public class RuntimeUIManager : Singleton<RuntimeUIManager>
 
     #endregion
 }
-namespace Manager { }
