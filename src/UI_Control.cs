@@ -6,7 +6,7 @@ public class UI_Control : MonoBehaviour
 {
 	#region Variables
 	[Header("Level Select")]
-	public Level l;
+	public Level LevelTemplate;
 
 	List<Level> LevelsList = new List<Level>();
 
@@ -160,16 +160,16 @@ public class UI_Control : MonoBehaviour
 		{
 			for ( int i = 0; i < Singleton<Levels_Manager>.GetInstance().LevelDictionary.Count; i++ )
 			{
-				Level ll = Instantiate( l.gameObject ).GetComponent<Level>();
-				ll.gameObject.transform.SetParent( l.gameObject.transform.parent );
-				ll.gameObject.transform.localScale = Vector3.one;
-				ll.id = Singleton<Levels_Manager>.GetInstance().LevelDictionary[i].ID;
-				ll.SetLevelData();
+				Level level = Instantiate( LevelTemplate.gameObject ).GetComponent<Level>();
+				level.gameObject.transform.SetParent( LevelTemplate.gameObject.transform.parent );
+				level.gameObject.transform.localScale = Vector3.one;
+				level.id = Singleton<Levels_Manager>.GetInstance().LevelDictionary[i].ID;
+				level.SetLevelData();
 
-				LevelsList.Add( ll );
+				LevelsList.Add( level );
 			}
 		}
-		l.gameObject.SetActive(false);
+		LevelTemplate.gameObject.SetActive(false);
 	}
 
 	#region Game in/out
