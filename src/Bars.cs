@@ -6,13 +6,13 @@ public class Bars : MonoBehaviour {
 	
 	public GameObject[] Bar;
 	public Image Reference;
-    private float a;
+    private float restingAlpha;
     public Color Initial, Clear;
 	private int _Number;
     // Use this for initialization
 	void Start () {
         // Resting alpha that Fadeout returns to after each flash.
-        a = Reference.color.a;
+        restingAlpha = Reference.color.a;
         if(gameObject.tag == "Health")
 			{ Number = Mathf.Clamp(ProgressManager.Instance.Health,0,5); }
 			if(gameObject.tag == "Grenade")
@@ -51,13 +51,13 @@ public class Bars : MonoBehaviour {
     {
         Reference.color = new Color(Reference.color.r, Reference.color.g, Reference.color.b, 1f);
         yield return new WaitForSeconds(1);
-        while (Reference.color.a > a)
+        while (Reference.color.a > restingAlpha)
         {
             yield return new WaitForEndOfFrame();
             Reference.color = new Color(Reference.color.r, Reference.color.g, Reference.color.b, Reference.color.a - 0.05f);
         }
         // Snaps to the exact resting alpha, since the 0.05 steps can overshoot it.
-        Reference.color = new Color(Reference.color.r, Reference.color.g, Reference.color.b, a);
+        Reference.color = new Color(Reference.color.r, Reference.color.g, Reference.color.b, restingAlpha);
 
     }
 }

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 public class Fire : MonoBehaviour {
 
 
-	Vector3 ray;
+	Vector3 screenCenter;
 	
 	RaycastHit hit;
 	public bool fire;
@@ -25,7 +25,7 @@ public class Fire : MonoBehaviour {
 		Ammo = clipsize;
 
 		// Aims from the screen centre, where the crosshair sits.
-		ray = new Vector3 (Screen.width / 2 ,Screen.height / 2, 0);
+		screenCenter = new Vector3 (Screen.width / 2 ,Screen.height / 2, 0);
 
 		StartCoroutine (CheckFire ());
 	}
@@ -76,7 +76,7 @@ public class Fire : MonoBehaviour {
 						StartReload();
 						}
 				
-				    	successcast = Physics.Raycast (Camera.main.ScreenPointToRay (ray), out hit, 1000);
+				    	successcast = Physics.Raycast (Camera.main.ScreenPointToRay (screenCenter), out hit, 1000);
 
 					if (successcast && hit.collider != null && hit.collider.tag == "Zombie" && Ammo > 0) {
 						gun.SetTrigger("Shot");

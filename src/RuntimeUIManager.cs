@@ -404,11 +404,11 @@ public class RuntimeUIManager : Singleton<RuntimeUIManager>
 
     /// <summary>Builds a titled tab button (used for page titles and tab selectors).</summary>
     void BuildTab(Transform parent, Vector4 rect, Vector4 offset, string text, SVGAsset image, Action onClick = null) {
-        Transform Title2 = parent.BuildRect("Title", rect, offset)
+        Transform Title = parent.BuildRect("Title", rect, offset)
             .AddLayoutElement(180, 30, -1, -1, -1, -1)
             .AddText(text, MainYellow, DefaultFont, 20, TextAnchor.MiddleCenter);
 
-        Transform Title2Image = Title2.BuildRect("TitleImage", UIStyleDefault.FillRect, UIStyleDefault.ZeroOffset)
+        Transform TitleImage = Title.BuildRect("TitleImage", UIStyleDefault.FillRect, UIStyleDefault.ZeroOffset)
             .AddImage(MainYellow, image, false, SVGImporter.SVGImage.Type.Sliced)
             .AddButton(() => { if (onClick != null) onClick(); });
     }
@@ -806,9 +806,9 @@ public class RuntimeUIManager : Singleton<RuntimeUIManager>
 
         // The template item needs a Toggle whose graphic is the checkmark; Dropdown uses it to
         // mark the selected option.
-        Toggle Itemt = Item.gameObject.AddComponent<Toggle>();
-        Itemt.isOn = true;
-        Itemt.graphic = ItemCheckmark.gameObject.GetComponent<SVGImage>();
+        Toggle itemToggle = Item.gameObject.AddComponent<Toggle>();
+        itemToggle.isOn = true;
+        itemToggle.graphic = ItemCheckmark.gameObject.GetComponent<SVGImage>();
 
         Transform Scrollbar = Template.BuildRect("Scrollbar", new Vector2(1,1), new Vector4(1, 1, 0, 1), new Vector4(-20, 0, 0, 0)).AddImage( //Scrollbar
            new Color(250f / 255f, 220f / 255f, 20f / 255f, 150f / 255f),//color 

@@ -101,7 +101,7 @@ public abstract class RuntimeUIMonoShopCommon : RuntimeMonoUI
 				onExit();
 		});
 
-		var ExitButtonn = ExitButton.BuildRect("Text",UIStyleDefault.FillRect,UIStyleDefault.ZeroOffset).AddText(Singleton<LocalizationManager>.GetInstance().Localize("<Back>"), new Color(0, 0, 0, 255/255f), DefaultFont);
+		var ExitButtonText = ExitButton.BuildRect("Text",UIStyleDefault.FillRect,UIStyleDefault.ZeroOffset).AddText(Singleton<LocalizationManager>.GetInstance().Localize("<Back>"), new Color(0, 0, 0, 255/255f), DefaultFont);
 		
 		// The balance group is built only while player services report a connection. Otherwise
 		// BalanceValue and PlusBalance stay null, and FillTopRow checks for that.
