@@ -178,10 +178,10 @@ public class RuntimeUIManager : Singleton<RuntimeUIManager>
 
         BuildItemProperty(ItemPropertiesList, "<ReloadTime>", ShopWeaponScarH.ReloadTime.ToString("N"), 20, 11);
 
-        // Total reserve is ClipSize*MaxClips after both are cast to int; a product of zero or less
+        // Total reserve is ClipSize*MaxClips; a product of zero or less
         // is shown as "∞", so a weapon with MaxClips 0 reads e.g. "30/∞". With ClipSize 30 and
         // MaxClips 4 it reads "30/120".
-        var ammunition = ShopWeaponScarH.ClipSize + "/" + ((int)ShopWeaponScarH.ClipSize * (int)ShopWeaponScarH.MaxClips < Mathf.Epsilon ? "∞" : ((int)ShopWeaponScarH.ClipSize * (int)ShopWeaponScarH.MaxClips).ToString());
+        var ammunition = ShopWeaponScarH.ClipSize + "/" + (ShopWeaponScarH.ClipSize * ShopWeaponScarH.MaxClips < Mathf.Epsilon ? "∞" : (ShopWeaponScarH.ClipSize * ShopWeaponScarH.MaxClips).ToString());
         BuildItemProperty(ItemPropertiesList, "<Ammunition>", ammunition, 20, 11);
 
         BuildItemProperty(ItemPropertiesList, "<Weight>", ShopWeaponScarH.Weight.ToString("N"), 20, 11);
@@ -660,9 +660,9 @@ public class RuntimeUIManager : Singleton<RuntimeUIManager>
 
         BuildItemProperty(ItemPropertiesList, "<ReloadTime>", weaponObject.ReloadTime.ToString("N"), 8, 11);
 
-        // Reserve ammo is shown as ClipSize*MaxClips after int casts; a product of zero or below
+        // Reserve ammo is shown as ClipSize*MaxClips; a product of zero or below
         // prints "∞" instead of a number.
-        var ammunition = weaponObject.ClipSize + "/" + ((int)weaponObject.ClipSize * (int)weaponObject.MaxClips < Mathf.Epsilon ? "∞" : ((int)weaponObject.ClipSize * (int)weaponObject.MaxClips).ToString());
+        var ammunition = weaponObject.ClipSize + "/" + (weaponObject.ClipSize * weaponObject.MaxClips < Mathf.Epsilon ? "∞" : (weaponObject.ClipSize * weaponObject.MaxClips).ToString());
         BuildItemProperty(ItemPropertiesList, "<Ammunition>", ammunition, 8, 11);
 
         BuildItemProperty(ItemPropertiesList, "<Weight>", weaponObject.Weight.ToString("N"), 8, 11);

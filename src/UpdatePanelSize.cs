@@ -27,6 +27,6 @@ public class UpdatePanelSize : MonoBehaviour
 				count++;
 		}
 
-		rect.sizeDelta = size * (float)count;
+		rect.sizeDelta = size * count;
 	}
 }

@@ -90,7 +90,7 @@ public class WeaponChainsaw : Weapon
 			StatisticsManager.GetInstance().Hits++;
 
 			// A null transform picks the base class's default muzzle; flashes show only on a hit.
-			this.MuzzleFlashShow((Transform)null);
+			this.MuzzleFlashShow(null);
 			this.MuzzleFlashShow(this.Muzzle02);
 			this.MuzzleFlashShow(this.Muzzle03);
 		}

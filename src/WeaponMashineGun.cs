@@ -28,9 +28,9 @@ public class WeaponMashineGun : Weapon
 	public override void CalculateWeaponParameters()
 	{
 		// Example: caliber 7 and weight 9 give (7+9)/2 = 8; the cast truncates, so 7 and 8 give 7.
-		this.BaseDamage = (int)(((float)this.Caliber + (float)this.ProjectileWeight) / 2f);
+		this.BaseDamage = (int)((this.Caliber + this.ProjectileWeight) / 2f);
 		// Example: damage 8, fire rate 600 and clip 100 give 8 × 0.6 × 1.25 = 6, then ×1.5 = 9.
-		this.Spread = (float)this.BaseDamage * ((float)this.FireRate / 1000f) * ((float)this.ClipSize / 80f);
+		this.Spread = this.BaseDamage * (this.FireRate / 1000f) * (this.ClipSize / 80f);
 		this.Spread = this.Spread * 1.5f;
 		this.CalculateExtraParameters();
 	}
@@ -77,7 +77,7 @@ public class WeaponMashineGun : Weapon
 	protected override void AnimateStatAmmo()
 	{
 		this.PlayRandomShotSound();
-		this.MuzzleFlashShow((Transform)null);
+		this.MuzzleFlashShow(null);
 		this.AnimatorChange("Fire");
 		this.Clip--;
 

@@ -70,9 +70,9 @@ public class WeaponMelee : Weapon
 		{
 			StatisticsManager.GetInstance().Hits++;
 
-			this.MuzzleFlashShow((Transform)null);
-			this.MuzzleFlashShow((Transform)null);
-			this.MuzzleFlashShow((Transform)null);
+			this.MuzzleFlashShow(null);
+			this.MuzzleFlashShow(null);
+			this.MuzzleFlashShow(null);
 
 		}
 	}

@@ -24,9 +24,9 @@ public class WeaponPistol : Weapon
 	public override void CalculateWeaponParameters()
 	{
 		// Example: caliber 9 and weight 8 give 17/4 = 4.25, truncated to 4.
-		this.BaseDamage = (int)(((float)this.Caliber + (float)this.ProjectileWeight) / 4f);
+		this.BaseDamage = (int)((this.Caliber + this.ProjectileWeight) / 4f);
 		// Example: damage 4, fire rate 300 and clip 12 give 4 × 0.3 × 0.3 = 0.36, then ×2 = 0.72.
-		this.Spread = (float)this.BaseDamage * ((float)this.FireRate / 1000f) * ((float)this.ClipSize / 40f);
+		this.Spread = this.BaseDamage * (this.FireRate / 1000f) * (this.ClipSize / 40f);
 		this.Spread = this.Spread * 2f;
 		this.CalculateExtraParameters();
 	}
@@ -73,7 +73,7 @@ public class WeaponPistol : Weapon
 	protected override void AnimateStatAmmo()
 	{
 		this.PlayRandomShotSound();
-		this.MuzzleFlashShow((Transform)null);
+		this.MuzzleFlashShow(null);
 		this.AnimatorChange("Fire");
 		this.Clip--;
 

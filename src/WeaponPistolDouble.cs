@@ -24,8 +24,8 @@ public class WeaponPistolDouble : Weapon
 	public override void CalculateWeaponParameters()
 	{
 		// Same damage as the single pistol: (caliber + weight)/4, truncated.
-		this.BaseDamage = (int)(((float)this.Caliber + (float)this.ProjectileWeight) / 4f);
-		this.Spread = (float)this.BaseDamage * ((float)this.FireRate / 1000f) * ((float)this.ClipSize / 40f);
+		this.BaseDamage = (int)((this.Caliber + this.ProjectileWeight) / 4f);
+		this.Spread = this.BaseDamage * (this.FireRate / 1000f) * (this.ClipSize / 40f);
 		// Spread is four times the base formula, double the single pistol's factor.
 		this.Spread = this.Spread * 4f;
 		this.CalculateExtraParameters();
@@ -75,7 +75,7 @@ public class WeaponPistolDouble : Weapon
 		// gun.
 		if (!this.FireLeft)
 		{
-			this.MuzzleFlashShow((Transform)null);
+			this.MuzzleFlashShow(null);
 		}
 		else
 		{

@@ -86,7 +86,7 @@ public class WeaponProjectile : Weapon
 	public void ThrowProjectile()
 	{
 		
-		GameObject thrown = EffectManager.GetInstance().InstantiateEffect(this.Projectile, this.Pivot.position + Camera.main.transform.forward, transform.forward, (Transform)null, 10f);
+		GameObject thrown = EffectManager.GetInstance().InstantiateEffect(this.Projectile, this.Pivot.position + Camera.main.transform.forward, transform.forward, null, 10f);
 		// The hand is put away after the throw: the effect manager keeps the fuse burning.
 		if (thrown != null && this.CollectableClipID == Weapon.AmmoType.Grenades)
 		{

@@ -21,10 +21,10 @@ public class WeaponRifle : Weapon
 	public override void CalculateWeaponParameters()
 	{
 		// Example: caliber 6 and weight 4 give (6+4)/2 = 5.
-		this.BaseDamage = (int)(((float)this.Caliber + (float)this.ProjectileWeight) / 2f);
+		this.BaseDamage = (int)((this.Caliber + this.ProjectileWeight) / 2f);
 		// Example: damage 5, fire rate 800 and clip 30 give 5 × 0.8 × 0.75 = 3; no extra
 		// multiplier.
-		this.Spread = (float)this.BaseDamage * ((float)this.FireRate / 1000f) * ((float)this.ClipSize / 40f);
+		this.Spread = this.BaseDamage * (this.FireRate / 1000f) * (this.ClipSize / 40f);
 		this.CalculateExtraParameters();
 	}
 
@@ -75,7 +75,7 @@ public class WeaponRifle : Weapon
 	protected override void AnimateStatAmmo()
 	{
 		this.PlayRandomShotSound();
-		this.MuzzleFlashShow((Transform)null);
+		this.MuzzleFlashShow(null);
 		this.AnimatorChange("Fire");
 		this.Clip--;
 

@@ -20,9 +20,9 @@ public class WeaponSniperRifle : Weapon
 	public override void CalculateWeaponParameters()
 	{
 		// Multiplies rather than divides. Example: caliber 8 and weight 10 give 18 × 10 = 180.
-		this.BaseDamage = (int)(((float)this.Caliber + (float)this.ProjectileWeight) * 10f);
+		this.BaseDamage = (int)((this.Caliber + this.ProjectileWeight) * 10f);
 		// Depends only on fire rate. Example: 60 gives 0.05 × 2 = 0.1.
-		this.Spread = 0.05f * ((float)this.FireRate / 30f);
+		this.Spread = 0.05f * (this.FireRate / 30f);
 		this.CalculateExtraParameters();
 	}
 
@@ -69,7 +69,7 @@ public class WeaponSniperRifle : Weapon
 	protected override void AnimateStatAmmo()
 	{
 		this.PlayRandomShotSound();
-		this.MuzzleFlashShow((Transform)null);
+		this.MuzzleFlashShow(null);
 		this.AnimatorChange("Fire");
 		this.Clip--;
 		StatisticsManager.GetInstance().Shots++;

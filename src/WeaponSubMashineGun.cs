@@ -25,9 +25,9 @@ public class WeaponSubMashineGun : Weapon
 	public override void CalculateWeaponParameters()
 	{
 		// Damage is (caliber + weight)/4, truncated.
-		this.BaseDamage = (int)(((float)this.Caliber + (float)this.ProjectileWeight) / 4f);
+		this.BaseDamage = (int)((this.Caliber + this.ProjectileWeight) / 4f);
 		// Fire rate is not used. Example: damage 4 and clip 40 give 4 × 2 × 1 = 8, then ×0.5 = 4.
-		this.Spread = (float)this.BaseDamage * 2f * ((float)this.ClipSize / 40f);
+		this.Spread = this.BaseDamage * 2f * (this.ClipSize / 40f);
 		this.Spread = this.Spread * 0.5f;
 		this.CalculateExtraParameters();
 	}
@@ -80,7 +80,7 @@ public class WeaponSubMashineGun : Weapon
 	protected override void AnimateStatAmmo()
 	{
 		this.PlayRandomShotSound();
-		this.MuzzleFlashShow((Transform)null);
+		this.MuzzleFlashShow(null);
 		if (this.TwoHands)
 		{
 			this.MuzzleFlashShow(this.SecondaryMuzzle);

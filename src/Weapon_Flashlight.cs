@@ -75,7 +75,7 @@ public class Weapon_Flashlight : Weapon
 		// Hides the bar when there is no charge at all.
 		this.Progressbar.transform.parent.gameObject.SetActive(this.Ammo + this.Clip > 0);
 		// Example: charge 50 with ClipSize 100 and one clip fills the bar half.
-		this.Progressbar.fillAmount = (float)(this.Ammo + this.Clip) / (float)(this.ClipSize * this.MaxClips);
+		this.Progressbar.fillAmount = (float)(this.Ammo + this.Clip) / (this.ClipSize * this.MaxClips);
 	}
 
 	protected override void LoadAmmoIntoClip(int count, int AmmoDecrement)
