@@ -109,8 +109,7 @@ public class Joystick : MonoBehaviour, IPointerDownHandler, IDragHandler, IEndDr
         {
             Joystick_Image.position = Touch_Position;
         }
-        Vector2 buffer = GetJoystickOffset(eventData);
-        JoystickLocalPosition = buffer;
+        JoystickLocalPosition = GetJoystickOffset(eventData);
         if (OnStartJoystickMovement != null)
         {
             OnStartJoystickMovement(this, Coordinates);
@@ -126,8 +125,7 @@ public class Joystick : MonoBehaviour, IPointerDownHandler, IDragHandler, IEndDr
         {
             return; // Dont read Joystick if its Virtual
         }
-        Vector2 buffer = GetJoystickOffset(eventData);
-        JoystickLocalPosition = buffer;
+        JoystickLocalPosition = GetJoystickOffset(eventData);
         if (OnJoystickMovement != null)
         {
             OnJoystickMovement(this, Coordinates);

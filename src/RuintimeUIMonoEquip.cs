@@ -134,7 +134,6 @@ public class RuintimeUIMonoEquip : RuntimeUIMonoShopCommon
                                                                  new Vector4(0, 0, -140, 0)),
                                                3, new RectOffset(10, 10, 10, 5));
 
-        Weapon item = CurrentSlot.CurrentItem.ItemObject;
         BuildItemProperty(rowItemProperties, "<Caliber>", "", out CurrentSlot.Caliber, 10, 11);
         BuildItemProperty(rowItemProperties, "<Accuracy>", "", out CurrentSlot.Accuracy, 10, 11);
         BuildItemProperty(rowItemProperties, "<FireRate>", "", out CurrentSlot.Firerate, 10, 11);

@@ -137,9 +137,7 @@ public class RuntimeMonoUIShop : RuntimeUIMonoShopCommon
         SelectedWeapon.WeaponClass = text2text.GetComponent<TextMeshProUGUI>();
 
 
-        // This local is never read. The stat rows start with empty text, and FillStats fills them
-        // later.
-        var weapon = SelectedWeapon.CurrentItem.ItemObject;
+        // The stat rows start with empty text, and FillStats fills them later.
         BuildItemProperty(itemPropertiesList, "<Caliber>", string.Empty, out SelectedWeapon.Caliber, 20, 11);
         BuildItemProperty(itemPropertiesList, "<Accuracy>", string.Empty, out SelectedWeapon.Accuracy, 20, 11);
         BuildItemProperty(itemPropertiesList, "<FireRate>", string.Empty, out SelectedWeapon.Firerate, 20, 11);

@@ -849,7 +849,6 @@ public class RuntimeUIManager : Singleton<RuntimeUIManager>
         dropdown.options = SightOptions;
         // The first sight is selected initially; with an empty Sights list there are no options.
         dropdown.value = 0;
-        int OldDropdown1DropdownValue = dropdown.value;
         dropdown.onValueChanged.AddListener(delegate(int NewDropdown1DropdownValue) {
             
         });

@@ -231,7 +231,7 @@ public abstract class RuntimeUIMonoShopCommon : RuntimeMonoUI
 
 		// The three filters do not overlap. An item flagged equipped but not bought matches none
 		// of them and is not listed.
-		List<StoreItem> equippedItems = items.FindAll((item) => { var _isEquipped = true; return item.isBuyed && item.isEquiped == _isEquipped; });
+		List<StoreItem> equippedItems = items.FindAll((item) => { return item.isBuyed && item.isEquiped; });
 
 		List<StoreItem> availableItems = items.FindAll((item) => { return item.isBuyed && !item.isEquiped; });
 
@@ -307,7 +307,7 @@ public abstract class RuntimeUIMonoShopCommon : RuntimeMonoUI
 		var scrollViewport = scrollView.BuildRect("Viewport", new Vector2(0, 1), UIStyleDefault.FillRect, new Vector4(0, 2, 0, 0)).AddImage(new Color(1, 1, 1, 1));
 		var scrollContent = scrollViewport.BuildRect("Content", new Vector2(0, 1f), new Vector4(0, 1, 1, 1), new Vector4(0, 0, -1000, 0)).AddVLayout(0, new RectOffset(0, 0, 0, 0), true, false, TextAnchor.UpperLeft);
 
-		List<StoreItem> equippedItems = items.FindAll((item) => { var _isEquipped = true; return item.isBuyed && item.isEquiped == _isEquipped; });
+		List<StoreItem> equippedItems = items.FindAll((item) => { return item.isBuyed && item.isEquiped; });
 
 		List<StoreItem> availableItems = items.FindAll((item) => { return item.isBuyed && !item.isEquiped; });
 		
@@ -557,7 +557,6 @@ public abstract class RuntimeUIMonoShopCommon : RuntimeMonoUI
 		var ItemTitle = item.BuildRect("DataName", new Vector4(0f, 0f, 1, 1f), new Vector4(0, 54.25f, -16, 0f)).AddText(propertyName, new Color(128 / 255f, 128 / 255f, 128 / 255f, 1f), DefaultFont, fontsize, anchor: TextAnchor.UpperLeft).AddLayoutElement(-1, 13, -1, 13, -1, -1);
 		var ItemValue = item.BuildRect("DataValue", new Vector4(0f, 0f, 1, 1f), new Vector4(54.25f, 101.5f, -16, 0f)).AddText(value, new Color(128 / 255f, 128 / 255f, 128 / 255f, 1f), DefaultFont, fontsize, anchor: TextAnchor.UpperRight).AddLayoutElement(-1, 13, -1, 13, -1, -1);
 
-		text = ItemValue.GetComponent<TextMeshProUGUI>();
 		text = ItemValue.GetComponent<TextMeshProUGUI>();
 	}
 
