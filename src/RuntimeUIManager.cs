@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using System;
-using Manager;
 using SVGImporter;
 using GameSparks.Api.Requests;
 using GameSparks.Api.Responses;
@@ -179,10 +178,10 @@ public class RuntimeUIManager : Singleton<RuntimeUIManager>
 
         BuildItemProperty(ItemPropertiesList, "<ReloadTime>", ShopWeaponScarH.ReloadTime.ToString("N"), 20, 11);
 
-        // Total reserve is ClipSize*MaxClips after both are cast to int; a product of zero or less
+        // Total reserve is ClipSize*MaxClips; a product of zero or less
         // is shown as "∞", so a weapon with MaxClips 0 reads e.g. "30/∞". With ClipSize 30 and
         // MaxClips 4 it reads "30/120".
-        var ammunition = ShopWeaponScarH.ClipSize + "/" + ((int)ShopWeaponScarH.ClipSize * (int)ShopWeaponScarH.MaxClips < Mathf.Epsilon ? "∞" : ((int)ShopWeaponScarH.ClipSize * (int)ShopWeaponScarH.MaxClips).ToString());
+        var ammunition = ShopWeaponScarH.ClipSize + "/" + (ShopWeaponScarH.ClipSize * ShopWeaponScarH.MaxClips < Mathf.Epsilon ? "∞" : (ShopWeaponScarH.ClipSize * ShopWeaponScarH.MaxClips).ToString());
         BuildItemProperty(ItemPropertiesList, "<Ammunition>", ammunition, 20, 11);
 
         BuildItemProperty(ItemPropertiesList, "<Weight>", ShopWeaponScarH.Weight.ToString("N"), 20, 11);
@@ -405,11 +404,11 @@ public class RuntimeUIManager : Singleton<RuntimeUIManager>
 
     /// <summary>Builds a titled tab button (used for page titles and tab selectors).</summary>
     void BuildTab(Transform parent, Vector4 rect, Vector4 offset, string text, SVGAsset image, Action onClick = null) {
-        Transform Title2 = parent.BuildRect("Title", rect, offset)
+        Transform Title = parent.BuildRect("Title", rect, offset)
             .AddLayoutElement(180, 30, -1, -1, -1, -1)
             .AddText(text, MainYellow, DefaultFont, 20, TextAnchor.MiddleCenter);
 
-        Transform Title2Image = Title2.BuildRect("TitleImage", UIStyleDefault.FillRect, UIStyleDefault.ZeroOffset)
+        Transform TitleImage = Title.BuildRect("TitleImage", UIStyleDefault.FillRect, UIStyleDefault.ZeroOffset)
             .AddImage(MainYellow, image, false, SVGImporter.SVGImage.Type.Sliced)
             .AddButton(() => { if (onClick != null) onClick(); });
     }
@@ -661,9 +660,9 @@ public class RuntimeUIManager : Singleton<RuntimeUIManager>
 
         BuildItemProperty(ItemPropertiesList, "<ReloadTime>", weaponObject.ReloadTime.ToString("N"), 8, 11);
 
-        // Reserve ammo is shown as ClipSize*MaxClips after int casts; a product of zero or below
+        // Reserve ammo is shown as ClipSize*MaxClips; a product of zero or below
         // prints "∞" instead of a number.
-        var ammunition = weaponObject.ClipSize + "/" + ((int)weaponObject.ClipSize * (int)weaponObject.MaxClips < Mathf.Epsilon ? "∞" : ((int)weaponObject.ClipSize * (int)weaponObject.MaxClips).ToString());
+        var ammunition = weaponObject.ClipSize + "/" + (weaponObject.ClipSize * weaponObject.MaxClips < Mathf.Epsilon ? "∞" : (weaponObject.ClipSize * weaponObject.MaxClips).ToString());
         BuildItemProperty(ItemPropertiesList, "<Ammunition>", ammunition, 8, 11);
 
         BuildItemProperty(ItemPropertiesList, "<Weight>", weaponObject.Weight.ToString("N"), 8, 11);
@@ -807,9 +806,9 @@ public class RuntimeUIManager : Singleton<RuntimeUIManager>
 
         // The template item needs a Toggle whose graphic is the checkmark; Dropdown uses it to
         // mark the selected option.
-        Toggle Itemt = Item.gameObject.AddComponent<Toggle>();
-        Itemt.isOn = true;
-        Itemt.graphic = ItemCheckmark.gameObject.GetComponent<SVGImage>();
+        Toggle itemToggle = Item.gameObject.AddComponent<Toggle>();
+        itemToggle.isOn = true;
+        itemToggle.graphic = ItemCheckmark.gameObject.GetComponent<SVGImage>();
 
         Transform Scrollbar = Template.BuildRect("Scrollbar", new Vector2(1,1), new Vector4(1, 1, 0, 1), new Vector4(-20, 0, 0, 0)).AddImage( //Scrollbar
            new Color(250f / 255f, 220f / 255f, 20f / 255f, 150f / 255f),//color 
@@ -850,7 +849,6 @@ public class RuntimeUIManager : Singleton<RuntimeUIManager>
         dropdown.options = SightOptions;
         // The first sight is selected initially; with an empty Sights list there are no options.
         dropdown.value = 0;
-        int OldDropdown1DropdownValue = dropdown.value;
         dropdown.onValueChanged.AddListener(delegate(int NewDropdown1DropdownValue) {
             
         });
@@ -1380,4 +1378,3 @@ public class RuntimeUIManager : Singleton<RuntimeUIManager>
 
     #endregion
 }
-namespace Manager { }
