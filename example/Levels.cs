@@ -337,7 +337,7 @@ public static partial class Scenes
         GameObject levelSelect = Panel(layers, "LevelSelect");
         Level level = LevelRow(levelSelect);
         UI_Control control = hud.AddComponent<UI_Control>();
-        control.LevelTemplate = level;
+        control.l = level;
         control.MainUI = inGame;
         control.Background = Panel(layers, "Background");
         control.MenuButtons = Panel(layers, "MenuButtons");

@@ -58,7 +58,7 @@ public static partial class Scenes
         GameObject weapon = Panel(canvas, "Weapon");
 
         UI_Control control = canvas.AddComponent<UI_Control>();
-        control.LevelTemplate = level;
+        control.l = level;
         control.MainUI = mainUI;
         control.Background = background;
         control.MenuButtons = menuButtons;

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class HandBobbing : MonoBehaviour
 {
-    public bool Bobbing = true;
+    public bool Booby = true;
     public float Amplitude;
     public float Frequency;
 
@@ -26,7 +26,7 @@ public class HandBobbing : MonoBehaviour
 
     private void Update()
     {
-        if (!Bobbing)
+        if (!Booby)
             return;
 
         hor = InputAxisWrapper.GetAxis("Horizontal");

@@ -6,7 +6,7 @@ public class UI_Control : MonoBehaviour
 {
 	#region Variables
 	[Header("Level Select")]
-	public Level LevelTemplate;
+	public Level l;
 
 	List<Level> LevelsList = new List<Level>();
 
@@ -160,8 +160,8 @@ public class UI_Control : MonoBehaviour
 		{
 			for ( int i = 0; i < Singleton<Levels_Manager>.GetInstance().LevelDictionary.Count; i++ )
 			{
-				Level level = Instantiate( LevelTemplate.gameObject ).GetComponent<Level>();
-				level.gameObject.transform.SetParent( LevelTemplate.gameObject.transform.parent );
+				Level level = Instantiate( l.gameObject ).GetComponent<Level>();
+				level.gameObject.transform.SetParent( l.gameObject.transform.parent );
 				level.gameObject.transform.localScale = Vector3.one;
 				level.id = Singleton<Levels_Manager>.GetInstance().LevelDictionary[i].ID;
 				level.SetLevelData();
@@ -169,7 +169,7 @@ public class UI_Control : MonoBehaviour
 				LevelsList.Add( level );
 			}
 		}
-		LevelTemplate.gameObject.SetActive(false);
+		l.gameObject.SetActive(false);
 	}
 
 	#region Game in/out

@@ -136,7 +136,7 @@ public class ZoomControl : Singleton<ZoomControl>, IDestroyable
         Narrowed = true;
 
         Singleton<CharacterMoveAndLook>.GetInstance().Speed = speed;
-        Bobber.Bobbing = false;
+        Bobber.Booby = false;
 
         float t = 0;
 
@@ -171,7 +171,7 @@ public class ZoomControl : Singleton<ZoomControl>, IDestroyable
         Zoomed = false;
 
         Singleton<CharacterMoveAndLook>.GetInstance().Speed = CharacterMaxSpeedChche;
-        Bobber.Bobbing = true;
+        Bobber.Booby = true;
 
         float t = 0;
 
